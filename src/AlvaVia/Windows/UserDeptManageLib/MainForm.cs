@@ -4,16 +4,10 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using AlvaVia.Controls;
 using AlvaVia.RENTEVIAService;
-using AlvaVia.EDoc2.Review;
-using AlvaVia.EDoc2.SimpleControls;
 using AlvaVia.Framework;
-using AlvaVia.SDKData;
-using AlvaVia.Windows.Components.RecurrenceControl;
 using AlvaVia.Windows.CoreRuntime;
 using AlvaVia.Windows.SkinsLib;
-using AlvaVia.WinSdk.SDKs;
 
 namespace AlvaVia.Windows.UserDeptManageLib
 {
@@ -1159,10 +1153,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
             {
                 return;
             }
+            // Remove does not keep tn.Index on every runtime (Mono sets it to 0), so the old index
+            // is taken first and the node goes back one place before it.
+            int index = tn.Index;
             tn.Remove();
-            // Remove resets tn.Index to -1, so the insert goes to the old index minus 2, not minus
-            // 1. In MoveNext the insert goes to position 0.
-            tnc.Insert(tn.Index - 1, tn);
+            tnc.Insert(index - 1, tn);
             tvUserNode.SelectedNode = tn;
             ResetSortNum(tnc);
         }
@@ -1183,8 +1178,9 @@ namespace AlvaVia.Windows.UserDeptManageLib
             {
                 return;
             }
+            int index = tn.Index;
             tn.Remove();
-            tnc.Insert(tn.Index + 1, tn);
+            tnc.Insert(index + 1, tn);
             tvUserNode.SelectedNode = tn;
             ResetSortNum(tnc);
         }

@@ -48,12 +48,14 @@ namespace AlvaVia.Windows.UserDeptManageLib
             DataRow drChange = null;
             if (_IsEdit)
             {
-                drChange = this._DeptDefRow;
-                dtChange.ImportRow(drChange);
+                dtChange.ImportRow(this._DeptDefRow);
                 // AcceptChanges clears the imported row's state so SetModified can mark it as an
                 // update; without it an imported Added row could not be set to Modified.
                 dtChange.AcceptChanges();
                 dtChange.Rows[0].SetModified();
+                // The values go into the copy, so the cached row keeps its own until the caller
+                // has saved the edit.
+                drChange = dtChange.Rows[0];
             }
             else
             {

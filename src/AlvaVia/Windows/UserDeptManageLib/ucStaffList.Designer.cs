@@ -64,7 +64,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
             this.cbUseDeptModel.Name = "cbUseDeptModel";
             this.cbUseDeptModel.Size = new System.Drawing.Size(186, 16);
             this.cbUseDeptModel.TabIndex = 3;
-            this.cbUseDeptModel.Text = "按部门结构显示";
+            this.cbUseDeptModel.Text = "按拼音分组显示";
             this.cbUseDeptModel.UseVisualStyleBackColor = true;
             this.cbUseDeptModel.CheckedChanged += new System.EventHandler(this.cbUseDeptModel_CheckedChanged);
             // 

@@ -138,7 +138,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
             List<string> iniList = new List<string>();   //列出拼音信息
 
             DataSet ds = ModelBuilder.GetStaffsData();
-            DataView dv = ds.Tables[0].DefaultView;
+            System.Data.DataView dv = ds.Tables[0].DefaultView;
             dv.Sort = " ST_Initial ASC ";
             // The sort from the previous line stays in effect, so letter nodes are added in
             // ascending order of initial, with each initial added once.
@@ -426,7 +426,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
             // Switching the view rebuilds the tree right away, so the tree and the checkbox text
             // stay in step.
             cbUseDeptModel.Text = cbUseDeptModel.Checked ? "按部门结构显示" : "按拼音分组显示";
-            cbUseDeptModel.ImageList = cbUseDeptModel.Checked ? imageList2 : imageList1;
+            tvUserList.ImageList = cbUseDeptModel.Checked ? imageList2 : imageList1;
             InitUserTree();
         }
     }

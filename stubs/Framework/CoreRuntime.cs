@@ -1,0 +1,51 @@
+// Stand-in for the host shell's runtime (AlvaVia.Windows.CoreRuntime): the entry interface of a
+// module, the MDI container the host registers and the framework's message boxes.
+using System.Windows.Forms;
+
+namespace AlvaVia.Windows.CoreRuntime
+{
+    public interface ILoadForm
+    {
+        void Load(int HasMDIForm, int ShowModel, int WindowState, string strBizType, string strParam);
+    }
+
+    public static class MdiContainer
+    {
+        /// <summary>The host's MDI main window; the host sets it before it loads a module.</summary>
+        public static Form MdiParent { get; set; }
+
+        public static void SetMdiChildForm(Form frm)
+        {
+            frm.MdiParent = MdiParent;
+            frm.Show();
+        }
+
+        public static void CloseAllMdiChildForm()
+        {
+            foreach (Form child in MdiParent.MdiChildren)
+            {
+                child.Close();
+            }
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static void ShowMessageInfo(string message)
+        {
+            MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        public static DialogResult ShowQuestionBox(string message)
+        {
+            return ShowQuestionBox(message, true);
+        }
+
+        /// <summary>Yes/No question; defaultYes chooses which button has the focus.</summary>
+        public static DialogResult ShowQuestionBox(string message, bool defaultYes)
+        {
+            return MessageBox.Show(message, "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question,
+                defaultYes ? MessageBoxDefaultButton.Button1 : MessageBoxDefaultButton.Button2);
+        }
+    }
+}

@@ -1,0 +1,233 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using AlvaVia.Windows.UserDeptManageLib;
+using Xunit;
+
+namespace Tests
+{
+    public class UserDeptTests
+    {
+        readonly Form form;
+        readonly TreeView tree;
+
+        public UserDeptTests()
+        {
+            Db.Reset();
+            form = Ui.Open("UserDeptManageLib");
+            tree = Ui.Field<TreeView>(form, "tvUserNode");
+            Loaded();
+        }
+
+        void Loaded()
+        {
+            Ui.WaitFor(() => !Ui.Field<Label>(form, "labLoadInfo").Visible && tree.Nodes[0].Nodes.Count > 0 ? tree : null);
+        }
+
+        TreeNode Node(string text)
+        {
+            return Ui.Run(() => All(tree.Nodes).FirstOrDefault(n => n.Text == text));
+        }
+
+        static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (TreeNode c in All(n.Nodes)) yield return c;
+            }
+        }
+
+        void Select(string text)
+        {
+            TreeNode node = Node(text);
+            Ui.Run(() => tree.SelectedNode = node);
+        }
+
+        void AddDept(string item, string name, string code)
+        {
+            Ui.Click(form, item);
+            frmDeptDef dlg = Ui.Dialog<frmDeptDef>();
+            Ui.Run(() =>
+            {
+                Ui.Field<TextBox>(dlg, "txtNodeName").Text = name;
+                Ui.Field<TextBox>(dlg, "txtDeptCode").Text = code;
+            });
+            Ui.Post(() => Ui.Field<Button>(dlg, "btnOK").PerformClick());
+        }
+
+        void Refresh()
+        {
+            Ui.Click(form, "itemReflash");
+            Ui.WaitFor(() => tree.Nodes[0].Nodes.Count == 0 ? tree : null);
+            Loaded();
+        }
+
+        [Fact]
+        public void Open_ShowsDepartmentsAndStaffListInBothViews()
+        {
+            Assert.Equal("总部", Node("总部").Text);
+            Assert.Same(Node("总部"), Node("财务部").Parent);
+            ucStaffList staff = Ui.Field<ucStaffList>(form, "ucStaffList1");
+            TreeView list = Ui.Field<TreeView>(staff, "tvUserList");
+            CheckBox box = Ui.Field<CheckBox>(staff, "cbUseDeptModel");
+            Assert.Equal(new[] { "L", "W", "Z" }, Ui.Run(() => list.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
+            Assert.Equal("按拼音分组显示", Ui.Run(() => box.Text));
+
+            Ui.Run(() => box.Checked = true);
+            Assert.Equal("按部门结构显示", Ui.Run(() => box.Text));
+            Assert.Equal("总部", Ui.Run(() => list.Nodes[0].Nodes[0].Text));
+            Assert.Equal("财务部", Ui.Run(() => list.Nodes[0].Nodes[0].Nodes[0].Text));
+            Assert.Same(Ui.Field<ImageList>(staff, "imageList2"), Ui.Run(() => list.ImageList));
+        }
+
+        [Fact]
+        public void AddChildAndSibling_SavesAndShows_RefusesDuplicateCodeAndEmptyName()
+        {
+            Select("总部");
+            AddDept("itemAddNextLevel", "人事部", "HR");
+            Assert.Same(Node("总部"), Ui.WaitFor(() => Node("人事部")).Parent);
+            Assert.Equal("人事部", Db.Scalar("select d.Dept_NAME from SYS_DEPTDEF d join SYS_UserDept u on u.NodeId=d.DeptID and u.isUser=0 where u.PNodeId=1 and d.Dept_Code='HR'"));
+
+            Select("人事部");
+            AddDept("itemAddSameLevel", "销售部", "SALE");
+            Assert.Same(Node("总部"), Ui.WaitFor(() => Node("销售部")).Parent);
+
+            AddDept("itemAddSameLevel", "重复部", "HR");
+            Assert.Equal("部门编号已经存在！", Ui.Answer());
+            Assert.Equal(1L, Db.Scalar("select count(*) from SYS_DEPTDEF where Dept_Code='HR'"));
+
+            AddDept("itemAddSameLevel", "", "X");
+            Assert.Equal("请输入部门名称！", Ui.Answer());
+            Ui.Run(() => Ui.Dialog<frmDeptDef>().Close());
+        }
+
+        [Fact]
+        public void Edit_RenamesAndSaves_RejectedEditLeavesCache()
+        {
+            Select("财务部");
+            Ui.Click(form, "itemModifyNode");
+            frmDeptDef dlg = Ui.Dialog<frmDeptDef>();
+            Ui.Run(() => { Ui.Field<TextBox>(dlg, "txtDeptCode").Text = "HQ"; Ui.Field<Button>(dlg, "btnOK").PerformClick(); });
+            Assert.Equal("部门编号已经存在！", Ui.Answer());
+
+            Ui.Click(form, "itemModifyNode");
+            dlg = Ui.Dialog<frmDeptDef>();
+            Assert.Equal("FIN", Ui.Run(() => Ui.Field<TextBox>(dlg, "txtDeptCode").Text));
+            Ui.Run(() => { Ui.Field<TextBox>(dlg, "txtNodeName").Text = "会计部"; Ui.Field<Button>(dlg, "btnOK").PerformClick(); });
+            Assert.Equal("修改成功！", Ui.Answer());
+            Assert.NotNull(Node("会计部"));
+            Assert.Equal("会计部", Db.Scalar("select Dept_NAME from SYS_DEPTDEF where Dept_Code='FIN'"));
+        }
+
+        [Fact]
+        public void Delete_RemovesSubtreeAfterQuestion()
+        {
+            Select("总部");
+            Ui.Click(form, "itemDeleteNode");
+            Assert.Equal("确定要删除吗？", Ui.Answer(DialogResult.Yes));
+            Assert.Equal("删除成功！", Ui.Answer());
+            Assert.Null(Node("财务部"));
+            Assert.Equal(0L, Db.Scalar("select count(*) from SYS_DEPTDEF") );
+            Assert.Equal(0L, Db.Scalar("select count(*) from SYS_UserDept"));
+        }
+
+        void DoubleClickStaff(string name)
+        {
+            ucStaffList staff = Ui.Field<ucStaffList>(form, "ucStaffList1");
+            TreeView list = Ui.Field<TreeView>(staff, "tvUserList");
+            TreeNode node = Ui.Run(() => All(list.Nodes).First(n => n.Text == name));
+            Ui.Post(() => Ui.Call(staff, "tvUserList_NodeMouseDoubleClick", list, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0)));
+        }
+
+        [Fact]
+        public void DoubleClickStaff_PlacesOnceAndSetsHomeDepartment()
+        {
+            Select("财务部");
+            DoubleClickStaff("张三");
+            Assert.Same(Node("财务部"), Ui.WaitFor(() => Node("张三")).Parent);
+            Assert.Equal(1L, Db.Scalar("select count(*) from SYS_UserDept where isUser=1 and NodeId=1 and PNodeId=2"));
+            Assert.Equal(1, Db.Scalar("select ST_DEPTID from SYS_STAFFDEF where ST_ID=1"));
+
+            DoubleClickStaff("张三");
+            Assert.Equal("张三 已经存在！", Ui.Answer());
+            Refresh();
+            Assert.Same(Node("财务部"), Node("张三").Parent);
+        }
+
+        [Fact]
+        public void Drag_MovesDepartmentAndSaves()
+        {
+            Select("总部");
+            AddDept("itemAddNextLevel", "人事部", "HR");
+            TreeNode target = Ui.WaitFor(() => Node("人事部"));
+            TreeNode moved = Node("财务部");
+            Ui.Post(() =>
+            {
+                Point p = tree.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+                DataObject data = new DataObject(moved);
+                Ui.Call(form, "tvUserNode_DragDrop", tree, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
+            });
+            Assert.Equal("确定要移动吗？", Ui.Answer(DialogResult.Yes));
+            Ui.WaitFor(() => moved.Parent == target ? moved : null);
+            Refresh();
+            Assert.Equal("人事部", Node("财务部").Parent.Text);
+        }
+
+        [Fact]
+        public void FindExpandCollapse()
+        {
+            Ui.Click(form, "itemSelectNode");
+            frmSelecTreeNode dlg = Ui.Dialog<frmSelecTreeNode>();
+            Ui.Run(() => { Ui.Field<TextBox>(dlg, "txtNodeText").Text = "部"; Ui.Field<Button>(dlg, "btnOK").PerformClick(); });
+            Ui.WaitFor(() => tree.SelectedNode == Node("财务部") ? tree : null);
+            Assert.Equal(Color.Blue, Ui.Run(() => Node("总部").ForeColor));
+
+            Ui.Click(form, "itemSelectNode");
+            dlg = Ui.Dialog<frmSelecTreeNode>();
+            Ui.Run(() => { Ui.Field<TextBox>(dlg, "txtNodeText").Text = "无此"; Ui.Field<Button>(dlg, "btnOK").PerformClick(); });
+            Assert.Equal("没有您所要查找的节点！", Ui.Answer());
+
+            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemCloseNode").PerformClick());
+            Assert.False(Ui.Run(() => Node("总部").IsExpanded));
+            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemExpendAll").PerformClick());
+            Assert.True(Ui.Run(() => Node("总部").IsExpanded));
+        }
+
+        [Fact]
+        public void MoveUpDown_ByOnePlace_SavedOrderSurvivesRefresh()
+        {
+            Select("总部");
+            AddDept("itemAddNextLevel", "人事部", "HR");
+            Ui.WaitFor(() => Node("人事部"));
+            Select("总部");
+            AddDept("itemAddNextLevel", "销售部", "SALE");
+            Ui.WaitFor(() => Node("销售部"));
+            Refresh();
+            System.Func<string[]> order = () => Ui.Run(() => Node("总部").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            Assert.Equal(new[] { "财务部", "人事部", "销售部" }, order());
+
+            Select("销售部");
+            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemMovePer").PerformClick());
+            Assert.Equal(new[] { "财务部", "销售部", "人事部" }, order());
+            Select("财务部");
+            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemMoveNext").PerformClick());
+            Assert.Equal(new[] { "销售部", "财务部", "人事部" }, order());
+
+            Ui.Click(form, "itemSaveSort");
+            Assert.Equal("排序保存成功！", Ui.Answer());
+            Refresh();
+            Assert.Equal(new[] { "销售部", "财务部", "人事部" }, order());
+        }
+
+        [Fact]
+        public void Refresh_ReloadsWhatWasSaved()
+        {
+            Db.Execute("insert into SYS_DEPTDEF (Dept_NAME, Dept_Code) values ('外部加入', 'EXT'); insert into SYS_UserDept (NodeId, isUser, PNodeId) values (3, 0, 0)");
+            Assert.Null(Node("外部加入"));
+            Refresh();
+            Assert.Null(Node("外部加入").Parent.Parent);
+        }
+    }
+}
