@@ -77,12 +77,15 @@ namespace Tests
         public static string Answer(DialogResult button = DialogResult.OK)
         {
             Form box = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"));
-            return Run(() =>
+            string text = Run(() =>
             {
-                string text = (string)Field(box, "msgbox_text");
                 ((Button[])Field(box, "buttons")).First(b => b != null && b.Text == button.ToString()).PerformClick();
-                return text;
+                return (string)Field(box, "msgbox_text");
             });
+            // Once the box is gone, the next call runs after the code that showed it goes on.
+            WaitFor(() => Application.OpenForms.Cast<Form>().Contains(box) ? null : box);
+            Run(() => { });
+            return text;
         }
 
         public static object Field(object o, string name)

@@ -105,5 +105,109 @@ namespace AlvaVia.Framework
                 return ds;
             }
         }
+
+        /// <summary>
+        /// The special days of one calendar (userId -1 = the shared one): type 0 working or
+        /// overtime days, type 1 rest or leave days.
+        /// </summary>
+        public static DataSet GetSpecialWorkingDay(int userId, int type, ref string errInfo)
+        {
+            return Query("SYS_WORKINGDAY", "select WD_ID, WD_YEAR, WD_MONTH, WD_DATE, WD_WEEKDATE, WD_DESC, ST_ID, WD_TYPE from SYS_WORKINGDAY where ST_ID=@user and WD_TYPE=@type",
+                ref errInfo, new NpgsqlParameter("user", userId), new NpgsqlParameter("type", type));
+        }
+
+        /// <summary>Deletes the days with the comma-separated WD_IDs; -1 and an empty list delete nothing.</summary>
+        public static bool DeleteAllWorkDate(string ids, ref string errInfo)
+        {
+            int[] list = ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => Convert.ToInt32(id)).Where(id => id != -1).ToArray();
+            return Run("delete from SYS_WORKINGDAY where WD_ID = any(@ids)", ref errInfo, new NpgsqlParameter("ids", list));
+        }
+
+        /// <summary>
+        /// Inserts the rows of ds.Tables[0] as days of calendar userId; year and month come from
+        /// WD_DATE where a row lacks them.
+        /// </summary>
+        public static bool IntiWorkingDay(int userId, DataSet ds, ref string errInfo)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = Db.Open())
+                using (NpgsqlTransaction tx = conn.BeginTransaction())
+                {
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                    {
+                        DateTime date = Convert.ToDateTime(row["WD_DATE"]);
+                        Db.Execute(conn, tx, "insert into SYS_WORKINGDAY (WD_YEAR, WD_MONTH, WD_DATE, WD_WEEKDATE, WD_DESC, ST_ID, WD_TYPE) values (@year, @month, @date, @week, @desc, @user, @type)",
+                            new NpgsqlParameter("year", row["WD_YEAR"] == DBNull.Value ? date.Year : row["WD_YEAR"]),
+                            new NpgsqlParameter("month", row["WD_MONTH"] == DBNull.Value ? date.Month : row["WD_MONTH"]),
+                            new NpgsqlParameter("date", NpgsqlTypes.NpgsqlDbType.Date) { Value = date.Date },
+                            new NpgsqlParameter("week", NpgsqlTypes.NpgsqlDbType.Varchar) { Value = row["WD_WEEKDATE"] },
+                            new NpgsqlParameter("desc", NpgsqlTypes.NpgsqlDbType.Varchar) { Value = row["WD_DESC"] },
+                            new NpgsqlParameter("user", row["ST_ID"] == DBNull.Value ? userId : row["ST_ID"]),
+                            new NpgsqlParameter("type", row["WD_TYPE"] == DBNull.Value ? 0 : row["WD_TYPE"]));
+                    }
+                    tx.Commit();
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                errInfo = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>The rest weekdays of the shared calendar, WD_Day 1 = Monday ... 7 = Sunday.</summary>
+        public static DataSet GetSysWeekDay(ref string errInfo)
+        {
+            return Query("SYS_WEEKDAY", "select WD_Day from SYS_WEEKDAY", ref errInfo);
+        }
+
+        public static bool AddSysWeekDay(int day, ref string errInfo)
+        {
+            return Run("insert into SYS_WEEKDAY (WD_Day) values (@day) on conflict do nothing", ref errInfo, new NpgsqlParameter("day", day));
+        }
+
+        public static bool DeleteSysWeekDay(int day, ref string errInfo)
+        {
+            return Run("delete from SYS_WEEKDAY where WD_Day=@day", ref errInfo, new NpgsqlParameter("day", day));
+        }
+
+        /// <summary>One query as a data set with one table; null and errInfo on failure.</summary>
+        private static DataSet Query(string tableName, string sql, ref string errInfo, params NpgsqlParameter[] args)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = Db.Open())
+                {
+                    DataSet ds = new DataSet();
+                    Db.Fill(conn, ds, tableName, sql, args);
+                    return ds;
+                }
+            }
+            catch (Exception ex)
+            {
+                errInfo = ex.Message;
+                return null;
+            }
+        }
+
+        /// <summary>One statement; false and errInfo on failure.</summary>
+        private static bool Run(string sql, ref string errInfo, params NpgsqlParameter[] args)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = Db.Open())
+                {
+                    Db.Execute(conn, null, sql, args);
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                errInfo = ex.Message;
+                return false;
+            }
+        }
     }
 }

@@ -11,7 +11,7 @@ using AlvaVia.Framework;
 using DevExpress.XtraGrid.Columns;
 namespace AlvaVia.Windows.WorkingDayLib
 {
-    public class MainForm : MelroLix
+    public class MainForm : RenteviaForm
     {
         #region Params
         /// <summary>
@@ -858,7 +858,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 LoadWorksDate(Convert.ToInt32(objUserInfo.ST_ID));
                 LoadUnWorksDate(Convert.ToInt32(objUserInfo.ST_ID));
             }
-            else if (objTreeNode.Index == 0)
+            else if (objTreeNode.Name == "公共日期")
             {
                 this._CurrUserID = -1;
                 this._CurrUserName = objTreeNode.Text;

@@ -109,7 +109,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             TreeNode objTreeNode = null;
             List<string> objPinyinHeader = new List<string>();
             DataSet objUserData = AlvaVia.Framework.ModelBuilder.GetStaffsData();
-            DataView objDataView = objUserData.Tables[0].DefaultView;
+            System.Data.DataView objDataView = objUserData.Tables[0].DefaultView;
             // The initial headers are added in this sorted order, so the tree shows the initial
             // groups alphabetically.
             objDataView.Sort = "ST_Initial ASC";
