@@ -61,3 +61,81 @@ insert into SYS_WEEKDAY values (6), (7);
 insert into SYS_WORKINGDAY (WD_YEAR, WD_MONTH, WD_DATE, WD_DESC, ST_ID, WD_TYPE) values
   (2026, 12, '2026-12-28', '', -1, 0), (2026, 12, '2026-12-29', '', -1, 0), (2026, 12, '2026-12-30', '', -1, 0),
   (2027, 1, '2027-01-01', '元旦', -1, 1);
+
+-- Platform metadata: stored model documents, data views with their fields, per-user settings.
+drop table if exists SYS_MODEL, SYS_DATAVIEW, SYS_DATAVIEWFIELD, SYS_USERCONFIG;
+create table SYS_MODEL (Name varchar(100) primary key, Content text not null);
+create table SYS_DATAVIEW (GUID varchar(40) primary key, Caption varchar(100), TableName varchar(60) not null, KeyField varchar(60));
+-- FieldName is the Table.Field that the alias maps to.
+create table SYS_DATAVIEWFIELD (
+  DataGuid varchar(40) not null,
+  Alias_Name varchar(60) not null,
+  FieldName varchar(120) not null,
+  Caption varchar(100),
+  DisplayFormat varchar(40),
+  SortNum int
+);
+create table SYS_USERCONFIG (UserID int not null, ConfigKey varchar(60) not null, ConfigValue varchar(500), primary key (UserID, ConfigKey));
+
+-- Data exchange (Ufida): sales orders with their lines, the upload log and its procedures.
+drop table if exists UF_SO, UF_SOITEM, UF_LOG;
+create table UF_SO (
+  SO_ID serial primary key,
+  SO_CODE varchar(30),
+  SO_DATE date,
+  CUSTOMER varchar(100),
+  AMOUNT numeric(12, 2),
+  Status int not null default 0,
+  Checked int not null default 0
+);
+create table UF_SOITEM (ITEM_ID serial primary key, SO_ID int not null, PRODUCT varchar(100), QTY int);
+create table UF_LOG (
+  LOG_ID serial primary key,
+  billpk varchar(200), bdocid varchar(100), filename varchar(200),
+  resultcode varchar(10), resultdescription varchar(500), content text
+);
+create or replace procedure uf_gen_so() language sql as $$
+  insert into UF_SO (SO_CODE, SO_DATE, CUSTOMER, AMOUNT) select 'SO' || lpad((count(*) + 1)::text, 4, '0'), current_date, '新客户', 0 from UF_SO
+$$;
+create or replace procedure uf_mark_checked(userid int, keys varchar) language sql as $$
+  update UF_SO set Status = 1 where SO_ID::text = any(string_to_array(replace(trim(both '|' from keys), '|', ','), ','))
+$$;
+create or replace procedure uf_set_reported(ids varchar) language sql as $$
+  update UF_SO set Status = 2 where SO_ID::text = any(string_to_array(ids, ','))
+$$;
+
+insert into UF_SO (SO_CODE, SO_DATE, CUSTOMER, AMOUNT) values
+  ('SO0001', '2026-12-01', '东方公司', 1200.50), ('SO0002', '2026-12-05', '西岭公司', 800);
+insert into UF_SOITEM (SO_ID, PRODUCT, QTY) values (1, '螺栓', 100), (1, '螺母', 200), (2, '垫圈', 50);
+
+insert into SYS_DATAVIEW values
+  ('UF-SO', '销售订单', 'UF_SO', 'SO_ID'), ('UF-SOITEM', '订单明细', 'UF_SOITEM', 'ITEM_ID'), ('UF-LOG', '上报日志', 'UF_LOG', 'LOG_ID');
+insert into SYS_DATAVIEWFIELD values
+  ('UF-SO', 'SO_ID', 'UF_SO.SO_ID', '编号', null, 1), ('UF-SO', 'SO_CODE', 'UF_SO.SO_CODE', '订单号', null, 2),
+  ('UF-SO', 'SO_DATE', 'UF_SO.SO_DATE', '日期', 'yyyy/MM/dd', 3), ('UF-SO', 'CUSTOMER', 'UF_SO.CUSTOMER', '客户', null, 4),
+  ('UF-SO', 'AMOUNT', 'UF_SO.AMOUNT', '金额', null, 5), ('UF-SO', 'Status', 'UF_SO.Status', '状态', null, 6),
+  ('UF-SO', 'Checked', 'UF_SO.Checked', '勾选', null, 7),
+  ('UF-SOITEM', 'ITEM_ID', 'UF_SOITEM.ITEM_ID', '编号', null, 1), ('UF-SOITEM', 'SO_ID', 'UF_SOITEM.SO_ID', '订单', null, 2),
+  ('UF-SOITEM', 'PRODUCT', 'UF_SOITEM.PRODUCT', '产品', null, 3), ('UF-SOITEM', 'QTY', 'UF_SOITEM.QTY', '数量', null, 4),
+  ('UF-LOG', 'LOG_ID', 'UF_LOG.LOG_ID', '编号', null, 1), ('UF-LOG', 'billpk', 'UF_LOG.billpk', '单据', null, 2),
+  ('UF-LOG', 'bdocid', 'UF_LOG.bdocid', '文档', null, 3), ('UF-LOG', 'filename', 'UF_LOG.filename', '文件', null, 4),
+  ('UF-LOG', 'resultcode', 'UF_LOG.resultcode', '结果', null, 5), ('UF-LOG', 'resultdescription', 'UF_LOG.resultdescription', '说明', null, 6),
+  ('UF-LOG', 'content', 'UF_LOG.content', '内容', null, 7);
+
+insert into SYS_MODEL values ('UfidaConfig', '<UfidaConfig Url="http://127.0.0.1:8089/ufida/" Account="001" Receiver="erp" Sender="eca" LogDataGuid="UF-LOG">
+  <Menu Name="数据交换">
+    <Menu Name="销售订单" Form="viewgrid" DataGuid="UF-SO" BodyDataGuid="UF-SOITEM" BodyRelation="SO_ID=SO_ID" DefaultOpen="1" />
+    <Menu Name="订单上报" Form="datasynchro" ProcCmd="uf_gen_so" ProcBtn="生成订单" UpdateProc="uf_set_reported" />
+  </Menu>
+  <Menu Name="系统">
+    <Menu Name="上报日志" Form="viewgrid" DataGuid="UF-LOG" />
+    <Menu Name="设置" Form="config" />
+  </Menu>
+  <UCDataSynchro Name="订单上报">
+    <Data DataGuid="UF-SO" Text="销售订单" BodyDataGuid="UF-SOITEM" BodyRelation="SO_ID=SO_ID" BillType="SO" IDField="SO_ID"
+          IgnoreFields="checked,status" BodyIgnoreFields="so_id" RootTag="salesorder" />
+  </UCDataSynchro>
+  <CustomToolBar MenuName="订单上报">
+    <Item Text="标记审核" QuestionMsg="确定标记勾选的订单吗？" ProcCmd="uf_mark_checked" GetCheckedValue="1" />
+  </CustomToolBar>
+</UfidaConfig>');

@@ -10,10 +10,8 @@ using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraTab;
 using AlvaVia.ClientModel;
-using AlvaVia.Common;
 using AlvaVia.DataView;
 using AlvaVia.Windows.CoreRuntime;
-using AlvaVia.Windows.Res;
 using AlvaVia.Windows.SkinsLib;
 using AlvaVia.Windows.WinControl;
 

@@ -73,9 +73,8 @@ namespace Ufida
             // Each recursion adds one Menu level, e.g. /UfidaConfig/Menu then
             // /UfidaConfig/Menu/Menu.
             string cmenuXPath = menuXPath + "/Menu";
-            // The path is absolute, so every element at this depth is added under the same parent
-            // node, not only the children of the element that produced pnode.
-            XmlNodeList xMenus = s_UfidaConfigDoc.SelectNodes(menuXPath);
+            // Below the top level only the element's own Menu children are taken.
+            XmlNodeList xMenus = pnode == null ? s_UfidaConfigDoc.SelectNodes(menuXPath) : ((XmlElement)pnode.Tag).SelectNodes("Menu");
             string mname = null;
             string mico = null;
             string defaultOpen = null;

@@ -368,9 +368,9 @@ namespace Ufida
 
         private void itemUserSynchro_Click(object sender, EventArgs e)
         {
-            SystemConfigInfo.GetUserConfig("Ufida_Location");
             using (OpenFileDialog openFd = new OpenFileDialog())
             {
+                openFd.InitialDirectory = SystemConfigInfo.GetUserConfig("Ufida_Location");
                 openFd.Title = "手动上报";
                 openFd.Multiselect = true;
                 openFd.Filter = "*.xml|*.xml";

@@ -82,6 +82,19 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Views.Base
 {
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+
+    public class FocusedRowChangedEventArgs : EventArgs
+    {
+        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
+        {
+            PrevFocusedRowHandle = prevFocusedRowHandle;
+            FocusedRowHandle = focusedRowHandle;
+        }
+        public int PrevFocusedRowHandle { get; private set; }
+        public int FocusedRowHandle { get; private set; }
+    }
+
     public abstract class BaseView : Component, ISupportInitialize
     {
         public GridControl GridControl { get; set; }
@@ -145,6 +158,13 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridView : BaseView
     {
         private readonly List<DataRow> _Rows = new List<DataRow>();
+        private readonly Dictionary<DataRow, DataGridViewRow> _GridRows = new Dictionary<DataRow, DataGridViewRow>();
+        private DataTable _Table;
+        private int _FocusedRowHandle = int.MinValue;
+        private bool _Populating;
+
+        /// <summary>Raised when another row gets the focus, and for the first row after a load.</summary>
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
 
         public GridView()
         {
@@ -180,6 +200,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             DataGridView grid = GridControl.Grid;
             DataTable table = GridControl.DataSource as DataTable;
+            _Populating = true;
+            grid.CurrentCellChanged -= CurrentCellChanged;
+            grid.CurrentCellChanged += CurrentCellChanged;
+            if (_Table != null) _Table.ColumnChanged -= ColumnChanged;
+            _Table = table;
+            _GridRows.Clear();
             List<GridColumn> visible = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
             grid.CellValueChanged -= CellValueChanged;
             grid.Rows.Clear();
@@ -192,7 +218,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.Columns[i].ReadOnly = !col.OptionsColumn.AllowEdit;
             }
             _Rows.Clear();
-            if (table == null) return;
+            if (table == null) { _Populating = false; return; }
+            table.ColumnChanged += ColumnChanged;
             DataView view = new DataView(table);
             view.Sort = string.Join(",", SortInfo.Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
             _Rows.AddRange(view.Cast<DataRowView>().Select(r => r.Row));
@@ -217,9 +244,34 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
                 int i = grid.Rows.Add(visible.Select(c => row[c.FieldName]).ToArray());
                 grid.Rows[i].Tag = handle;
+                _GridRows[row] = grid.Rows[i];
             }
             grid.ClearSelection();
+            _Populating = false;
             grid.CellValueChanged += CellValueChanged;
+            _FocusedRowHandle = int.MinValue;
+            Focus(_Rows.Count > 0 ? 0 : int.MinValue);
+        }
+
+        private void Focus(int handle)
+        {
+            int prev = _FocusedRowHandle;
+            _FocusedRowHandle = handle;
+            if (prev != handle && FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, handle));
+        }
+
+        private void CurrentCellChanged(object sender, EventArgs e)
+        {
+            DataGridViewRow row = GridControl.Grid.CurrentRow;
+            if (!_Populating && row != null && row.Tag is int) Focus((int)row.Tag);
+        }
+
+        /// <summary>A value the code writes into a bound row shows at once.</summary>
+        private void ColumnChanged(object sender, DataColumnChangeEventArgs e)
+        {
+            DataGridViewRow gridRow;
+            if (_GridRows.TryGetValue(e.Row, out gridRow) && GridControl.Grid.Columns.Contains(e.Column.ColumnName))
+                gridRow.Cells[e.Column.ColumnName].Value = e.ProposedValue;
         }
 
         private void CellValueChanged(object sender, DataGridViewCellEventArgs e)

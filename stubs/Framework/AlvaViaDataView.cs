@@ -1,6 +1,9 @@
 // Stand-in for the framework's data view (AlvaVia.DataView.AlvaViaDataView), on PostgreSQL.
 using System;
 using System.Data;
+using System.Linq;
+using System.Text.RegularExpressions;
+using AlvaVia.ClientModel;
 using AlvaVia.Framework;
 using Npgsql;
 
@@ -8,6 +11,64 @@ namespace AlvaVia.DataView
 {
     public class AlvaViaDataView : DataSet
     {
+        private readonly string _Guid;
+
+        public AlvaViaDataView(string dataViewGuid)
+        {
+            _Guid = dataViewGuid;
+        }
+
+        /// <summary>SQL conditions on the view's Table.Field names; both apply when set.</summary>
+        public string FKFilter { get; set; }
+        public string Filter { get; set; }
+
+        /// <summary>Loads the view's rows that meet FKFilter and Filter into Tables[0].</summary>
+        public void OpenDataView()
+        {
+            Tables.Clear();
+            using (EcaDataViewModel model = new EcaDataViewModel(_Guid))
+            {
+                Tables.Add(model.Select(string.Join(" and ", new[] { FKFilter, Filter }.Where(f => !string.IsNullOrEmpty(f)))));
+            }
+        }
+
+        public DataRow NewDataViewRow()
+        {
+            if (Tables.Count == 0)
+            {
+                Filter = "0=1";
+                OpenDataView();
+            }
+            return Tables[0].NewRow();
+        }
+
+        /// <summary>Inserts the row into the view's table at once.</summary>
+        public void InsertViewDataRow(DataRow row)
+        {
+            using (EcaDataViewModel model = new EcaDataViewModel(_Guid))
+            {
+                model.Insert(row);
+            }
+        }
+
+        /// <summary>Runs one statement; a stored-procedure call "exec name args" runs as CALL name(args).</summary>
+        public static bool ExecuteNonQuery(string sql, object parameters, ref string err)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = Db.Open())
+                {
+                    Db.Execute(conn, null, Regex.Replace(sql, @"^\s*exec\s+([\w.]+)\s*(.*)$", "CALL $1($2)", RegexOptions.Singleline | RegexOptions.IgnoreCase));
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                err = ex.Message;
+                return false;
+            }
+        }
+
         /// <summary>
         /// Writes the changed rows of table back to the table that sql selects from, with the
         /// statements a command builder derives from that select (its key from the database).

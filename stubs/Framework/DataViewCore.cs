@@ -1,0 +1,190 @@
+// Stand-in for the framework's data-view core: model documents (AlvaVia.ClientModel.ModelUtil),
+// data-view metadata (EcaDataViewModel) and the data-view grid (AlvaVia.Windows.WinControl.ucECAViewGrid).
+// A data view is a row of SYS_DATAVIEW (caption, table, key field) with its fields in
+// SYS_DATAVIEWFIELD (Alias_Name, the Table.Field it maps to, caption, DisplayFormat).
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AlvaVia.Framework;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using Npgsql;
+
+namespace AlvaVia.ClientModel
+{
+    public static class ModelUtil
+    {
+        /// <summary>Writes the stored model document name to Config\model\name.xml beside the program.</summary>
+        public static bool InitialModel(string modelName, ref string errorInfo)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = Db.Open())
+                {
+                    string content = Db.Execute(conn, null, "select Content from SYS_MODEL where Name=@name", new NpgsqlParameter("name", modelName)) as string;
+                    if (content == null)
+                    {
+                        errorInfo = modelName + " not found";
+                        return false;
+                    }
+                    string dir = Path.Combine(Application.StartupPath, "Config", "model");
+                    Directory.CreateDirectory(dir);
+                    File.WriteAllText(Path.Combine(dir, modelName + ".xml"), content);
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                errorInfo = ex.Message;
+                return false;
+            }
+        }
+    }
+
+    public class EcaDataViewModel : IDisposable
+    {
+        private readonly DataRow _View;
+        private readonly DataTable _Fields;
+
+        public EcaDataViewModel(string dataViewGuid)
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                _View = Db.Fill(conn, null, "SYS_DATAVIEW", "select * from SYS_DATAVIEW where GUID=@guid", new NpgsqlParameter("guid", dataViewGuid)).Rows[0];
+                _Fields = Db.Fill(conn, null, "SYS_DATAVIEWFIELD", "select Alias_Name, FieldName, Caption, DisplayFormat from SYS_DATAVIEWFIELD where DataGuid=@guid order by SortNum",
+                    new NpgsqlParameter("guid", dataViewGuid));
+            }
+        }
+
+        internal string Caption { get { return Convert.ToString(_View["Caption"]); } }
+        internal string KeyField { get { return Convert.ToString(_View["KeyField"]); } }
+
+        /// <summary>The Table.Field that the view's field alias maps to.</summary>
+        public string getFieldNameWithTableName(string field)
+        {
+            return _Fields.Rows.Cast<DataRow>().Where(r => string.Equals((string)r["Alias_Name"], field, StringComparison.OrdinalIgnoreCase))
+                .Select(r => (string)r["FieldName"]).FirstOrDefault();
+        }
+
+        public DataTable GetDataViewFieds()
+        {
+            return _Fields.Copy();
+        }
+
+        /// <summary>The view's rows (columns named by alias) that meet the given SQL condition.</summary>
+        internal DataTable Select(string where)
+        {
+            string sql = "select " + string.Join(", ", _Fields.Rows.Cast<DataRow>().Select(r => r["FieldName"] + " as \"" + r["Alias_Name"] + "\"")) +
+                " from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where);
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                return Db.Fill(conn, null, Convert.ToString(_View["TableName"]), sql);
+            }
+        }
+
+        /// <summary>Inserts the row's non-null fields into the view's table.</summary>
+        internal void Insert(DataRow row)
+        {
+            var values = _Fields.Rows.Cast<DataRow>().Where(f => row.Table.Columns.Contains((string)f["Alias_Name"]) && row[(string)f["Alias_Name"]] != DBNull.Value)
+                .Select((f, i) => new { Column = ((string)f["FieldName"]).Split('.').Last(), Parameter = new NpgsqlParameter("p" + i, row[(string)f["Alias_Name"]]) }).ToList();
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                Db.Execute(conn, null, string.Format("insert into {0} ({1}) values ({2})", _View["TableName"], string.Join(",", values.Select(v => v.Column)),
+                    string.Join(",", values.Select(v => "@" + v.Parameter.ParameterName))), values.Select(v => v.Parameter).ToArray());
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
+
+namespace AlvaVia.Windows.WinControl
+{
+    using AlvaVia.ClientModel;
+
+    /// <summary>A grid over one data view: its columns and caption from the metadata, its rows on demand.</summary>
+    public class ucECAViewGrid : UserControl
+    {
+        private readonly GridControl _Grid = new GridControl { Dock = DockStyle.Fill };
+        public Panel ucEcaFilter1 = new Panel { Dock = DockStyle.Top, Height = 0 };
+        public GridView DevGridView = new GridView();
+
+        public ucECAViewGrid()
+        {
+            _Grid.MainView = DevGridView;
+            Controls.Add(_Grid);
+            Controls.Add(ucEcaFilter1);
+            StaticFilterString = "";
+        }
+
+        public string ViewDataGuid { get; private set; }
+        public string ViewCaption { get; private set; }
+        public string KeyFieldName { get; private set; }
+        public DataTable GridViewDataTable { get; private set; }
+        /// <summary>A SQL condition on the view's Table.Field names that every load applies.</summary>
+        public string StaticFilterString { get; set; }
+
+        // Settings the designers write; the stand-in keeps them.
+        public object BizModel { get; set; }
+        public bool BizUsePaging { get; set; }
+        public string CustomerFilterString { get; set; }
+        public bool ExternalDataSource { get; set; }
+        public object FilterParameters { get; set; }
+        public int FirstLoadDefaultRecordCount { get; set; }
+        public string FirstLoadDefaultSqlWhere { get; set; }
+        public object FunctionParam { get; set; }
+        public string GridFormVisible { get; set; }
+        public bool IsSelectDataDialog { get; set; }
+        public string MainRecordName { get; set; }
+        public bool NeedGroup { get; set; }
+        public bool ReflashDataAsync { get; set; }
+        public int TotalRecordCount { get; set; }
+        public bool UseToSetViewFields { get; set; }
+        public string ViewGuid { get; set; }
+
+        public void InitECAViewGridControl(string dataViewGuid)
+        {
+            ViewDataGuid = dataViewGuid;
+            using (EcaDataViewModel model = new EcaDataViewModel(dataViewGuid))
+            {
+                ViewCaption = model.Caption;
+                KeyFieldName = model.KeyField;
+                DevGridView.Columns.Clear();
+                foreach (DataRow field in model.GetDataViewFieds().Rows)
+                {
+                    DevGridView.Columns.Add(new GridColumn { Caption = (string)field["Caption"], FieldName = (string)field["Alias_Name"],
+                        Visible = true, VisibleIndex = DevGridView.Columns.Count, Width = 100 });
+                }
+            }
+        }
+
+        public void ReflashData()
+        {
+            using (EcaDataViewModel model = new EcaDataViewModel(ViewDataGuid))
+            {
+                DoReflashGridViewData(model.Select(StaticFilterString), true);
+            }
+        }
+
+        public void DoReflashGridViewData(DataTable table, bool reflash)
+        {
+            GridViewDataTable = table;
+            _Grid.DataSource = table;
+        }
+
+        public DataRow GetDataRow(int rowHandle)
+        {
+            return DevGridView.GetDataRow(rowHandle);
+        }
+
+        public DataRow[] GetSelectedDataRow()
+        {
+            return DevGridView.GetSelectedRows().Where(h => h >= 0).Select(h => DevGridView.GetDataRow(h)).ToArray();
+        }
+    }
+}

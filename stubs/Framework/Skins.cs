@@ -1,0 +1,41 @@
+// Stand-in for the framework's skin engine (AlvaVia.Windows.SkinsLib.SkinsCore and the shared
+// icon store): one fixed look, nothing is re-skinned.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace AlvaVia.Windows.SkinsLib
+{
+    public class SkinColor { public Color Color { get; set; } }
+    public class SkinFont { public Font Font { get; set; } }
+
+    public class SkinFormStyle
+    {
+        public SkinColor NavigationTreeForeColor = new SkinColor { Color = SystemColors.WindowText };
+        public SkinFont NavigationTreeFont = new SkinFont { Font = SystemFonts.DefaultFont };
+    }
+
+    public class SkinInfo { public SkinFormStyle FormStyle = new SkinFormStyle(); }
+
+    public static class SkinsCore
+    {
+        public static readonly SkinInfo CurrentSkinInfo = new SkinInfo();
+
+        /// <summary>The shared icons, by key; the stand-in holds none.</summary>
+        public static readonly ImageList IcoImageList = new ImageList();
+
+        public static void ReflashSkins(Control.ControlCollection controls)
+        {
+        }
+    }
+}
+
+namespace AlvaVia.Windows.SkinsLib.ImageStoreUI
+{
+    public static class UIComPublicImage
+    {
+        public static void IocImageListSetting(TreeView tree)
+        {
+            tree.ImageList = SkinsCore.IcoImageList;
+        }
+    }
+}
