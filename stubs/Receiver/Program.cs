@@ -17,8 +17,8 @@ namespace Receiver
         public static void Main(string[] args)
         {
             Start(args.Length > 0 ? args[0] : "http://127.0.0.1:8089/ufida/");
-            Console.WriteLine("Listening; press Enter to stop.");
-            Console.ReadLine();
+            Console.WriteLine("Listening; Ctrl+C stops.");
+            Thread.Sleep(Timeout.Infinite);
         }
 
         public static HttpListener Start(string prefix)
