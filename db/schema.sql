@@ -139,3 +139,31 @@ insert into SYS_MODEL values ('UfidaConfig', '<UfidaConfig Url="http://127.0.0.1
     <Item Text="标记审核" QuestionMsg="确定标记勾选的订单吗？" ProcCmd="uf_mark_checked" GetCheckedValue="1" />
   </CustomToolBar>
 </UfidaConfig>');
+
+-- Portal (PortalManageLib): widgets of a data source in their order, the users' saved widget
+-- state, roles with their hierarchy (pRelationid = the parent's relationid), grants, one
+-- template per role, and the requests to edit a template in the web portal.
+drop table if exists RP_WIDGET, RP_WIDGETINSTANCE, RP_ROLE, RP_WIDGETROLE, RP_ROLETEMPLATE, RP_REQUEST;
+create table RP_WIDGET (
+  ID serial primary key,
+  DataSourceGuid varchar(40) not null,
+  Name varchar(100) not null,
+  Url varchar(300),
+  Icon varchar(100),
+  DefaultState varchar(20),
+  OrderNo int not null default 0
+);
+create table RP_WIDGETINSTANCE (UserID int not null, WidgetID int not null, State varchar(20), primary key (UserID, WidgetID));
+create table RP_ROLE (RoleID int primary key, Role_Name varchar(100) not null, relationid int not null unique, pRelationid int);
+create table RP_WIDGETROLE (RoleID int not null, WidgetID int not null, primary key (RoleID, WidgetID));
+create table RP_ROLETEMPLATE (RoleID int primary key, TemplateName varchar(100) not null, Priority int not null default 0);
+create table RP_REQUEST (Flg varchar(40) primary key, UserID int, LoginName varchar(50), RoleID int, TemplateName varchar(100), CreateTime timestamp default now());
+
+insert into RP_WIDGET (DataSourceGuid, Name, Url, Icon, DefaultState, OrderNo) values
+  ('PORTAL-MAIN', '待办事项', 'todo.aspx', 'todo', 'open', 0),
+  ('PORTAL-MAIN', '公司新闻', 'news.aspx', 'news', 'open', 1),
+  ('PORTAL-MAIN', '天气', 'weather.aspx', 'weather', 'closed', 2);
+insert into RP_WIDGETINSTANCE values (1, 1, 'closed'), (2, 1, 'closed'), (1, 2, 'closed');
+insert into RP_ROLE values (1, '全体员工', 1, null), (2, '管理人员', 2, 1), (3, '财务人员', 3, 1);
+insert into RP_WIDGETROLE values (1, 1), (2, 2);
+insert into RP_ROLETEMPLATE values (2, '经理首页', 1);

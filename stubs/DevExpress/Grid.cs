@@ -165,6 +165,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         /// <summary>Raised when another row gets the focus, and for the first row after a load.</summary>
         public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event EventHandler DoubleClick;
+
+        /// <summary>The focused row's handle; negative when no data row has the focus.</summary>
+        public int FocusedRowHandle { get { return _FocusedRowHandle; } }
 
         public GridView()
         {
@@ -199,11 +203,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override void Populate()
         {
             DataGridView grid = GridControl.Grid;
-            DataTable table = GridControl.DataSource as DataTable;
+            DataTable table = GridControl.DataSource as DataTable ?? (GridControl.DataSource is DataView ? ((DataView)GridControl.DataSource).Table : null);
             _Populating = true;
             grid.CurrentCellChanged -= CurrentCellChanged;
             grid.CurrentCellChanged += CurrentCellChanged;
-            if (_Table != null) _Table.ColumnChanged -= ColumnChanged;
+            grid.CellDoubleClick -= CellDoubleClick;
+            grid.CellDoubleClick += CellDoubleClick;
+            if (_Table != null) { _Table.ColumnChanged -= ColumnChanged; _Table.RowDeleted -= RowDeleted; }
             _Table = table;
             _GridRows.Clear();
             List<GridColumn> visible = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
@@ -220,6 +226,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _Rows.Clear();
             if (table == null) { _Populating = false; return; }
             table.ColumnChanged += ColumnChanged;
+            table.RowDeleted += RowDeleted;
             DataView view = new DataView(table);
             view.Sort = string.Join(",", SortInfo.Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
             _Rows.AddRange(view.Cast<DataRowView>().Select(r => r.Row));
@@ -266,6 +273,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!_Populating && row != null && row.Tag is int) Focus((int)row.Tag);
         }
 
+        private void CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (DoubleClick != null && e.RowIndex >= 0) DoubleClick(this, EventArgs.Empty);
+        }
+
+        /// <summary>A row the code removes from the bound table leaves the view.</summary>
+        private void RowDeleted(object sender, DataRowChangeEventArgs e)
+        {
+            Populate();
+        }
+
         /// <summary>A value the code writes into a bound row shows at once.</summary>
         private void ColumnChanged(object sender, DataColumnChangeEventArgs e)
         {
@@ -285,7 +303,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class OptionsColumn { public OptionsColumn() { AllowEdit = true; } public bool AllowEdit { get; set; } }
+    public class OptionsColumn { public OptionsColumn() { AllowEdit = AllowFocus = true; } public bool AllowEdit { get; set; } public bool AllowFocus { get; set; } }
     public class GridSummaryItem { public GridSummaryItem() { DisplayFormat = "{0}"; SummaryType = SummaryItemType.None; } public string DisplayFormat { get; set; } public SummaryItemType SummaryType { get; set; } }
 
     public class GridColumn

@@ -112,7 +112,7 @@ namespace AlvaVia.Framework
         /// </summary>
         public static DataSet GetSpecialWorkingDay(int userId, int type, ref string errInfo)
         {
-            return Query("SYS_WORKINGDAY", "select WD_ID, WD_YEAR, WD_MONTH, WD_DATE, WD_WEEKDATE, WD_DESC, ST_ID, WD_TYPE from SYS_WORKINGDAY where ST_ID=@user and WD_TYPE=@type",
+            return Db.Query("SYS_WORKINGDAY", "select WD_ID, WD_YEAR, WD_MONTH, WD_DATE, WD_WEEKDATE, WD_DESC, ST_ID, WD_TYPE from SYS_WORKINGDAY where ST_ID=@user and WD_TYPE=@type",
                 ref errInfo, new NpgsqlParameter("user", userId), new NpgsqlParameter("type", type));
         }
 
@@ -120,7 +120,7 @@ namespace AlvaVia.Framework
         public static bool DeleteAllWorkDate(string ids, ref string errInfo)
         {
             int[] list = ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => Convert.ToInt32(id)).Where(id => id != -1).ToArray();
-            return Run("delete from SYS_WORKINGDAY where WD_ID = any(@ids)", ref errInfo, new NpgsqlParameter("ids", list));
+            return Db.Run("delete from SYS_WORKINGDAY where WD_ID = any(@ids)", ref errInfo, new NpgsqlParameter("ids", list));
         }
 
         /// <summary>
@@ -160,54 +160,17 @@ namespace AlvaVia.Framework
         /// <summary>The rest weekdays of the shared calendar, WD_Day 1 = Monday ... 7 = Sunday.</summary>
         public static DataSet GetSysWeekDay(ref string errInfo)
         {
-            return Query("SYS_WEEKDAY", "select WD_Day from SYS_WEEKDAY", ref errInfo);
+            return Db.Query("SYS_WEEKDAY", "select WD_Day from SYS_WEEKDAY", ref errInfo);
         }
 
         public static bool AddSysWeekDay(int day, ref string errInfo)
         {
-            return Run("insert into SYS_WEEKDAY (WD_Day) values (@day) on conflict do nothing", ref errInfo, new NpgsqlParameter("day", day));
+            return Db.Run("insert into SYS_WEEKDAY (WD_Day) values (@day) on conflict do nothing", ref errInfo, new NpgsqlParameter("day", day));
         }
 
         public static bool DeleteSysWeekDay(int day, ref string errInfo)
         {
-            return Run("delete from SYS_WEEKDAY where WD_Day=@day", ref errInfo, new NpgsqlParameter("day", day));
-        }
-
-        /// <summary>One query as a data set with one table; null and errInfo on failure.</summary>
-        private static DataSet Query(string tableName, string sql, ref string errInfo, params NpgsqlParameter[] args)
-        {
-            try
-            {
-                using (NpgsqlConnection conn = Db.Open())
-                {
-                    DataSet ds = new DataSet();
-                    Db.Fill(conn, ds, tableName, sql, args);
-                    return ds;
-                }
-            }
-            catch (Exception ex)
-            {
-                errInfo = ex.Message;
-                return null;
-            }
-        }
-
-        /// <summary>One statement; false and errInfo on failure.</summary>
-        private static bool Run(string sql, ref string errInfo, params NpgsqlParameter[] args)
-        {
-            try
-            {
-                using (NpgsqlConnection conn = Db.Open())
-                {
-                    Db.Execute(conn, null, sql, args);
-                    return true;
-                }
-            }
-            catch (Exception ex)
-            {
-                errInfo = ex.Message;
-                return false;
-            }
+            return Db.Run("delete from SYS_WEEKDAY where WD_Day=@day", ref errInfo, new NpgsqlParameter("day", day));
         }
     }
 }

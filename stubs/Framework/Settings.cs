@@ -1,5 +1,5 @@
 // Stand-in for the framework's signed-in user and per-user settings (AlvaVia.Windows.CoreRuntime).
-// The sign-in service is not rebuilt: the user comes from the host's .config (UserID).
+// The sign-in service is not rebuilt: the user comes from the host's .config (UserID, UserName, LoginName).
 using System;
 using System.Configuration;
 using AlvaVia.Framework;
@@ -12,6 +12,16 @@ namespace AlvaVia.Windows.CoreRuntime
         public static int UserID
         {
             get { return Convert.ToInt32(ConfigurationManager.AppSettings["UserID"]); }
+        }
+
+        public static string UserName
+        {
+            get { return ConfigurationManager.AppSettings["UserName"]; }
+        }
+
+        public static string LoginName
+        {
+            get { return ConfigurationManager.AppSettings["LoginName"]; }
         }
     }
 

@@ -20,6 +20,9 @@ namespace AlvaVia.Windows.SkinsLib
     {
         public static readonly SkinInfo CurrentSkinInfo = new SkinInfo();
 
+        /// <summary>True only inside a forms designer, never at run time.</summary>
+        public static bool IsDesignMode { get { return false; } }
+
         /// <summary>The shared icons, by key; the stand-in holds none.</summary>
         public static readonly ImageList IcoImageList = new ImageList();
 

@@ -2,6 +2,7 @@
 // registers it with MdiContainer, loads <Module>.dll from its own folder and calls its
 // LoadForm.Load with the biz type and parameter from the command line:
 //   Host.exe <Module> [bizType] [param]
+//   Host.exe --model <Module>      (the model runtime's entry, Load(ModelInfo))
 // The connection and the client settings come from Host.exe.config.
 using System;
 using System.IO;
@@ -27,7 +28,11 @@ namespace Host
             MdiContainer.MdiParent = main;
             main.Shown += delegate
             {
-                if (args.Length > 0)
+                if (args.Length > 1 && args[0] == "--model")
+                {
+                    LoadModel(args[1]);
+                }
+                else if (args.Length > 0)
                 {
                     LoadModule(args[0], args.Length > 1 ? args[1] : "", args.Length > 2 ? args[2] : "");
                 }
@@ -37,9 +42,19 @@ namespace Host
 
         public static void LoadModule(string module, string bizType, string param)
         {
+            ((ILoadForm)CreateLoadForm(module, typeof(ILoadForm))).Load(1, 0, 2, bizType, param);
+        }
+
+        public static void LoadModel(string module)
+        {
+            ((AlvaVia.Windows.Model.CoreRuntime.ILoadForm)CreateLoadForm(module, typeof(AlvaVia.Windows.Model.CoreRuntime.ILoadForm)))
+                .Load(new AlvaVia.Windows.Model.CoreRuntime.ModelInfo());
+        }
+
+        private static object CreateLoadForm(string module, Type entry)
+        {
             Assembly assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, module + ".dll"));
-            Type type = assembly.GetTypes().First(t => t.Name == "LoadForm" && typeof(ILoadForm).IsAssignableFrom(t));
-            ((ILoadForm)Activator.CreateInstance(type)).Load(1, 0, 2, bizType, param);
+            return Activator.CreateInstance(assembly.GetTypes().First(t => t.Name == "LoadForm" && entry.IsAssignableFrom(t)));
         }
     }
 }

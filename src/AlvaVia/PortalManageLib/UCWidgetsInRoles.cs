@@ -24,6 +24,8 @@ namespace AlvaVia.PortalManageLib
         public UCWidgetsInRoles()
         {
             InitializeComponent();
+            // A right-click selects the node under the mouse, so the context menu acts on it.
+            tvWidgetsInRenteviaRoles.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { if (e.Button == MouseButtons.Right) tvWidgetsInRenteviaRoles.SelectedNode = e.Node; };
         }
 
         /// <summary>
