@@ -73,7 +73,8 @@ create table SYS_DATAVIEWFIELD (
   FieldName varchar(120) not null,
   Caption varchar(100),
   DisplayFormat varchar(40),
-  SortNum int
+  SortNum int,
+  PivotArea varchar(10) -- row, column or data in a cross-tab
 );
 create table SYS_USERCONFIG (UserID int not null, ConfigKey varchar(60) not null, ConfigValue varchar(500), primary key (UserID, ConfigKey));
 
@@ -110,7 +111,7 @@ insert into UF_SOITEM (SO_ID, PRODUCT, QTY) values (1, '螺栓', 100), (1, '螺�
 
 insert into SYS_DATAVIEW values
   ('UF-SO', '销售订单', 'UF_SO', 'SO_ID'), ('UF-SOITEM', '订单明细', 'UF_SOITEM', 'ITEM_ID'), ('UF-LOG', '上报日志', 'UF_LOG', 'LOG_ID');
-insert into SYS_DATAVIEWFIELD values
+insert into SYS_DATAVIEWFIELD (DataGuid, Alias_Name, FieldName, Caption, DisplayFormat, SortNum) values
   ('UF-SO', 'SO_ID', 'UF_SO.SO_ID', '编号', null, 1), ('UF-SO', 'SO_CODE', 'UF_SO.SO_CODE', '订单号', null, 2),
   ('UF-SO', 'SO_DATE', 'UF_SO.SO_DATE', '日期', 'yyyy/MM/dd', 3), ('UF-SO', 'CUSTOMER', 'UF_SO.CUSTOMER', '客户', null, 4),
   ('UF-SO', 'AMOUNT', 'UF_SO.AMOUNT', '金额', null, 5), ('UF-SO', 'Status', 'UF_SO.Status', '状态', null, 6),
@@ -167,3 +168,28 @@ insert into RP_WIDGETINSTANCE values (1, 1, 'closed'), (2, 1, 'closed'), (1, 2, 
 insert into RP_ROLE values (1, '全体员工', 1, null), (2, '管理人员', 2, 1), (3, '财务人员', 3, 1);
 insert into RP_WIDGETROLE values (1, 1), (2, 2);
 insert into RP_ROLETEMPLATE values (2, '经理首页', 1);
+
+-- Business models: the data views of a biz type (PGUID empty for the top one).
+drop table if exists SYS_BIZVIEW;
+create table SYS_BIZVIEW (
+  BizType varchar(60) not null,
+  GUID varchar(40) not null,
+  PGUID varchar(40),
+  DATA_GUID varchar(40) not null,
+  DATA_NAME varchar(100),
+  DataViewLevel int not null default 1,
+  SortNum int not null default 0,
+  ViewVisible int not null default 1
+);
+
+-- Multidimensional analysis (BizPivotExec): biz type SalesAnalysis over PV_SALES.
+drop table if exists PV_SALES;
+create table PV_SALES (ID serial primary key, Region varchar(20), Quarter varchar(10), Product varchar(50), Amount numeric(12, 2));
+insert into PV_SALES (Region, Quarter, Product, Amount) values
+  ('华东', 'Q1', '螺栓', 100), ('华东', 'Q2', '螺栓', 150), ('华东', 'Q1', '螺母', 50),
+  ('华北', 'Q1', '螺栓', 80), ('华北', 'Q2', '垫圈', 20);
+insert into SYS_DATAVIEW values ('PV-SALES', '销售分析', 'PV_SALES', 'ID');
+insert into SYS_DATAVIEWFIELD values
+  ('PV-SALES', 'Region', 'PV_SALES.Region', '地区', null, 1, 'row'), ('PV-SALES', 'Quarter', 'PV_SALES.Quarter', '季度', null, 2, 'column'),
+  ('PV-SALES', 'Product', 'PV_SALES.Product', '产品', null, 3, null), ('PV-SALES', 'Amount', 'PV_SALES.Amount', '金额', null, 4, 'data');
+insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME) values ('SalesAnalysis', 'BV-SALES', '', 'PV-SALES', '销售分析');

@@ -64,7 +64,7 @@ namespace Tests
         public static Form Open(string module, string bizType = "", string param = "")
         {
             Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).ToList()) f.Close(); });
-            Run(() => Host.Program.LoadModule(module, bizType, param));
+            Post(() => Host.Program.LoadModule(module, bizType, param));
             return WaitFor(() => Main.MdiChildren.FirstOrDefault());
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the framework's data-view core: model documents (AlvaVia.ClientModel.ModelUtil),
 // data-view metadata (EcaDataViewModel) and the data-view grid (AlvaVia.Windows.WinControl.ucECAViewGrid).
 // A data view is a row of SYS_DATAVIEW (caption, table, key field) with its fields in
-// SYS_DATAVIEWFIELD (Alias_Name, the Table.Field it maps to, caption, DisplayFormat).
+// SYS_DATAVIEWFIELD (Alias_Name, the Table.Field it maps to, caption, DisplayFormat and the
+// PivotArea it takes in a cross-tab).
 using System;
 using System.Data;
 using System.IO;
@@ -54,7 +55,7 @@ namespace AlvaVia.ClientModel
             using (NpgsqlConnection conn = Db.Open())
             {
                 _View = Db.Fill(conn, null, "SYS_DATAVIEW", "select * from SYS_DATAVIEW where GUID=@guid", new NpgsqlParameter("guid", dataViewGuid)).Rows[0];
-                _Fields = Db.Fill(conn, null, "SYS_DATAVIEWFIELD", "select Alias_Name, FieldName, Caption, DisplayFormat from SYS_DATAVIEWFIELD where DataGuid=@guid order by SortNum",
+                _Fields = Db.Fill(conn, null, "SYS_DATAVIEWFIELD", "select Alias_Name, FieldName, Caption, DisplayFormat, PivotArea from SYS_DATAVIEWFIELD where DataGuid=@guid order by SortNum",
                     new NpgsqlParameter("guid", dataViewGuid));
             }
         }
