@@ -169,8 +169,11 @@ insert into RP_ROLE values (1, '全体员工', 1, null), (2, '管理人员', 2, 
 insert into RP_WIDGETROLE values (1, 1), (2, 2);
 insert into RP_ROLETEMPLATE values (2, '经理首页', 1);
 
--- Business models: the data views of a biz type (PGUID empty for the top one).
-drop table if exists SYS_BIZVIEW;
+-- Business models: the data views of a biz type (PGUID empty for the top one; ViewVisible 0 or
+-- null shows a child view), and the relation of a child view: its RelateField follows the
+-- master's MasterField. Permissions: RightType_Code 701/702 add, 703/704 edit, 705/706 delete,
+-- 707/708 view (allow/deny) on a view instance (ObjFK).
+drop table if exists SYS_BIZVIEW, SYS_PERMISSION;
 create table SYS_BIZVIEW (
   BizType varchar(60) not null,
   GUID varchar(40) not null,
@@ -179,8 +182,11 @@ create table SYS_BIZVIEW (
   DATA_NAME varchar(100),
   DataViewLevel int not null default 1,
   SortNum int not null default 0,
-  ViewVisible int not null default 1
+  ViewVisible int not null default 0,
+  RelateField varchar(60),
+  MasterField varchar(60)
 );
+create table SYS_PERMISSION (UserID int not null, BizType varchar(60) not null, ObjFK varchar(40) not null, RightType_Code varchar(10) not null);
 
 -- Multidimensional analysis (BizPivotExec): biz type SalesAnalysis over PV_SALES.
 drop table if exists PV_SALES;
@@ -193,3 +199,8 @@ insert into SYS_DATAVIEWFIELD values
   ('PV-SALES', 'Region', 'PV_SALES.Region', '地区', null, 1, 'row'), ('PV-SALES', 'Quarter', 'PV_SALES.Quarter', '季度', null, 2, 'column'),
   ('PV-SALES', 'Product', 'PV_SALES.Product', '产品', null, 3, null), ('PV-SALES', 'Amount', 'PV_SALES.Amount', '金额', null, 4, 'data');
 insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME) values ('SalesAnalysis', 'BV-SALES', '', 'PV-SALES', '销售分析');
+
+-- Master-detail (CSMasterDetail): biz type OrderMD, the sales orders with their lines.
+insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, RelateField, MasterField) values
+  ('OrderMD', 'MD-SO', '', 'UF-SO', '销售订单', 1, 0, null, null),
+  ('OrderMD', 'MD-SOITEM', 'MD-SO', 'UF-SOITEM', '订单明细', 2, 0, 'SO_ID', 'SO_ID');

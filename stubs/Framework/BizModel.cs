@@ -30,13 +30,14 @@ namespace AlvaVia.ClientModel
 
         /// <summary>
         /// The biz type's data views: GUID, PGUID (empty for the top one), DATA_GUID, DATA_NAME,
-        /// DataViewLevel, SortNum, ViewVisible.
+        /// DataViewLevel, SortNum, ViewVisible, and for a child view the RelateField that follows
+        /// the master's MasterField.
         /// </summary>
         public DataTable GetDataView()
         {
             using (NpgsqlConnection conn = Db.Open())
             {
-                return Db.Fill(conn, null, "DataView", "select GUID, coalesce(PGUID, '') as PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, ViewVisible " +
+                return Db.Fill(conn, null, "DataView", "select GUID, coalesce(PGUID, '') as PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, ViewVisible, RelateField, MasterField " +
                     "from SYS_BIZVIEW where BizType=@biz order by DataViewLevel, SortNum", new NpgsqlParameter("biz", BizType));
             }
         }

@@ -31,6 +31,9 @@ namespace AlvaVia.Windows.CoreRuntime
 
     public static class SystemInfo
     {
+        /// <summary>The last argument of the permission query; the stand-in's host sets none.</summary>
+        public static string PermissionLastParameter = string.Empty;
+
         public static void ShowMessageInfo(string message)
         {
             MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -76,13 +76,13 @@ namespace AlvaVia.ClientModel
         }
 
         /// <summary>The view's rows (columns named by alias) that meet the given SQL condition.</summary>
-        internal DataTable Select(string where)
+        internal DataTable Select(string where, params NpgsqlParameter[] args)
         {
             string sql = "select " + string.Join(", ", _Fields.Rows.Cast<DataRow>().Select(r => r["FieldName"] + " as \"" + r["Alias_Name"] + "\"")) +
                 " from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where);
             using (NpgsqlConnection conn = Db.Open())
             {
-                return Db.Fill(conn, null, Convert.ToString(_View["TableName"]), sql);
+                return Db.Fill(conn, null, Convert.ToString(_View["TableName"]), sql, args);
             }
         }
 
@@ -166,9 +166,15 @@ namespace AlvaVia.Windows.WinControl
 
         public void ReflashData()
         {
+            ReflashData(StaticFilterString);
+        }
+
+        /// <summary>Loads the rows that meet a condition with parameters.</summary>
+        internal void ReflashData(string where, params NpgsqlParameter[] args)
+        {
             using (EcaDataViewModel model = new EcaDataViewModel(ViewDataGuid))
             {
-                DoReflashGridViewData(model.Select(StaticFilterString), true);
+                DoReflashGridViewData(model.Select(where, args), true);
             }
         }
 
