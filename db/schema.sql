@@ -65,7 +65,12 @@ insert into SYS_WORKINGDAY (WD_YEAR, WD_MONTH, WD_DATE, WD_DESC, ST_ID, WD_TYPE)
 -- Platform metadata: stored model documents, data views with their fields, per-user settings.
 drop table if exists SYS_MODEL, SYS_DATAVIEW, SYS_DATAVIEWFIELD, SYS_USERCONFIG;
 create table SYS_MODEL (Name varchar(100) primary key, Content text not null);
-create table SYS_DATAVIEW (GUID varchar(40) primary key, Caption varchar(100), TableName varchar(60) not null, KeyField varchar(60));
+-- A view's KeyField and ParentField (a tree's parent key) are field aliases; the Bom* columns are
+-- the options of a BOM tree over the view.
+create table SYS_DATAVIEW (
+  GUID varchar(40) primary key, Caption varchar(100), TableName varchar(60) not null, KeyField varchar(60),
+  ParentField varchar(60), BomNotAllowAddTop int, BomNotAllowDeleteTop int, BomNotAllowModifyTop int, BomCascadeDelete int, BomTreeWidth int
+);
 -- FieldName is the Table.Field that the alias maps to.
 create table SYS_DATAVIEWFIELD (
   DataGuid varchar(40) not null,
@@ -173,7 +178,7 @@ insert into RP_ROLETEMPLATE values (2, '经理首页', 1);
 -- null shows a child view), and the relation of a child view: its RelateField follows the
 -- master's MasterField. Permissions: RightType_Code 701/702 add, 703/704 edit, 705/706 delete,
 -- 707/708 view (allow/deny) on a view instance (ObjFK).
-drop table if exists SYS_BIZVIEW, SYS_PERMISSION;
+drop table if exists SYS_BIZVIEW, SYS_PERMISSION, SYS_DATAVIEWSHEET;
 create table SYS_BIZVIEW (
   BizType varchar(60) not null,
   GUID varchar(40) not null,
@@ -184,8 +189,11 @@ create table SYS_BIZVIEW (
   SortNum int not null default 0,
   ViewVisible int not null default 0,
   RelateField varchar(60),
-  MasterField varchar(60)
+  MasterField varchar(60),
+  BOMRow_GUID varchar(40)
 );
+-- The add, edit and view forms of a view instance.
+create table SYS_DATAVIEWSHEET (DATAVIEWGUID varchar(40) primary key, NewForm_GUID varchar(40), EditForm_GUID varchar(40), ViewForm_GUID varchar(40));
 create table SYS_PERMISSION (UserID int not null, BizType varchar(60) not null, ObjFK varchar(40) not null, RightType_Code varchar(10) not null);
 
 -- Multidimensional analysis (BizPivotExec): biz type SalesAnalysis over PV_SALES.
@@ -204,3 +212,29 @@ insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME) values ('Sa
 insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, RelateField, MasterField) values
   ('OrderMD', 'MD-SO', '', 'UF-SO', '销售订单', 1, 0, null, null),
   ('OrderMD', 'MD-SOITEM', 'MD-SO', 'UF-SOITEM', '订单明细', 2, 0, 'SO_ID', 'SO_ID');
+
+-- BOM (BomBizExec): biz type BikeBOM, a tree of parts with the documents of a product or assembly.
+drop table if exists SYS_BOM, SYS_BOMNODETYPE, SYS_BOMNODERELATION, SYS_BOMNODEVIEW, BOM_PART, BOM_DOC;
+create table SYS_BOM (Row_GUID varchar(40) primary key, FieldToNodeType varchar(60), FieldToNodeId varchar(60), FieldToPNodeId varchar(60), FieldToNodeName varchar(60));
+create table SYS_BOMNODETYPE (BomGuid varchar(40) not null, Row_GUID varchar(40) not null, StandeCode int not null, NodeName varchar(60), CanBeRoot int);
+create table SYS_BOMNODERELATION (BomGuid varchar(40) not null, PBomNodeTypeID varchar(40) not null, BomNodeTypeID varchar(40) not null);
+create table SYS_BOMNODEVIEW (BomGuid varchar(40) not null, BomNodeTypeID varchar(40) not null, DataViewGuid varchar(40) not null);
+create table BOM_PART (PART_ID serial primary key, PART_NAME varchar(100) not null, PART_CODE varchar(50), NODE_TYPE int, P_PART_ID int);
+create table BOM_DOC (DOC_ID serial primary key, PART_ID int not null, DOC_NAME varchar(100));
+insert into BOM_PART (PART_NAME, PART_CODE, NODE_TYPE, P_PART_ID) values
+  ('自行车', 'BIKE', 1, null), ('车架', 'FRAME', 2, 1), ('车轮', 'WHEEL', 2, 1), ('轮胎', 'TYRE', 3, 3), ('辐条', 'SPOKE', 3, 3);
+insert into BOM_DOC (PART_ID, DOC_NAME) values (1, '自行车总图'), (3, '车轮装配图'), (3, '车轮检验规程');
+insert into SYS_DATAVIEW values ('BOM-PART', '零部件', 'BOM_PART', 'PART_ID', 'P_PART_ID', null, 0, 0, 1, null), ('BOM-DOC', '技术文档', 'BOM_DOC', 'DOC_ID', null, null, null, null, null, null);
+insert into SYS_DATAVIEWFIELD (DataGuid, Alias_Name, FieldName, Caption, SortNum) values
+  ('BOM-PART', 'PART_NAME', 'BOM_PART.PART_NAME', '名称', 1), ('BOM-PART', 'PART_CODE', 'BOM_PART.PART_CODE', '编码', 2),
+  ('BOM-PART', 'NODE_TYPE', 'BOM_PART.NODE_TYPE', '类型', 3), ('BOM-PART', 'PART_ID', 'BOM_PART.PART_ID', '编号', 4),
+  ('BOM-PART', 'P_PART_ID', 'BOM_PART.P_PART_ID', '上级', 5),
+  ('BOM-DOC', 'DOC_ID', 'BOM_DOC.DOC_ID', '编号', 1), ('BOM-DOC', 'PART_ID', 'BOM_DOC.PART_ID', '零部件', 2), ('BOM-DOC', 'DOC_NAME', 'BOM_DOC.DOC_NAME', '文档', 3);
+insert into SYS_BOM values ('BOM-BIKE', 'NODE_TYPE', 'PART_ID', 'P_PART_ID', 'PART_NAME');
+insert into SYS_BOMNODETYPE values ('BOM-BIKE', 'NT-PRODUCT', 1, '产品', 1), ('BOM-BIKE', 'NT-ASSY', 2, '部件', 0), ('BOM-BIKE', 'NT-PART', 3, '零件', 0);
+insert into SYS_BOMNODERELATION values ('BOM-BIKE', 'NT-PRODUCT', 'NT-ASSY'), ('BOM-BIKE', 'NT-ASSY', 'NT-PART');
+insert into SYS_BOMNODEVIEW values ('BOM-BIKE', 'NT-PRODUCT', 'BOM-DOC'), ('BOM-BIKE', 'NT-ASSY', 'BOM-DOC');
+insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, RelateField, MasterField, BOMRow_GUID) values
+  ('BikeBOM', 'BV-PART', '', 'BOM-PART', '零部件', 1, 0, null, null, 'BOM-BIKE'),
+  ('BikeBOM', 'BV-DOC', 'BV-PART', 'BOM-DOC', '技术文档', 2, 0, 'PART_ID', 'PART_ID', null);
+insert into SYS_DATAVIEWSHEET values ('BV-PART', 'FORM-PART-ADD', 'FORM-PART-EDIT', 'FORM-PART-VIEW');

@@ -119,6 +119,7 @@ namespace Tests
             ToolStripItem mark = Ui.Run(() => Ui.Field<ToolStrip>(synchro, "toolStrip1").Items.Cast<ToolStripItem>().First(i => i.Text == "标记审核"));
             Ui.Post(() => mark.PerformClick());
             Assert.Equal("确定标记勾选的订单吗？", Ui.Answer(DialogResult.Yes));
+            Ui.Until(() => Db.Scalar("select count(*) from UF_SO where Status=1").Equals(2L));
             Assert.Equal("1,3", Db.Scalar("select string_agg(SO_ID::text, ',' order by SO_ID) from UF_SO where Status=1"));
 
             Db.Execute("drop procedure uf_mark_checked");

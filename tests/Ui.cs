@@ -60,6 +60,12 @@ namespace Tests
             throw new TimeoutException("nothing came up");
         }
 
+        /// <summary>Waits until the condition holds, for what the code does after a dialog closes.</summary>
+        public static void Until(Func<bool> condition)
+        {
+            WaitFor(() => condition() ? new object() : null);
+        }
+
         /// <summary>Opens the module as the host does and returns its new MDI child.</summary>
         public static Form Open(string module, string bizType = "", string param = "")
         {

@@ -128,7 +128,7 @@ namespace Tests
             Ui.Click(form, "itemDeleteNode");
             Assert.Equal("确定要删除吗？", Ui.Answer(DialogResult.Yes));
             Assert.Equal("删除成功！", Ui.Answer());
-            Assert.Null(Node("总部"));
+            Ui.Until(() => Node("总部") == null);
             Assert.Equal(0L, Db.Scalar("select count(*) from SYS_DEPTDEF") );
             Assert.Equal(0L, Db.Scalar("select count(*) from SYS_UserDept"));
         }

@@ -84,6 +84,7 @@ namespace Tests
             Ui.Post(() => Ui.Field<Button>(dlg, "btnOK").PerformClick());
             Assert.Equal("初始化成功！", Ui.Answer());
             Assert.Equal("12-28,12-29,12-31,01-04", Stored(0));
+            Ui.Until(() => Dates("gridWorkDate").Length == 4);
             Assert.Equal(new[] { "12-28", "12-29", "12-31", "01-04" }, Dates("gridWorkDate"));
             Assert.Equal(2027, Db.Scalar("select WD_YEAR from SYS_WORKINGDAY where WD_DATE='2027-01-04'"));
         }
@@ -93,9 +94,11 @@ namespace Tests
         {
             AddDates("itemAddWorkDate", new DateTime(2026, 12, 29), new DateTime(2026, 12, 31));
             Assert.Equal("12-28,12-29,12-30,12-31", Stored(0));
+            Ui.Until(() => Dates("gridWorkDate").Length == 4);
             Assert.Equal(new[] { "12-28", "12-29", "12-30", "12-31" }, Dates("gridWorkDate"));
             AddDates("itemAddUnWorkDate", new DateTime(2027, 1, 1), new DateTime(2027, 1, 2));
             Assert.Equal("01-01,01-02", Stored(1));
+            Ui.Until(() => Dates("gridUnWorkDate").Length == 2);
             Assert.Equal(new[] { "01-01", "01-02" }, Dates("gridUnWorkDate"));
         }
 

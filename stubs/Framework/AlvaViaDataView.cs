@@ -11,12 +11,19 @@ namespace AlvaVia.DataView
 {
     public class AlvaViaDataView : DataSet
     {
-        private readonly string _Guid;
+        public AlvaViaDataView()
+        {
+        }
 
         public AlvaViaDataView(string dataViewGuid)
         {
-            _Guid = dataViewGuid;
+            DataViewGuid = dataViewGuid;
         }
+
+        public string DataViewGuid { get; set; }
+        public string DataViewInstanceGuid { get; set; }
+
+        public EcaDataViewModel Model { get { return new EcaDataViewModel(DataViewGuid); } }
 
         /// <summary>SQL conditions on the view's Table.Field names; both apply when set.</summary>
         public string FKFilter { get; set; }
@@ -26,7 +33,7 @@ namespace AlvaVia.DataView
         public void OpenDataView()
         {
             Tables.Clear();
-            using (EcaDataViewModel model = new EcaDataViewModel(_Guid))
+            using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
             {
                 Tables.Add(model.Select(string.Join(" and ", new[] { FKFilter, Filter }.Where(f => !string.IsNullOrEmpty(f)))));
             }
@@ -42,10 +49,46 @@ namespace AlvaVia.DataView
             return Tables[0].NewRow();
         }
 
+        /// <summary>Tables[0] holds one new row of the view, with a temporary (negative) key until it is saved.</summary>
+        public void NewDataView()
+        {
+            Filter = "0=1";
+            OpenDataView();
+            DataColumn key = Tables[0].Columns[Model.GetDataViewKeyName()];
+            key.AutoIncrement = true;
+            key.AutoIncrementSeed = -1;
+            key.AutoIncrementStep = -1;
+            Tables[0].Rows.Add(Tables[0].NewRow());
+        }
+
+        /// <summary>Writes the changed rows of the view's Tables[0] to the database.</summary>
+        public bool UpdateViewData(AlvaViaDataView view)
+        {
+            string err = null;
+            return BatchUpdate(view, ref err);
+        }
+
+        public bool BatchUpdate(DataSet data, ref string msg)
+        {
+            try
+            {
+                using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
+                {
+                    model.Save(data.Tables[0]);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                msg = ex.Message;
+                return false;
+            }
+        }
+
         /// <summary>Inserts the row into the view's table at once.</summary>
         public void InsertViewDataRow(DataRow row)
         {
-            using (EcaDataViewModel model = new EcaDataViewModel(_Guid))
+            using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
             {
                 model.Insert(row);
             }

@@ -30,15 +30,32 @@ namespace AlvaVia.ClientModel
 
         /// <summary>
         /// The biz type's data views: GUID, PGUID (empty for the top one), DATA_GUID, DATA_NAME,
-        /// DataViewLevel, SortNum, ViewVisible, and for a child view the RelateField that follows
-        /// the master's MasterField.
+        /// DataViewLevel, SortNum, ViewVisible, for a child view the RelateField that follows
+        /// the master's MasterField, and the BOM a view shows (BOMRow_GUID).
         /// </summary>
         public DataTable GetDataView()
         {
             using (NpgsqlConnection conn = Db.Open())
             {
-                return Db.Fill(conn, null, "DataView", "select GUID, coalesce(PGUID, '') as PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, ViewVisible, RelateField, MasterField " +
+                return Db.Fill(conn, null, "DataView", "select GUID, coalesce(PGUID, '') as PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, ViewVisible, RelateField, MasterField, BOMRow_GUID " +
                     "from SYS_BIZVIEW where BizType=@biz order by DataViewLevel, SortNum", new NpgsqlParameter("biz", BizType));
+            }
+        }
+
+        /// <summary>A view setting (a column of the view's SYS_BIZVIEW row); "" when not set.</summary>
+        public string GetDataViewSetting(string viewGuid, string name)
+        {
+            DataRow[] rows = GetDataView().Select(string.Format("GUID='{0}'", viewGuid.Replace("'", "''")));
+            return rows.Length == 0 || !rows[0].Table.Columns.Contains(name) ? string.Empty : Convert.ToString(rows[0][name]);
+        }
+
+        /// <summary>The forms of the biz type's view instances: DATAVIEWGUID, NewForm_GUID, EditForm_GUID, ViewForm_GUID.</summary>
+        public DataTable GetDataViewSheets()
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                return Db.Fill(conn, null, "DataViewSheet", "select s.DATAVIEWGUID, s.NewForm_GUID, s.EditForm_GUID, s.ViewForm_GUID from SYS_DATAVIEWSHEET s " +
+                    "join SYS_BIZVIEW v on v.GUID=s.DATAVIEWGUID where v.BizType=@biz", new NpgsqlParameter("biz", BizType));
             }
         }
     }
@@ -58,6 +75,17 @@ namespace AlvaVia.Windows.WinControl
 
         public EcaBizModel BizModel { get; private set; }
         public string ModelFilePath { get; private set; }
+
+        /// <summary>How a child view follows its master: LAlias_Name (master field), RAlias_Name (child field).</summary>
+        public DataRow[] GetViewRelation(string pViewDataGuid, string viewDataGuid)
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                return Db.Fill(conn, null, "Relation", "select c.MasterField as LAlias_Name, c.RelateField as RAlias_Name from SYS_BIZVIEW c join SYS_BIZVIEW p on p.GUID=c.PGUID " +
+                    "where c.BizType=@biz and p.DATA_GUID=@parent and c.DATA_GUID=@child", new NpgsqlParameter("biz", BizModel.BizType),
+                    new NpgsqlParameter("parent", pViewDataGuid), new NpgsqlParameter("child", viewDataGuid)).Select();
+            }
+        }
     }
 
     /// <summary>

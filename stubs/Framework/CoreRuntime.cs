@@ -34,6 +34,22 @@ namespace AlvaVia.Windows.CoreRuntime
         /// <summary>The last argument of the permission query; the stand-in's host sets none.</summary>
         public static string PermissionLastParameter = string.Empty;
 
+        /// <summary>The value of key in a "Key=Value;..." parameter; null when absent.</summary>
+        public static string GetParamValue(string param, string key)
+        {
+            foreach (string pair in (param ?? string.Empty).Split(';'))
+            {
+                string[] kv = pair.Split(new[] { '=' }, 2);
+                if (kv.Length == 2 && kv[0].Trim().Equals(key, System.StringComparison.OrdinalIgnoreCase)) return kv[1].Trim();
+            }
+            return null;
+        }
+
+        public static void ReleaseMemory()
+        {
+            System.GC.Collect();
+        }
+
         public static void ShowMessageInfo(string message)
         {
             MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);

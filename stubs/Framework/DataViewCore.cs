@@ -86,16 +86,62 @@ namespace AlvaVia.ClientModel
             }
         }
 
-        /// <summary>Inserts the row's non-null fields into the view's table.</summary>
-        internal void Insert(DataRow row)
+        public DataTable GetDataViewModel()
         {
-            var values = _Fields.Rows.Cast<DataRow>().Where(f => row.Table.Columns.Contains((string)f["Alias_Name"]) && row[(string)f["Alias_Name"]] != DBNull.Value)
-                .Select((f, i) => new { Column = ((string)f["FieldName"]).Split('.').Last(), Parameter = new NpgsqlParameter("p" + i, row[(string)f["Alias_Name"]]) }).ToList();
+            return _View.Table.Copy();
+        }
+
+        public string GetDataViewKeyName()
+        {
+            return KeyField;
+        }
+
+        private string Column(string alias)
+        {
+            return getFieldNameWithTableName(alias).Split('.').Last();
+        }
+
+        /// <summary>Inserts the row's non-null fields into the view's table and returns the new key.</summary>
+        internal object Insert(DataRow row)
+        {
+            var values = _Fields.Rows.Cast<DataRow>().Select(f => (string)f["Alias_Name"])
+                .Where(a => row.Table.Columns.Contains(a) && row[a] != DBNull.Value && !a.Equals(KeyField, StringComparison.OrdinalIgnoreCase))
+                .Select((a, i) => new { Column = Column(a), Parameter = new NpgsqlParameter("p" + i, row[a]) }).ToList();
             using (NpgsqlConnection conn = Db.Open())
             {
-                Db.Execute(conn, null, string.Format("insert into {0} ({1}) values ({2})", _View["TableName"], string.Join(",", values.Select(v => v.Column)),
-                    string.Join(",", values.Select(v => "@" + v.Parameter.ParameterName))), values.Select(v => v.Parameter).ToArray());
+                return Db.Execute(conn, null, string.Format("insert into {0} ({1}) values ({2}) returning {3}", _View["TableName"], string.Join(",", values.Select(v => v.Column)),
+                    string.Join(",", values.Select(v => "@" + v.Parameter.ParameterName)), Column(KeyField)), values.Select(v => v.Parameter).ToArray());
             }
+        }
+
+        /// <summary>Writes the table's added, modified and deleted rows to the view's table (by key) and accepts them.</summary>
+        internal void Save(DataTable table)
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                foreach (DataRow row in table.Rows.Cast<DataRow>().ToList())
+                {
+                    if (row.RowState == DataRowState.Added)
+                    {
+                        row[KeyField] = Insert(row);
+                    }
+                    else if (row.RowState == DataRowState.Modified)
+                    {
+                        var values = _Fields.Rows.Cast<DataRow>().Select(f => (string)f["Alias_Name"])
+                            .Where(a => table.Columns.Contains(a) && !a.Equals(KeyField, StringComparison.OrdinalIgnoreCase))
+                            .Select((a, i) => new { Column = Column(a), Parameter = new NpgsqlParameter("p" + i, row[a]) }).ToList();
+                        Db.Execute(conn, null, string.Format("update {0} set {1} where {2}=@key_", _View["TableName"],
+                            string.Join(",", values.Select(v => v.Column + "=@" + v.Parameter.ParameterName)), Column(KeyField)),
+                            values.Select(v => v.Parameter).Concat(new[] { new NpgsqlParameter("key_", row[KeyField, DataRowVersion.Original]) }).ToArray());
+                    }
+                    else if (row.RowState == DataRowState.Deleted)
+                    {
+                        Db.Execute(conn, null, string.Format("delete from {0} where {1}=@key_", _View["TableName"], Column(KeyField)),
+                            new NpgsqlParameter("key_", row[KeyField, DataRowVersion.Original]));
+                    }
+                }
+            }
+            table.AcceptChanges();
         }
 
         public void Dispose()

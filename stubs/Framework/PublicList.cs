@@ -47,6 +47,7 @@ namespace AlvaVia.Windows.WinControl
 
         public string BizType { get; private set; }
         public string DataName { get; private set; }
+        public string Title { get { return DataName; } }
         public string ParentGuid { get; private set; }
         public string ParentDataGuid { get; private set; }
         public string Guid { get; private set; }
@@ -63,6 +64,10 @@ namespace AlvaVia.Windows.WinControl
 
         public DataRow MasterCurrentDataRow { get; private set; }
         public string RelateConfigErrorMsg { get; private set; }
+    }
+
+    public class SubViews : System.Collections.Generic.List<SubView>
+    {
     }
 
     public class AfterDeleteEventArgs : EventArgs
@@ -126,7 +131,7 @@ namespace AlvaVia.Windows.WinControl
         public void ReflashData(DataRow master)
         {
             if (!_CanView) return;
-            DataRow view = BizModel.GetDataView().Select(string.Format("GUID='{0}'", _SubView.Guid.Replace("'", "''"))).FirstOrDefault();
+            DataRow view = (BizModel ?? new EcaBizModel(_SubView.BizType)).GetDataView().Select(string.Format("GUID='{0}'", _SubView.Guid.Replace("'", "''"))).FirstOrDefault();
             string relateField = view == null ? "" : Convert.ToString(view["RelateField"]);
             string masterField = view == null ? "" : Convert.ToString(view["MasterField"]);
             if (master == null || relateField == "" || masterField == "")

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 namespace AlvaVia.Windows.SkinsLib
 {
+    public enum EcaFormType { EcaForm, RenteviaForm }
+
     public class SkinColor { public Color Color { get; set; } }
     public class SkinFont { public Font Font { get; set; } }
 
@@ -27,6 +29,10 @@ namespace AlvaVia.Windows.SkinsLib
         public static readonly ImageList IcoImageList = new ImageList();
 
         public static void ReflashSkins(Control.ControlCollection controls)
+        {
+        }
+
+        public static void SetToolStripStyle(EcaFormType formType, ToolStrip toolStrip)
         {
         }
     }

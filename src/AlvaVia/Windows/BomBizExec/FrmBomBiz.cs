@@ -337,7 +337,7 @@ namespace AlvaVia.Windows.BomBizExec
                     }
                     else if (childNode.AddLevel == 0 || childNode.AddLevel == 2) //添加同级和添加顶级
                     {
-                        MyView.Tables[0].Rows[0][this.bomInfo.FieldToPNodeId] = this._CurrentSelectedRow[this.bomInfo.FieldToPNodeId];
+                        MyView.Tables[0].Rows[0][this.bomInfo.FieldToPNodeId] = this._CurrentSelectedRow == null ? DBNull.Value : this._CurrentSelectedRow[this.bomInfo.FieldToPNodeId];
                     }
 
 
@@ -520,13 +520,14 @@ namespace AlvaVia.Windows.BomBizExec
 
             DataRow row = ucECAViewTreelist.GetDataRow(ucECAViewTreelist.DevTreeList.Selection[0]); ;
             AlvaViaDataView MyView = null;
-            // A row whose table has no DataSet is wrapped in a new view holding that table, and
-            // the handle becomes 0 because the edit form addresses rows within that view.
+            // A row whose table has no DataSet is copied alone into a new view, and the handle
+            // becomes 0 because the edit form addresses rows within that view.
             if (row.Table.DataSet == null)
             {
                 MyView = new AlvaViaDataView();
                 MyView.DataViewGuid = this.ViewDataGuid;
-                MyView.Tables.Add(row.Table);
+                MyView.Tables.Add(row.Table.Clone());
+                MyView.Tables[0].ImportRow(row);
                 handle = 0;
             }
             else
@@ -593,7 +594,8 @@ namespace AlvaVia.Windows.BomBizExec
             if (row.Table.DataSet == null)
             {
                 MyView = new AlvaViaDataView(this.ViewDataGuid);
-                MyView.Tables.Add(row.Table);
+                MyView.Tables.Add(row.Table.Clone());
+                MyView.Tables[0].ImportRow(row);
                 handle = 0;
             }
             else
@@ -866,6 +868,7 @@ namespace AlvaVia.Windows.BomBizExec
             this.ucECAViewTreelist.SetIndicatorVisible(false);
             this.ucECAViewTreelist.BizModel = this._bizModel;            
             this.ucECAViewTreelist.InitECAViewGrid(this._BizType);
+            this._ViewCaption = this.ucECAViewTreelist.ViewCaption;
             this.InitBomOption();
             this.CheckToolBarPermission();
             this.ucECAViewTreelist.ReflashData();
