@@ -190,7 +190,8 @@ create table SYS_BIZVIEW (
   ViewVisible int not null default 0,
   RelateField varchar(60),
   MasterField varchar(60),
-  BOMRow_GUID varchar(40)
+  BOMRow_GUID varchar(40),
+  DefaultRowSet varchar(200)
 );
 -- The add, edit and view forms of a view instance.
 create table SYS_DATAVIEWSHEET (DATAVIEWGUID varchar(40) primary key, NewForm_GUID varchar(40), EditForm_GUID varchar(40), ViewForm_GUID varchar(40));
@@ -238,3 +239,43 @@ insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME, DataViewLev
   ('BikeBOM', 'BV-PART', '', 'BOM-PART', '零部件', 1, 0, null, null, 'BOM-BIKE'),
   ('BikeBOM', 'BV-DOC', 'BV-PART', 'BOM-DOC', '技术文档', 2, 0, 'PART_ID', 'PART_ID', null);
 insert into SYS_DATAVIEWSHEET values ('BV-PART', 'FORM-PART-ADD', 'FORM-PART-EDIT', 'FORM-PART-VIEW');
+
+-- Desktop (RenteviaDesktop): navigation modules (NavExecCOMGUID = the module's assembly,
+-- NavExecInfGUID = its parameter), the user's modules, common and personal shortcuts, followed
+-- items with their Arguments XML, and button rules (a condition on the record).
+drop table if exists SYS_BIZNAV, SYS_USERNAV, SYS_COMMONMODULE, SYS_DESKTOPMODULE, SYS_DESKTOPDATA, SYS_BUTTONRULE, DK_CONTRACT;
+create table SYS_BIZNAV (
+  BizNavId int primary key, biznav_guid varchar(40) not null unique, PBizNavId int not null default 0, NavName varchar(60) not null,
+  Implement int not null default 1, sortNum int not null default 0, imgid varchar(40),
+  NavExecCOMGUID varchar(60), BizType_Guid varchar(60), NavExecInfGUID varchar(200), Page varchar(60)
+);
+create table SYS_USERNAV (UserID int not null, BizNavId int not null, primary key (UserID, BizNavId));
+create table SYS_COMMONMODULE (biznav_guid varchar(40) primary key, SortNum int not null default 0);
+create table SYS_DESKTOPMODULE (biznavid serial primary key, UserID int not null, biznav_guid varchar(40) not null, navname varchar(60));
+create table SYS_DESKTOPDATA (ID serial primary key, UserID int not null, Type varchar(10) not null, NAME varchar(100), DATAFROM varchar(60), ADDTIME timestamp default now(), Arguments text);
+create table SYS_BUTTONRULE (ViewGuid varchar(40) not null, ButtonName varchar(40) not null, EnableRule varchar(200) not null);
+create table DK_CONTRACT (ID serial primary key, Row_Guid varchar(40) not null, CONTRACT_NAME varchar(100), AMOUNT numeric(12, 2), STATUS int not null default 0);
+
+insert into SYS_BIZNAV values
+  (1, 'NAV-DEPT', 0, '部门结构', 1, 1, 'dept', 'UserDeptManageLib', '', '', ''),
+  (2, 'NAV-WD', 0, '工作日设置', 1, 2, 'wd', 'WorkingDayLib', '', '', ''),
+  (3, 'NAV-PRJ', 0, '项目管理', 0, 3, 'prj', null, null, null, null),
+  (4, 'NAV-PRJ-SALES', 3, '项目销售分析', 1, 1, 'pivot', 'BizPivotExec', 'SalesAnalysis', '', 'sales'),
+  (5, 'NAV-PRJ-ORDER', 3, '项目订单', 2, 2, 'md', 'CSMasterDetail', 'OrderMD', '', 'orders'),
+  (6, 'NAV-UFIDA', 0, '数据交换', 1, 4, 'ufida', 'Ufida', '', '', '');
+insert into SYS_USERNAV values (1, 1), (1, 2), (1, 3), (1, 4), (1, 5);
+insert into SYS_COMMONMODULE values ('NAV-DEPT', 1), ('NAV-UFIDA', 2);
+insert into SYS_DESKTOPMODULE (UserID, biznav_guid, navname) values (1, 'NAV-WD', '我的工作日');
+insert into DK_CONTRACT (Row_Guid, CONTRACT_NAME, AMOUNT, STATUS) values ('C-0001', '钢材采购合同', 50000, 0), ('C-0002', '设备租赁合同', 12000, 1);
+insert into SYS_DATAVIEW (GUID, Caption, TableName, KeyField) values ('DK-CONTRACT', '合同', 'DK_CONTRACT', 'ID');
+insert into SYS_DATAVIEWFIELD (DataGuid, Alias_Name, FieldName, Caption, SortNum) values
+  ('DK-CONTRACT', 'ID', 'DK_CONTRACT.ID', '编号', 1), ('DK-CONTRACT', 'Row_Guid', 'DK_CONTRACT.Row_Guid', '标识', 2),
+  ('DK-CONTRACT', 'CONTRACT_NAME', 'DK_CONTRACT.CONTRACT_NAME', '合同名称', 3), ('DK-CONTRACT', 'AMOUNT', 'DK_CONTRACT.AMOUNT', '金额', 4),
+  ('DK-CONTRACT', 'STATUS', 'DK_CONTRACT.STATUS', '状态', 5);
+insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME) values ('Contract', 'BV-CONTRACT', '', 'DK-CONTRACT', '合同');
+insert into SYS_BUTTONRULE values ('BV-CONTRACT', 'btnEdt', 'STATUS=0');
+insert into SYS_DESKTOPDATA (UserID, Type, NAME, DATAFROM, ADDTIME, Arguments) values
+  (1, '数据', '钢材采购合同', '合同管理', '2026-12-01 09:00', '<Arguments><Argument><BizGuid>Contract</BizGuid><ViewGuid>BV-CONTRACT</ViewGuid><DataGuid>DK-CONTRACT</DataGuid><FormGuid>FORM-CONTRACT</FormGuid><RowGuid>C-0001</RowGuid></Argument></Arguments>'),
+  (1, '数据', '设备租赁合同', '合同管理', '2026-12-02 09:00', '<Arguments><Argument><BizGuid>Contract</BizGuid><ViewGuid>BV-CONTRACT</ViewGuid><DataGuid>DK-CONTRACT</DataGuid><FormGuid>FORM-CONTRACT</FormGuid><RowGuid>C-0002</RowGuid></Argument></Arguments>'),
+  (1, '事务', '合同审批(张三)', '工作流', '2026-12-03 09:00', '<Arguments><Argument><TaskGuid>TASK-0001</TaskGuid></Argument></Arguments>'),
+  (1, '项目', '新厂房项目', '项目管理', '2026-12-04 09:00', '<Arguments><Argument><BizGuid>Project</BizGuid><PrjGuid>PRJ-0001</PrjGuid><FirstBizID>3</FirstBizID></Argument></Arguments>');

@@ -147,7 +147,7 @@ namespace Tests
 
             RightClickMenu(roles, tree, Ui.Run(() => manager.Nodes[0]), "itemDelete");
             Assert.Equal("确定要删除吗？", Ui.Answer(DialogResult.Yes));
-            Assert.Equal("0", Scalar("select count(*) from RP_ROLETEMPLATE"));
+            Ui.Until(() => Scalar("select count(*) from RP_ROLETEMPLATE") == "0");
         }
 
         [Fact]

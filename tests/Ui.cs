@@ -70,8 +70,9 @@ namespace Tests
         public static Form Open(string module, string bizType = "", string param = "")
         {
             Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).ToList()) f.Close(); });
+            Form[] before = Run(() => Main.MdiChildren);
             Post(() => Host.Program.LoadModule(module, bizType, param));
-            return WaitFor(() => Main.MdiChildren.FirstOrDefault());
+            return WaitFor(() => Main.MdiChildren.FirstOrDefault(f => !before.Contains(f) && !f.IsDisposed));
         }
 
         public static T Dialog<T>() where T : Form

@@ -75,6 +75,13 @@ namespace DevExpress.XtraGrid
             if (_MainView != null) _MainView.Populate();
         }
 
+        /// <summary>The menu of the grid is the menu of its rows.</summary>
+        protected override void OnContextMenuStripChanged(EventArgs e)
+        {
+            base.OnContextMenuStripChanged(e);
+            Grid.ContextMenuStrip = ContextMenuStrip;
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -110,7 +117,8 @@ namespace DevExpress.XtraGrid.Views.Base
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public class GridOptionsBehavior { public bool AutoExpandAllGroups { get; set; } public bool AutoPopulateColumns { get; set; } }
-    public class GridOptionsSelection { public bool MultiSelect { get; set; } }
+    public enum GridMultiSelectMode { RowSelect, CellSelect }
+    public class GridOptionsSelection { public bool MultiSelect { get; set; } public GridMultiSelectMode MultiSelectMode { get; set; } }
     public class GridOptionsView
     {
         public bool ColumnAutoWidth { get; set; }
@@ -120,6 +128,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowFooter { get; set; }
         public bool ShowGroupedColumns { get; set; }
         public bool ShowGroupPanel { get; set; }
+        public bool ShowAutoFilterRow { get; set; }
     }
 
     public class GridViewAppearances
@@ -227,7 +236,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (table == null) { _Populating = false; return; }
             table.ColumnChanged += ColumnChanged;
             table.RowDeleted += RowDeleted;
-            DataView view = new DataView(table);
+            DataView source = GridControl.DataSource as DataView;
+            DataView view = new DataView(table) { RowFilter = source == null ? string.Empty : source.RowFilter };
             view.Sort = string.Join(",", SortInfo.Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
             _Rows.AddRange(view.Cast<DataRowView>().Select(r => r.Row));
             List<GridColumn> groups = SortInfo.Take(GroupCount).Select(s => s.Column).ToList();
@@ -304,7 +314,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 namespace DevExpress.XtraGrid.Columns
 {
     public class OptionsColumn { public OptionsColumn() { AllowEdit = AllowFocus = true; } public bool AllowEdit { get; set; } public bool AllowFocus { get; set; } }
-    public class GridSummaryItem { public GridSummaryItem() { DisplayFormat = "{0}"; SummaryType = SummaryItemType.None; } public string DisplayFormat { get; set; } public SummaryItemType SummaryType { get; set; } }
+    public class GridSummaryItem
+    {
+        public GridSummaryItem() { DisplayFormat = "{0}"; SummaryType = SummaryItemType.None; }
+        public string DisplayFormat { get; set; }
+        public string FieldName { get; set; }
+        public SummaryItemType SummaryType { get; set; }
+    }
 
     public class GridColumn
     {
@@ -326,6 +342,15 @@ namespace DevExpress.XtraGrid.Columns
         public ColumnSortOrder SortOrder { get; private set; }
     }
 
-    public class GridColumnCollection : List<GridColumn> { }
+    public class GridColumnCollection : List<GridColumn>
+    {
+        /// <summary>A new hidden column for the field, added to the view.</summary>
+        public GridColumn AddField(string fieldName)
+        {
+            GridColumn column = new GridColumn { FieldName = fieldName, Name = "col" + fieldName, VisibleIndex = Count };
+            Add(column);
+            return column;
+        }
+    }
     public class GridColumnSortInfoCollection : List<GridColumnSortInfo> { }
 }

@@ -11,6 +11,9 @@ namespace AlvaVia.DataView
 {
     public class AlvaViaDataView : DataSet
     {
+        /// <summary>Parameters of the views being opened, by name.</summary>
+        public static readonly System.Collections.Generic.Dictionary<string, string> ViewParameters = new System.Collections.Generic.Dictionary<string, string>();
+
         public AlvaViaDataView()
         {
         }

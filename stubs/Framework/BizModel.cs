@@ -37,7 +37,7 @@ namespace AlvaVia.ClientModel
         {
             using (NpgsqlConnection conn = Db.Open())
             {
-                return Db.Fill(conn, null, "DataView", "select GUID, coalesce(PGUID, '') as PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, ViewVisible, RelateField, MasterField, BOMRow_GUID " +
+                return Db.Fill(conn, null, "DataView", "select GUID, coalesce(PGUID, '') as PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, ViewVisible, RelateField, MasterField, BOMRow_GUID, DefaultRowSet " +
                     "from SYS_BIZVIEW where BizType=@biz order by DataViewLevel, SortNum", new NpgsqlParameter("biz", BizType));
             }
         }

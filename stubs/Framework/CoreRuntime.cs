@@ -31,6 +31,29 @@ namespace AlvaVia.Windows.CoreRuntime
 
     public static class SystemInfo
     {
+        private static System.Data.DataSet _UserModule;
+
+        /// <summary>The signed-in user's navigation modules (SYS_BIZNAV through SYS_USERNAV).</summary>
+        public static System.Data.DataSet s_UserModule
+        {
+            get
+            {
+                if (_UserModule == null)
+                {
+                    string err = null;
+                    _UserModule = AlvaVia.Framework.Db.Query("UserModule", "select n.* from SYS_BIZNAV n join SYS_USERNAV u on u.BizNavId=n.BizNavId where u.UserID=@user",
+                        ref err, new Npgsql.NpgsqlParameter("user", CurrentUserInfo.UserID));
+                }
+                return _UserModule;
+            }
+        }
+
+        /// <summary>The shell's workflow is not here: the task it was given is shown.</summary>
+        public static void OpenWorkflowTask(string taskGuid, bool isModal)
+        {
+            ShowMessageInfo("工作流任务：" + taskGuid);
+        }
+
         /// <summary>The last argument of the permission query; the stand-in's host sets none.</summary>
         public static string PermissionLastParameter = string.Empty;
 

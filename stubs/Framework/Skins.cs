@@ -25,8 +25,26 @@ namespace AlvaVia.Windows.SkinsLib
         /// <summary>True only inside a forms designer, never at run time.</summary>
         public static bool IsDesignMode { get { return false; } }
 
-        /// <summary>The shared icons, by key; the stand-in holds none.</summary>
-        public static readonly ImageList IcoImageList = new ImageList();
+        private static ImageList _IcoImageList;
+
+        /// <summary>The shared icons by key: a blank placeholder for each navigation icon (SYS_BIZNAV.imgid).</summary>
+        public static ImageList IcoImageList
+        {
+            get
+            {
+                if (_IcoImageList == null)
+                {
+                    _IcoImageList = new ImageList();
+                    string err = null;
+                    System.Data.DataSet keys = AlvaVia.Framework.Db.Query("Icons", "select distinct imgid from SYS_BIZNAV where imgid is not null", ref err);
+                    foreach (System.Data.DataRow key in keys.Tables[0].Rows)
+                    {
+                        _IcoImageList.Images.Add((string)key[0], new Bitmap(16, 16));
+                    }
+                }
+                return _IcoImageList;
+            }
+        }
 
         public static void ReflashSkins(Control.ControlCollection controls)
         {

@@ -1,6 +1,7 @@
 // Host example: stands in for the application's host shell. It opens the MDI main window,
 // registers it with MdiContainer, loads <Module>.dll from its own folder and calls its
-// LoadForm.Load with the biz type and parameter from the command line:
+// LoadForm.Load with the biz type and parameter from the command line; a navigation function
+// that a module runs opens its module the same way:
 //   Host.exe <Module> [bizType] [param]
 //   Host.exe --model <Module>      (the model runtime's entry, Load(ModelInfo))
 // The connection and the client settings come from Host.exe.config.
@@ -26,6 +27,7 @@ namespace Host
         {
             Form main = new Form { IsMdiContainer = true, Text = "AlvaVia", Bounds = Screen.PrimaryScreen.WorkingArea };
             MdiContainer.MdiParent = main;
+            AlvaVia.Windows.Startup.ucNavigation.s_Instance = new AlvaVia.Windows.Startup.ucNavigation(LoadModule);
             main.Shown += delegate
             {
                 if (args.Length > 1 && args[0] == "--model")

@@ -15,6 +15,7 @@ using mshtml;
 using HtmlDocument = System.Windows.Forms.HtmlDocument;
 
 using AlvaVia.Windows;
+using AlvaVia.Windows.EcaDesktop;
 using AlvaVia.Windows.Startup;
 using AlvaVia.WinExt;
 using AlvaVia.DataView;
@@ -438,7 +439,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
             ListViewItem item = lvDesktopFill.Items[e.Item];
 
             // A null label means the edit ended with no change, so nothing is sent.
-            if (string.IsNullOrEmpty(e.Label))
+            if (e.Label == null)
             {
                 e.CancelEdit = true;
                 return;
@@ -459,6 +460,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
             }
             else
             {
+                e.CancelEdit = true;
                 SystemInfo.ShowMessageInfo("修改失败！" + msg);
             }
         }
