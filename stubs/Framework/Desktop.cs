@@ -27,6 +27,15 @@ namespace mshtml
 
 namespace AlvaVia.Common
 {
+    public static class EcaConfig
+    {
+        /// <summary>A client setting of the host's .config; null when unset.</summary>
+        public static string GetClientValue(string key)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[key];
+        }
+    }
+
     public static class ExceptionLog
     {
         /// <summary>Appends the exception to ExceptionLog.txt beside the program.</summary>

@@ -6,7 +6,6 @@
 //   Host.exe --model <Module>      (the model runtime's entry, Load(ModelInfo))
 // The connection and the client settings come from Host.exe.config.
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -55,7 +54,7 @@ namespace Host
 
         private static object CreateLoadForm(string module, Type entry)
         {
-            Assembly assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, module + ".dll"));
+            Assembly assembly = Assembly.Load(module);
             return Activator.CreateInstance(assembly.GetTypes().First(t => t.Name == "LoadForm" && entry.IsAssignableFrom(t)));
         }
     }
