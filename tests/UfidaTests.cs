@@ -173,6 +173,7 @@ namespace Tests
             Dialog(synchro, "itemAutoSynchro", "确定要自动上报吗？", 0);
             Assert.Equal("<销售订单>上报失败！文件中没有单据记录", Ui.Answer().Trim());
             Assert.Equal("-1", Db.Scalar("select resultcode from UF_LOG"));
+            Ui.Until(() => !Application.OpenForms.OfType<FrmDataSynchro>().Any());
 
             Press(view, "btnCheckSelectAll");
             Dialog(synchro, "itemAutoSynchro", "确定要自动上报吗？", 2);
