@@ -79,7 +79,8 @@ create table SYS_DATAVIEWFIELD (
   Caption varchar(100),
   DisplayFormat varchar(40),
   SortNum int,
-  PivotArea varchar(10) -- row, column or data in a cross-tab
+  PivotArea varchar(10), -- row, column or data in a cross-tab
+  LookupGuid varchar(40), LookupKeyField varchar(60), LookupField varchar(60) -- the view a code is looked up in
 );
 create table SYS_USERCONFIG (UserID int not null, ConfigKey varchar(60) not null, ConfigValue varchar(500), primary key (UserID, ConfigKey));
 
@@ -279,3 +280,54 @@ insert into SYS_DESKTOPDATA (UserID, Type, NAME, DATAFROM, ADDTIME, Arguments) v
   (1, '数据', '设备租赁合同', '合同管理', '2026-12-02 09:00', '<Arguments><Argument><BizGuid>Contract</BizGuid><ViewGuid>BV-CONTRACT</ViewGuid><DataGuid>DK-CONTRACT</DataGuid><FormGuid>FORM-CONTRACT</FormGuid><RowGuid>C-0002</RowGuid></Argument></Arguments>'),
   (1, '事务', '合同审批(张三)', '工作流', '2026-12-03 09:00', '<Arguments><Argument><TaskGuid>TASK-0001</TaskGuid></Argument></Arguments>'),
   (1, '项目', '新厂房项目', '项目管理', '2026-12-04 09:00', '<Arguments><Argument><BizGuid>Project</BizGuid><PrjGuid>PRJ-0001</PrjGuid><FirstBizID>3</FirstBizID></Argument></Arguments>');
+
+-- Content publishing (BizCmsExec): biz type CmsSite, channels (PARENT_ID -1 at the top) with
+-- their contents, a content's pages and images, and the channels a user may manage; the stored
+-- CMS model CMS-SITE names them and the FTP server the pages go to.
+drop table if exists CMS_CHANNEL, CMS_CONTENT, CMS_PAGE, CMS_IMAGE, CMS_PURVIEW;
+create table CMS_CHANNEL (
+  CHANNEL_ID serial primary key, CHANNEL_NAME varchar(60) not null, PARENT_ID int not null default -1, URL varchar(200),
+  ISGROUP int not null default 0, STATUS int not null default 1, CONTENT_TEMPLATE varchar(200), INDEX_TEMPLATE varchar(200), HIDDENCOPY varchar(1)
+);
+create table CMS_CONTENT (id serial primary key, channelid int not null, title varchar(200), status int not null default 1, lastedit timestamp default now(), author varchar(60), url varchar(200));
+create table CMS_PAGE (PAGE_ID serial primary key, contentid int not null, filename varchar(200), content text);
+create table CMS_IMAGE (IMAGE_ID serial primary key, contentid int not null, imageurl varchar(200));
+create table CMS_PURVIEW (PURVIEW_ID serial primary key, UserID int not null, CHANNEL_ID int not null);
+insert into CMS_CHANNEL (CHANNEL_NAME, PARENT_ID, URL, CONTENT_TEMPLATE, INDEX_TEMPLATE) values
+  ('首页', -1, '/index', '/templates/content.html', '/templates/list.html'),
+  ('公司新闻', 1, '/news', '/templates/content.html', '/templates/list.html'),
+  ('行业动态', 1, '/industry', '/templates/content.html', '/templates/list.html');
+insert into CMS_CONTENT (channelid, title, author, url) values (2, '新厂房开工', '张三', '/news/1.shtml'), (2, '年度表彰大会', '李四', '/news/2.shtml'), (3, '钢价走势', '王五', '/industry/1.shtml');
+insert into CMS_PAGE (contentid, filename, content) values (1, '/news/1.shtml', '<p>新厂房今日开工。</p>'), (1, '/news/1_2.shtml', '<p>第二页</p>');
+insert into CMS_PURVIEW (UserID, CHANNEL_ID) values (1, 1), (1, 2);
+insert into SYS_DATAVIEW (GUID, Caption, TableName, KeyField, ParentField) values
+  ('CMS-CHANNEL', '栏目', 'CMS_CHANNEL', 'CHANNEL_ID', 'PARENT_ID'), ('CMS-CONTENT', '内容', 'CMS_CONTENT', 'id', null),
+  ('CMS-PAGE', '页面', 'CMS_PAGE', 'PAGE_ID', null), ('CMS-IMAGE', '图片', 'CMS_IMAGE', 'IMAGE_ID', null), ('CMS-PURVIEW', '栏目权限', 'CMS_PURVIEW', 'PURVIEW_ID', null);
+insert into SYS_DATAVIEWFIELD (DataGuid, Alias_Name, FieldName, Caption, SortNum) values
+  ('CMS-CHANNEL', 'CHANNEL_NAME', 'CMS_CHANNEL.CHANNEL_NAME', '栏目名称', 1), ('CMS-CHANNEL', 'URL', 'CMS_CHANNEL.URL', '地址', 2),
+  ('CMS-CHANNEL', 'CHANNEL_ID', 'CMS_CHANNEL.CHANNEL_ID', '编号', 3), ('CMS-CHANNEL', 'PARENT_ID', 'CMS_CHANNEL.PARENT_ID', '上级', 4),
+  ('CMS-CHANNEL', 'ISGROUP', 'CMS_CHANNEL.ISGROUP', '分组', 5), ('CMS-CHANNEL', 'STATUS', 'CMS_CHANNEL.STATUS', '状态', 6),
+  ('CMS-CHANNEL', 'CONTENT_TEMPLATE', 'CMS_CHANNEL.CONTENT_TEMPLATE', '内容模板', 7), ('CMS-CHANNEL', 'INDEX_TEMPLATE', 'CMS_CHANNEL.INDEX_TEMPLATE', '列表模板', 8),
+  ('CMS-CHANNEL', 'HIDDENCOPY', 'CMS_CHANNEL.HIDDENCOPY', '禁止复制', 9),
+  ('CMS-CONTENT', 'id', 'CMS_CONTENT.id', '编号', 1), ('CMS-CONTENT', 'title', 'CMS_CONTENT.title', '标题', 2), ('CMS-CONTENT', 'channelid', 'CMS_CONTENT.channelid', '栏目', 3),
+  ('CMS-CONTENT', 'status', 'CMS_CONTENT.status', '状态', 4), ('CMS-CONTENT', 'lastedit', 'CMS_CONTENT.lastedit', '修改时间', 5),
+  ('CMS-CONTENT', 'author', 'CMS_CONTENT.author', '作者', 6), ('CMS-CONTENT', 'url', 'CMS_CONTENT.url', '地址', 7),
+  ('CMS-PAGE', 'PAGE_ID', 'CMS_PAGE.PAGE_ID', '编号', 1), ('CMS-PAGE', 'contentid', 'CMS_PAGE.contentid', '内容', 2),
+  ('CMS-PAGE', 'filename', 'CMS_PAGE.filename', '文件', 3), ('CMS-PAGE', 'content', 'CMS_PAGE.content', '页面', 4),
+  ('CMS-IMAGE', 'IMAGE_ID', 'CMS_IMAGE.IMAGE_ID', '编号', 1), ('CMS-IMAGE', 'contentid', 'CMS_IMAGE.contentid', '内容', 2), ('CMS-IMAGE', 'imageurl', 'CMS_IMAGE.imageurl', '图片', 3),
+  ('CMS-PURVIEW', 'PURVIEW_ID', 'CMS_PURVIEW.PURVIEW_ID', '编号', 1), ('CMS-PURVIEW', 'UserID', 'CMS_PURVIEW.UserID', '用户', 2), ('CMS-PURVIEW', 'CHANNEL_ID', 'CMS_PURVIEW.CHANNEL_ID', '栏目', 3);
+insert into SYS_BIZVIEW (BizType, GUID, PGUID, DATA_GUID, DATA_NAME, DataViewLevel, SortNum, RelateField, MasterField) values
+  ('CmsSite', 'BV-CHANNEL', '', 'CMS-CHANNEL', '栏目', 0, 0, null, null),
+  ('CmsSite', 'BV-CONTENT', 'BV-CHANNEL', 'CMS-CONTENT', '内容', 1, 0, 'channelid', 'CHANNEL_ID'),
+  ('CmsSite', 'BV-PAGE', 'BV-CONTENT', 'CMS-PAGE', '页面', 2, 0, 'contentid', 'id');
+insert into SYS_DATAVIEWSHEET values ('BV-CHANNEL', 'FORM-CHANNEL-ADD', 'FORM-CHANNEL-EDIT', 'FORM-CHANNEL-VIEW');
+insert into SYS_MODEL values ('CMS-SITE', '<CmsConfig>
+  <CmsTreeDEF dataviewguid="CMS-CHANNEL" FieldToNode="CHANNEL_ID" FieldToPNode="PARENT_ID" FieldToNodeName="CHANNEL_NAME" FieldToNodeStatus="STATUS"
+    FieldToNodeUrl="URL" namemethod="" contenttemplate="CONTENT_TEMPLATE" indextemplate="INDEX_TEMPLATE" indexpath="/index.shtml" uploaddir="/upload"
+    HiddenField="HIDDENCOPY" splitField="ISGROUP" statusField="STATUS" />
+  <CmsContent dataviewguid="CMS-CONTENT" contentkey="id" contenttitle="title" contentForeignKey="channelid" lastEditTime="lastedit" isPictureNews="" Url="url" contentAuthor="author" />
+  <Cmspages dataviewguid="CMS-PAGE" pagekey="PAGE_ID" pagecontent="content" pageForeignKey="contentid" pageName="filename" />
+  <Cmsimages dataviewguid="CMS-IMAGE" imageForeignKey="contentid" imagekey="IMAGE_ID" imageName="imageurl" />
+  <CMSPurview dataviewguid="CMS-PURVIEW" Purviewkey="PURVIEW_ID" PurviewForeignKey="CHANNEL_ID" PurviewUser="UserID" PurviewType="" />
+  <CMSFtp FtpServer="127.0.0.1" FtpPort="2121" FtpUser="cms" FtpPass="cms" HttpServer="http://127.0.0.1:2180" />
+</CmsConfig>');

@@ -16,10 +16,22 @@ namespace DevExpress.XtraTreeList.Columns
     {
         public string FieldName { get; set; }
         public string Caption { get; set; }
+        public string Name { get; set; }
         public bool Visible { get; set; }
+        public int VisibleIndex { get; set; }
     }
 
-    public class TreeListColumnCollection : List<TreeListColumn> { }
+    public class TreeListColumnCollection : List<TreeListColumn>
+    {
+        public TreeListColumn this[string fieldName] { get { return Find(c => c.FieldName == fieldName); } }
+
+        public TreeListColumn AddField(string fieldName)
+        {
+            TreeListColumn column = new TreeListColumn { FieldName = fieldName, Visible = true, VisibleIndex = Count };
+            Add(column);
+            return column;
+        }
+    }
 }
 
 namespace DevExpress.XtraTreeList.Nodes
@@ -35,6 +47,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public List<TreeListNode> Nodes { get { return TreeNode.Nodes.Cast<TreeNode>().Select(n => (TreeListNode)n.Tag).ToList(); } }
         public bool HasChildren { get { return TreeNode.Nodes.Count > 0; } }
         public int Level { get { return TreeNode.Level; } }
+        public bool Expanded { get { return TreeNode.IsExpanded; } }
         public object this[object field] { get { return Row[Convert.ToString(field)]; } }
         public object GetValue(object column) { return Row[column is TreeListColumn ? ((TreeListColumn)column).FieldName : Convert.ToString(column)]; }
 
@@ -47,7 +60,16 @@ namespace DevExpress.XtraTreeList.Nodes
 
 namespace DevExpress.XtraTreeList
 {
-    public class TreeListOptionsView { public bool AutoWidth { get; set; } }
+    public class TreeListOptionsView { public bool AutoWidth { get; set; } public bool ShowIndicator { get; set; } }
+    public class TreeListOptionsBehavior { public bool Editable { get; set; } }
+    public class TreeListOptionsSelection { public bool InvertSelection { get; set; } public bool MultiSelect { get; set; } }
+
+    public class TreeListAppearances
+    {
+        public TreeListAppearances() { EvenRow = new DevExpress.Utils.AppearanceObject(); FocusedRow = new DevExpress.Utils.AppearanceObject(); }
+        public DevExpress.Utils.AppearanceObject EvenRow { get; private set; }
+        public DevExpress.Utils.AppearanceObject FocusedRow { get; private set; }
+    }
 
     public class TreeListHitInfo { public TreeListNode Node { get; internal set; } }
 
@@ -60,7 +82,16 @@ namespace DevExpress.XtraTreeList
 
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 
-    public class TreeList : UserControl
+    public class GetSelectImageEventArgs : EventArgs
+    {
+        public GetSelectImageEventArgs(TreeListNode node) { Node = node; NodeImageIndex = -1; }
+        public TreeListNode Node { get; private set; }
+        public int NodeImageIndex { get; set; }
+    }
+
+    public delegate void GetSelectImageEventHandler(object sender, GetSelectImageEventArgs e);
+
+    public class TreeList : UserControl, System.ComponentModel.ISupportInitialize
     {
         private readonly TreeView _Tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly Dictionary<DataRow, TreeListNode> _Nodes = new Dictionary<DataRow, TreeListNode>();
@@ -71,6 +102,9 @@ namespace DevExpress.XtraTreeList
         {
             Columns = new TreeListColumnCollection();
             OptionsView = new TreeListOptionsView();
+            Appearance = new TreeListAppearances();
+            OptionsBehavior = new TreeListOptionsBehavior();
+            OptionsSelection = new TreeListOptionsSelection();
             Controls.Add(_Tree);
             _Tree.AfterSelect += delegate (object sender, TreeViewEventArgs e)
             {
@@ -82,6 +116,29 @@ namespace DevExpress.XtraTreeList
         }
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event GetSelectImageEventHandler GetSelectImage;
+
+        public TreeListAppearances Appearance { get; private set; }
+        public TreeListOptionsBehavior OptionsBehavior { get; private set; }
+        public TreeListOptionsSelection OptionsSelection { get; private set; }
+        /// <summary>The parent value of the top rows (besides null).</summary>
+        public object RootValue { get; set; }
+
+        /// <summary>The node icons: each node takes the image its GetSelectImage handler picks.</summary>
+        public ImageList SelectImageList
+        {
+            get { return _Tree.ImageList; }
+            set { _Tree.ImageList = value; }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        /// <summary>Shows the bound table's rows again.</summary>
+        public void RefreshDataSource()
+        {
+            DataSource = _Table;
+        }
 
         public TreeListColumnCollection Columns { get; private set; }
         public TreeListOptionsView OptionsView { get; private set; }
@@ -152,7 +209,7 @@ namespace DevExpress.XtraTreeList
             if (row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached || _Nodes.ContainsKey(row)) return;
             TreeListNode node = new TreeListNode(row);
             _Nodes[row] = node;
-            TreeListNode parent = FindNodeByKeyID(row[ParentFieldName]);
+            TreeListNode parent = Equals(Convert.ToString(row[ParentFieldName]), Convert.ToString(RootValue)) ? null : FindNodeByKeyID(row[ParentFieldName]);
             (parent == null ? _Tree.Nodes : parent.TreeNode.Nodes).Add(node.TreeNode);
             Show(node);
             foreach (TreeListNode orphan in _Nodes.Values.Where(n => n.TreeNode.Parent == null && n != node && Convert.ToString(n.Row[ParentFieldName]) == Convert.ToString(row[KeyFieldName])).ToList())
@@ -164,8 +221,14 @@ namespace DevExpress.XtraTreeList
 
         private void Show(TreeListNode node)
         {
-            TreeListColumn first = Columns.FirstOrDefault(c => c.Visible);
+            TreeListColumn first = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).FirstOrDefault();
             node.TreeNode.Text = first == null ? string.Empty : node.GetDisplayText(first);
+            if (GetSelectImage != null)
+            {
+                GetSelectImageEventArgs e = new GetSelectImageEventArgs(node);
+                GetSelectImage(this, e);
+                node.TreeNode.ImageIndex = node.TreeNode.SelectedImageIndex = e.NodeImageIndex;
+            }
         }
 
         private void RowChanged(object sender, DataRowChangeEventArgs e)

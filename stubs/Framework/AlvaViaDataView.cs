@@ -32,14 +32,63 @@ namespace AlvaVia.DataView
         public string FKFilter { get; set; }
         public string Filter { get; set; }
 
+        /// <summary>The conditions in force; @OperUserID stands for the signed-in user.</summary>
+        private string Where { get { return string.Join(" and ", new[] { FKFilter, Filter }.Where(f => !string.IsNullOrEmpty(f))); } }
+
+        private static NpgsqlParameter[] Macros(string where)
+        {
+            return where.Contains("@OperUserID") ? new[] { new NpgsqlParameter("OperUserID", AlvaVia.Windows.CoreRuntime.CurrentUserInfo.UserID) } : new NpgsqlParameter[0];
+        }
+
         /// <summary>Loads the view's rows that meet FKFilter and Filter into Tables[0].</summary>
         public void OpenDataView()
+        {
+            OpenDataView(0, int.MaxValue);
+        }
+
+        /// <summary>Loads count rows from start (in key order) into Tables[0].</summary>
+        public void OpenDataView(int startRow, int rowCount)
         {
             Tables.Clear();
             using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
             {
-                Tables.Add(model.Select(string.Join(" and ", new[] { FKFilter, Filter }.Where(f => !string.IsNullOrEmpty(f)))));
+                Tables.Add(model.Select(Where, startRow, rowCount, Macros(Where)));
             }
+        }
+
+        /// <summary>The number of the view's rows that meet the conditions.</summary>
+        public int GetViewRecordCount(object parameters)
+        {
+            using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
+            {
+                return model.Count(Where, Macros(Where));
+            }
+        }
+
+        /// <summary>The rows of the data view that meet the SQL condition.</summary>
+        public static DataSet GetAnyDataSet(string dataSourceGuid, string filter)
+        {
+            AlvaViaDataView view = new AlvaViaDataView(dataSourceGuid) { Filter = filter };
+            view.OpenDataView();
+            return view;
+        }
+
+        /// <summary>Deletes every row of data.Tables[0] by its key; throws on failure.</summary>
+        public void DeleteViewData(DataSet data)
+        {
+            DataTable table = data.Tables[0].Copy();
+            table.AcceptChanges();
+            foreach (DataRow row in table.Rows) row.Delete();
+            using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
+            {
+                model.Save(table);
+            }
+        }
+
+        public bool UpdateViewData(DataSet data)
+        {
+            string err = null;
+            return BatchUpdate(data, ref err);
         }
 
         public DataRow NewDataViewRow()
@@ -62,13 +111,6 @@ namespace AlvaVia.DataView
             key.AutoIncrementSeed = -1;
             key.AutoIncrementStep = -1;
             Tables[0].Rows.Add(Tables[0].NewRow());
-        }
-
-        /// <summary>Writes the changed rows of the view's Tables[0] to the database.</summary>
-        public bool UpdateViewData(AlvaViaDataView view)
-        {
-            string err = null;
-            return BatchUpdate(view, ref err);
         }
 
         public bool BatchUpdate(DataSet data, ref string msg)

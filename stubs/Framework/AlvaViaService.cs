@@ -7,6 +7,15 @@ namespace AlvaVia.RENTEVIAService
 {
     public class AlvaViaService
     {
+        /// <summary>The database server's date and time.</summary>
+        public DateTime GetSystemDate()
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                return (DateTime)Db.Execute(conn, null, "select localtimestamp");
+            }
+        }
+
         /// <summary>Stores deptId as the home department of the staff member userId.</summary>
         public bool SetUserDeptID(int userId, int deptId, ref string reValue)
         {

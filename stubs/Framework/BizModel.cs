@@ -49,6 +49,29 @@ namespace AlvaVia.ClientModel
             return rows.Length == 0 || !rows[0].Table.Columns.Contains(name) ? string.Empty : Convert.ToString(rows[0][name]);
         }
 
+        /// <summary>The fields of the biz type's views, with their lookups (hasLookup "1": ATTR_LOOKUPTABLE_GUID, LKKeyField_Name, LKField_Name).</summary>
+        public DataTable GetDataViewCols()
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                return Db.Fill(conn, null, "DataViewCols", "select f.DataGuid as DATA_GUID, f.Alias_Name, '1' as bVisible, case when f.LookupGuid is null then '0' else '1' end as hasLookup, " +
+                    "f.LookupField as LKField_Name, f.LookupGuid as ATTR_LOOKUPTABLE_GUID, f.LookupKeyField as LKKeyField_Name " +
+                    "from SYS_DATAVIEWFIELD f where f.DataGuid in (select DATA_GUID from SYS_BIZVIEW where BizType=@biz) order by f.DataGuid, f.SortNum", new NpgsqlParameter("biz", BizType));
+            }
+        }
+
+        /// <summary>The model's field part: the fields of its views.</summary>
+        public DataTable GetViewFieldModel()
+        {
+            return GetDataViewCols();
+        }
+
+        /// <summary>The model's record part: its views.</summary>
+        public DataTable GetViewRecordModel()
+        {
+            return GetDataView();
+        }
+
         /// <summary>The forms of the biz type's view instances: DATAVIEWGUID, NewForm_GUID, EditForm_GUID, ViewForm_GUID.</summary>
         public DataTable GetDataViewSheets()
         {

@@ -113,6 +113,8 @@ namespace AlvaVia.Windows.FormRun
         }
 
         public Dictionary<string, System.Data.DataView> FormDataSet { get; private set; }
+        /// <summary>The row the form shows.</summary>
+        public DataRowView CurrentRow { get { return _View.Tables[0].DefaultView.Cast<DataRowView>().FirstOrDefault(v => v.Row == _Row); } }
         public string KeyFieldName { get; private set; }
         public int CurrentKeyValue { get; private set; }
 
@@ -174,6 +176,8 @@ namespace AlvaVia.Windows.FormRun
 
         public string BizTypeGuid { get; set; }
         public string ViewInstanceGuid { get; set; }
+        /// <summary>The workflow the record runs in; the stand-in runs none.</summary>
+        public object WorkFlowList { get; set; }
 
         public void AddFormControl(EcaRunForm form)
         {

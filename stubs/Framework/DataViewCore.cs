@@ -21,6 +21,12 @@ namespace AlvaVia.ClientModel
         /// <summary>Writes the stored model document name to Config\model\name.xml beside the program.</summary>
         public static bool InitialModel(string modelName, ref string errorInfo)
         {
+            return InitialModel(Path.Combine(Application.StartupPath, "Config", "model"), modelName, ref errorInfo);
+        }
+
+        /// <summary>Writes the stored model document name to folder\name.xml.</summary>
+        public static bool InitialModel(string folder, string modelName, ref string errorInfo)
+        {
             try
             {
                 using (NpgsqlConnection conn = Db.Open())
@@ -31,9 +37,8 @@ namespace AlvaVia.ClientModel
                         errorInfo = modelName + " not found";
                         return false;
                     }
-                    string dir = Path.Combine(Application.StartupPath, "Config", "model");
-                    Directory.CreateDirectory(dir);
-                    File.WriteAllText(Path.Combine(dir, modelName + ".xml"), content);
+                    Directory.CreateDirectory(folder);
+                    File.WriteAllText(Path.Combine(folder, modelName + ".xml"), content);
                     return true;
                 }
             }
@@ -78,11 +83,26 @@ namespace AlvaVia.ClientModel
         /// <summary>The view's rows (columns named by alias) that meet the given SQL condition.</summary>
         internal DataTable Select(string where, params NpgsqlParameter[] args)
         {
+            return Select(where, 0, int.MaxValue, args);
+        }
+
+        /// <summary>count of those rows from start, in key order.</summary>
+        internal DataTable Select(string where, int start, int count, params NpgsqlParameter[] args)
+        {
             string sql = "select " + string.Join(", ", _Fields.Rows.Cast<DataRow>().Select(r => r["FieldName"] + " as \"" + r["Alias_Name"] + "\"")) +
-                " from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where);
+                " from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where) +
+                (count == int.MaxValue ? "" : string.Format(" order by {0} offset {1} limit {2}", Column(KeyField), start, count));
             using (NpgsqlConnection conn = Db.Open())
             {
                 return Db.Fill(conn, null, Convert.ToString(_View["TableName"]), sql, args);
+            }
+        }
+
+        internal int Count(string where, params NpgsqlParameter[] args)
+        {
+            using (NpgsqlConnection conn = Db.Open())
+            {
+                return Convert.ToInt32(Db.Execute(conn, null, "select count(*) from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where), args));
             }
         }
 

@@ -19,9 +19,83 @@ using Npgsql;
 
 namespace mshtml
 {
-    /// <summary>Stand-in for the browser's COM document library; the modules use none of it.</summary>
-    public interface IHTMLDocument2
+    /// <summary>Stand-in for the browser's COM document library: the members the modules read.</summary>
+    public interface IHTMLElement
     {
+        string outerHTML { get; }
+        string innerHTML { get; }
+    }
+
+    public interface IHTMLDocument3
+    {
+        IHTMLElement documentElement { get; }
+    }
+}
+
+namespace AxSHDocVw
+{
+    /// <summary>Stand-in for the browser ActiveX wrapper: it keeps the address it is sent to.</summary>
+    public class AxWebBrowser : System.Windows.Forms.Control, System.ComponentModel.ISupportInitialize
+    {
+        public System.Windows.Forms.AxHost.State OcxState { get; set; }
+        public string LocationURL { get; private set; }
+        public event DWebBrowserEvents2_WindowClosingEventHandler WindowClosing;
+
+        public void Navigate(string url) { LocationURL = url; }
+
+        /// <summary>What the page's window.close does: asks the handlers, then the page is gone.</summary>
+        public void CloseWindow()
+        {
+            if (WindowClosing != null) WindowClosing(this, new DWebBrowserEvents2_WindowClosingEvent(false, false));
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class DWebBrowserEvents2_WindowClosingEvent
+    {
+        public DWebBrowserEvents2_WindowClosingEvent(bool isChildWindow, bool cancel) { this.isChildWindow = isChildWindow; this.cancel = cancel; }
+        public bool isChildWindow;
+        public bool cancel;
+    }
+
+    public delegate void DWebBrowserEvents2_WindowClosingEventHandler(object sender, DWebBrowserEvents2_WindowClosingEvent e);
+
+    public class DWebBrowserEvents2_NewWindow3Event
+    {
+        public bool cancel;
+        public string bstrUrl;
+    }
+}
+
+namespace EcaPLFa.GroupPlugIn
+{
+    /// <summary>The framework's modeless progress prompt.</summary>
+    public class frmProcessPrompt : System.Windows.Forms.Form
+    {
+        private readonly System.Windows.Forms.ProgressBar _Progress = new System.Windows.Forms.ProgressBar { Dock = System.Windows.Forms.DockStyle.Bottom };
+
+        public frmProcessPrompt()
+        {
+            Controls.Add(_Progress);
+            ClientSize = new System.Drawing.Size(300, 40);
+            FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+            StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            ShowInTaskbar = false;
+        }
+
+        public void EcaShowProcessPrompt(string caption, int max)
+        {
+            Text = caption;
+            _Progress.Maximum = Math.Max(max, 1);
+            _Progress.Value = 0;
+            Show();
+        }
+
+        public void EcaSetProcessValue(int value) { _Progress.Value = Math.Min(value, _Progress.Maximum); }
+
+        public void EcaHideProcessPrompt() { Hide(); }
     }
 }
 

@@ -4,7 +4,6 @@ using System.Web;
 using System.Data;
 using System.Runtime.InteropServices;
 using System.IO;
-using AlvaVia.WinExt.Util;
 using EcaPLFa.GroupPlugIn;
 using AlvaVia.DataView;
 using System.Windows.Forms;

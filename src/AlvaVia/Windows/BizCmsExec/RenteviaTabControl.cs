@@ -20,7 +20,6 @@ namespace AlvaVia.Windows.BizCmsExec
     using iTextSharp.text;
     using iTextSharp.text.pdf;
     using Microsoft.Office.Interop.Excel;
-    using AlvaVia.WinSdk;
     using System.Diagnostics;
 
     public partial class RenteviaTabControl : UserControl
@@ -632,7 +631,7 @@ namespace AlvaVia.Windows.BizCmsExec
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(sNewPdf, System.IO.FileMode.Create));
             // Output is written as PDF 1.4 so PdfSharp can open the result when the original
             // failed to parse.
-            writer.SetPdfVersion(iTextSharp.text.pdf.PdfWriter.PDF_VERSION_1_4);
+            writer.SetPdfVersion(iTextSharp.text.pdf.PdfWriter.PdfVersion14);
             document.Open();
             iTextSharp.text.pdf.PdfContentByte directContent = writer.DirectContent;
             int num2 = 0;
