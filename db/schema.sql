@@ -329,5 +329,5 @@ insert into SYS_MODEL values ('CMS-SITE', '<CmsConfig>
   <Cmspages dataviewguid="CMS-PAGE" pagekey="PAGE_ID" pagecontent="content" pageForeignKey="contentid" pageName="filename" />
   <Cmsimages dataviewguid="CMS-IMAGE" imageForeignKey="contentid" imagekey="IMAGE_ID" imageName="imageurl" />
   <CMSPurview dataviewguid="CMS-PURVIEW" Purviewkey="PURVIEW_ID" PurviewForeignKey="CHANNEL_ID" PurviewUser="UserID" PurviewType="" />
-  <CMSFtp FtpServer="127.0.0.1" FtpPort="2121" FtpUser="cms" FtpPass="cms" HttpServer="http://127.0.0.1:2180" />
+  <CMSFtp FtpServer="127.0.0.1" FtpPort="2121" FtpUser="cms" FtpPass="cms" HttpServer="127.0.0.1:2180" />
 </CmsConfig>');

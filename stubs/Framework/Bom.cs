@@ -95,11 +95,13 @@ namespace AlvaVia.Windows.FormRun
         protected EcaRunForm(object owner, string formGuid, AlvaViaDataView view, int rowHandle, bool readOnly)
         {
             _View = view;
-            _Row = view.Tables[0].Rows[rowHandle];
             FormDataSet = new Dictionary<string, System.Data.DataView> { { view.DataViewGuid, view.Tables[0].DefaultView } };
             using (EcaDataViewModel model = new EcaDataViewModel(view.DataViewGuid))
             {
                 KeyFieldName = model.GetDataViewKeyName();
+                // The row is given by its place in the table or, past the end, by its key.
+                DataRowCollection rows = view.Tables[0].Rows;
+                _Row = rowHandle < rows.Count ? rows[rowHandle] : rows.Cast<DataRow>().First(r => Convert.ToString(r[KeyFieldName]) == rowHandle.ToString());
                 foreach (DataRow field in model.GetDataViewFieds().Rows.Cast<DataRow>().Where(f => !((string)f["Alias_Name"]).Equals(KeyFieldName, StringComparison.OrdinalIgnoreCase)))
                 {
                     string alias = (string)field["Alias_Name"];

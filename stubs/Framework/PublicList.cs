@@ -1,5 +1,6 @@
 // Stand-in for the framework's list control (AlvaVia.Windows.WinControl.ucPublicList) over one
-// sub-view of a biz type: a master list reports its current row, a child list shows the rows
+// sub-view of a biz type: a master list reports its current row (and, on 关联数据, asks its
+// screen to show the related lists), a child list shows the rows
 // that follow a master row (the relation in SYS_BIZVIEW: the child's RelateField follows the
 // master's MasterField). Also the user's permissions (AlvaVia.Permission.AlvaViaPermission).
 using System;
@@ -91,8 +92,16 @@ namespace AlvaVia.Windows.WinControl
 
         public ucPublicList()
         {
+            ToolStrip tools = new ToolStrip();
+            tools.Items.Add(new ToolStripButton("关联数据", null, delegate
+            {
+                int handle = ucECAViewGrid1.DevGridView.FocusedRowHandle;
+                if (OnMasterViewRelateHander != null)
+                    OnMasterViewRelateHander(this, true, new RelateArg(handle >= 0 ? ucECAViewGrid1.GetDataRow(handle) : null, handle >= 0 ? "" : "请选择主表记录！"));
+            }) { Name = "btnRelate" });
             Controls.Add(ucECAViewGrid1);
             Controls.Add(_ConfigMessage);
+            Controls.Add(tools);
             ucECAViewGrid1.DevGridView.FocusedRowChanged += delegate (object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
             {
                 if (OnMasterCurrRowChangedHander != null && e.FocusedRowHandle >= 0)

@@ -409,7 +409,7 @@ namespace AlvaVia.Windows.BizCmsExec
                         if (!ecaDict.Tables[0].Columns.Contains(strLKKeyField_Name))
                             throw new Exception(string.Format("字典中没有包含LKKeyField_Name字段:{0}", strLKKeyField_Name));
 
-                        if (!ecaDict.Tables[0].Columns.Contains(strLKKeyField_Name))
+                        if (!ecaDict.Tables[0].Columns.Contains(strLKField_Name))
                             throw new Exception(string.Format("字典中没有包含strLKField_Name字段:{0}", strLKField_Name));
 
                         // The key column's type decides whether the lookup filter quotes the
@@ -812,7 +812,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
             if (formContainer.DialogResult == DialogResult.Yes)
             {
-                rows[0] = FormEdit.CurrentRow.Row;
+                rows[0].ItemArray = FormEdit.CurrentRow.Row.ItemArray;
                 (treeList1.DataSource as DataTable).AcceptChanges();
                 treeList1.RefreshDataSource();
             }
