@@ -22,9 +22,11 @@ namespace Tests
 
         static CmsTests()
         {
+            if (Directory.Exists(FtpRoot)) Directory.Delete(FtpRoot, true);
             Directory.CreateDirectory(FtpRoot);
-            Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 2121 -u cms -P cms -w -d " + FtpRoot) { UseShellExecute = false, RedirectStandardError = true });
-            AppDomain.CurrentDomain.ProcessExit += delegate { ftp.Kill(); };
+            // The server ends with the test run, at the latest after ten minutes.
+            Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/timeout", "600 /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p 2121 -u cms -P cms -w -d " + FtpRoot) { UseShellExecute = false, RedirectStandardError = true });
+            AppDomain.CurrentDomain.ProcessExit += delegate { if (!ftp.HasExited) ftp.Kill(); };
             System.Threading.Thread.Sleep(1500);
         }
 
@@ -116,6 +118,73 @@ namespace Tests
             Assert.Equal("确定要删除当前被选中的[栏目]数据吗?", Ui.Answer(DialogResult.Yes));
             Ui.Until(() => !Channels(f).Contains("行业动态<1"));
             Assert.Equal("0", Scalar("select count(*) from CMS_CHANNEL where CHANNEL_ID=3"));
+        }
+
+        /// <summary>
+        /// The page editor over a content's pages, as a screen would create it: new and delete
+        /// page, a PDF imported as one image page per PDF page, the pages saved, a preview uploaded.
+        /// </summary>
+        [Fact]
+        public void PageEditor_NewDeleteImportPdfSavePreview()
+        {
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Config", "temp"));
+            string gs = Path.Combine(Application.StartupPath, "gsdll32.dll");
+            if (!File.Exists(gs)) Process.Start("ln", "-sf " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "gsdll32.dll") + " " + gs).WaitForExit();
+            string pdf = Path.Combine(Path.GetTempPath(), "cms-import.pdf");
+            using (FileStream stream = new FileStream(pdf, FileMode.Create))
+            {
+                iTextSharp.text.Document document = new iTextSharp.text.Document();
+                iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
+                document.Open();
+                document.Add(new iTextSharp.text.Paragraph("page 1"));
+                document.NewPage();
+                document.Add(new iTextSharp.text.Paragraph("page 2"));
+                document.Close();
+            }
+            Form host = null;
+            RenteviaTabControl editor = Ui.Run(() =>
+            {
+                AlvaViaDataView pages = new AlvaViaDataView("CMS-PAGE") { Filter = "contentid=1" };
+                pages.OpenDataView();
+                RenteviaTabControl control = new RenteviaTabControl(true, pages, "http://127.0.0.1:2180") { Dock = DockStyle.Fill, PRelationValue = 1, ServerPath = "/upload" };
+                control.Trans = new CmsTransport("127.0.0.1", "2121", "cms", "cms");
+                host = new Form { Text = "页面编辑", ClientSize = new System.Drawing.Size(600, 400) };
+                host.Controls.Add(control);
+                host.Show();
+                return control;
+            });
+            try
+            {
+                Assert.Equal(2, Ui.Run(() => editor.TabPageCount));
+                Ui.Run(() => Ui.Field<ToolStripItem>(editor, "btnCreatePage").PerformClick());
+                Ui.Run(() => Ui.Field<ToolStripItem>(editor, "btnDeletePage").PerformClick());
+                Assert.Equal(2, Ui.Run(() => editor.TabPageCount));
+
+                Ui.Post(() => Ui.Field<ToolStripItem>(editor, "btnExport").PerformClick());
+                Form open = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible));
+                Ui.Post(() =>
+                {
+                    Control[] all = open.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).ToArray();
+                    all.OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown).OrderByDescending(c => c.Top).First().Text = pdf;
+                    all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                });
+                Ui.Until(() => editor.TabPageCount == 4);
+                Assert.StartsWith("<img src=\"http://127.0.0.1:2180/upload", Ui.Run(() => editor.GetPageHtmlControl(3).InnerHtml));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(FtpRoot, "upload"), "*.jpg").Length);
+
+                Assert.Equal("/news/9.shtml", Ui.Run(() => editor.SavePageSource("/news/{@UID}.shtml", "9")));
+                Assert.Equal("/news/9.shtml,/news/9_2.shtml,/news/9_3.shtml,/news/9_4.shtml", Scalar("select string_agg(filename, ',' order by PAGE_ID) from CMS_PAGE where contentid=1"));
+
+                Ui.Post(() => Ui.Field<ToolStripItem>(editor, "btnPre").PerformClick());
+                frmBrowser preview = Ui.Dialog<frmBrowser>();
+                Assert.StartsWith("http://127.0.0.1:2180/Pref.shtml?temp=", Ui.Run(() => Ui.Field<AxSHDocVw.AxWebBrowser>(preview, "axWebBrowser1").LocationURL));
+                Assert.True(File.Exists(Path.Combine(FtpRoot, "Pref.shtml")));
+                Ui.Run(() => preview.Close());
+            }
+            finally
+            {
+                Ui.Run(() => host.Close());
+            }
         }
 
         [Fact]

@@ -15,6 +15,7 @@ namespace Tests
 
         public EpdmTests()
         {
+            Ui.CloseAll();
             foreach (string field in new[] { "s_OutBridge", "s_OutBridgeType" })
                 typeof(Epdm.LoadForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(Epdm.LoadForm).GetField("s_EpdmInited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -40,7 +41,7 @@ namespace Tests
             Form other = Ui.Open("WorkingDayLib");
             Load("M01");
             Assert.NotNull(Ui.Run(() => Window("M01").MdiParent));
-            Assert.True(Ui.Run(() => other.IsDisposed));
+            Ui.Until(() => other.IsDisposed);
             object bridge = Bridge;
             Assert.Equal("Admin", bridge.GetType().GetProperty("UserName").GetValue(bridge));
             Load("M02");
@@ -64,6 +65,11 @@ namespace Tests
 
         /// <summary>Rewrites the setting in the test's .config and has the configuration read again.</summary>
         static void ConnString(string value)
+        {
+            Ui.Until(() => { Rewrite(value); return AlvaVia.Common.EcaConfig.GetClientValue("EpdmConnString") == value; });
+        }
+
+        static void Rewrite(string value)
         {
             string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();

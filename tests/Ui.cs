@@ -66,10 +66,16 @@ namespace Tests
             WaitFor(() => condition() ? new object() : null);
         }
 
+        /// <summary>Closes every window but the host's main window.</summary>
+        public static void CloseAll()
+        {
+            Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).ToList()) f.Close(); });
+        }
+
         /// <summary>Opens the module as the host does and returns its new MDI child.</summary>
         public static Form Open(string module, string bizType = "", string param = "")
         {
-            Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).ToList()) f.Close(); });
+            CloseAll();
             Form[] before = Run(() => Main.MdiChildren);
             Post(() => Host.Program.LoadModule(module, bizType, param));
             return WaitFor(() => Main.MdiChildren.FirstOrDefault(f => !before.Contains(f) && !f.IsDisposed));

@@ -52,6 +52,9 @@ namespace AlvaVia.Windows.BizCmsExec.RenteviaPdfConvertClass
         /// <summary>Renders every page of inputFile into outputFile; true when Ghostscript succeeds.</summary>
         public bool Convert(string inputFile, string outputFile)
         {
+            // The native library takes the paths as the file system does (no Windows separators).
+            inputFile = inputFile.Replace('\\', Path.DirectorySeparatorChar);
+            outputFile = outputFile.Replace('\\', Path.DirectorySeparatorChar);
             if (OutputToMultipleFile)
             {
                 outputFile = Path.Combine(Path.GetDirectoryName(outputFile), Path.GetFileNameWithoutExtension(outputFile) + "%d" + Path.GetExtension(outputFile));
