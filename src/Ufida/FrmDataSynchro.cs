@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraTab;
 using AlvaVia.ClientModel;
+using AlvaVia.Common;
 using AlvaVia.DataView;
 using AlvaVia.Windows.CoreRuntime;
 using AlvaVia.Windows.SkinsLib;

@@ -39,15 +39,10 @@ namespace AxSHDocVw
     {
         public System.Windows.Forms.AxHost.State OcxState { get; set; }
         public string LocationURL { get; private set; }
+        /// <summary>Raised by the page's window.close; no page runs here.</summary>
         public event DWebBrowserEvents2_WindowClosingEventHandler WindowClosing;
 
         public void Navigate(string url) { LocationURL = url; }
-
-        /// <summary>What the page's window.close does: asks the handlers, then the page is gone.</summary>
-        public void CloseWindow()
-        {
-            if (WindowClosing != null) WindowClosing(this, new DWebBrowserEvents2_WindowClosingEvent(false, false));
-        }
 
         public void BeginInit() { }
         public void EndInit() { }
