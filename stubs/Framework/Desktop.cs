@@ -98,10 +98,10 @@ namespace AlvaVia.Common
 {
     public static class EcaConfig
     {
-        /// <summary>A client setting of the host's .config; null when unset.</summary>
+        /// <summary>A client setting of the host's .config (the same as RenteviaConfig's); null when unset.</summary>
         public static string GetClientValue(string key)
         {
-            return System.Configuration.ConfigurationManager.AppSettings[key];
+            return AlvaVia.Framework.RenteviaConfig.GetClientValue(key);
         }
     }
 

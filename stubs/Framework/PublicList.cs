@@ -89,6 +89,7 @@ namespace AlvaVia.Windows.WinControl
         private readonly Label _ConfigMessage = new Label { Dock = DockStyle.Top, ForeColor = Color.Red, Visible = false };
         private SubView _SubView;
         private bool _CanView = true;
+        private string _RelateColumn, _MasterField;
 
         public ucPublicList()
         {
@@ -123,6 +124,13 @@ namespace AlvaVia.Windows.WinControl
         {
             _SubView = subView;
             ucECAViewGrid1.InitECAViewGridControl(subView.DataGuid);
+            DataRow view = (BizModel ?? new EcaBizModel(subView.BizType)).GetDataView().Select(string.Format("GUID='{0}'", subView.Guid.Replace("'", "''"))).FirstOrDefault();
+            string relateField = view == null ? "" : Convert.ToString(view["RelateField"]);
+            _MasterField = view == null ? "" : Convert.ToString(view["MasterField"]);
+            using (EcaDataViewModel model = new EcaDataViewModel(subView.DataGuid))
+            {
+                _RelateColumn = relateField == "" ? null : model.getFieldNameWithTableName(relateField);
+            }
             Func<string, bool> has = code => permissions != null && permissions.Rows.Cast<DataRow>()
                 .Any(r => Convert.ToString(r["ObjFK"]) == subView.Guid && Convert.ToString(r["RightType_Code"]) == code);
             _CanView = has("707") || !has("708");
@@ -136,23 +144,17 @@ namespace AlvaVia.Windows.WinControl
             }
         }
 
-        /// <summary>A child list loads the rows that follow the master row.</summary>
+        /// <summary>A child list loads the rows that follow the master row (the relation read at set-up).</summary>
         public void ReflashData(DataRow master)
         {
             if (!_CanView) return;
-            DataRow view = (BizModel ?? new EcaBizModel(_SubView.BizType)).GetDataView().Select(string.Format("GUID='{0}'", _SubView.Guid.Replace("'", "''"))).FirstOrDefault();
-            string relateField = view == null ? "" : Convert.ToString(view["RelateField"]);
-            string masterField = view == null ? "" : Convert.ToString(view["MasterField"]);
-            if (master == null || relateField == "" || masterField == "")
+            if (master == null || _RelateColumn == null || _MasterField == "")
             {
                 ClearViewData();
                 if (master != null) ShowConfigMessageInfo(string.Format("视图<{0}>没有配置关联字段！", _SubView.DataName));
                 return;
             }
-            using (EcaDataViewModel model = new EcaDataViewModel(_SubView.DataGuid))
-            {
-                ucECAViewGrid1.ReflashData(model.getFieldNameWithTableName(relateField) + " = @master", new NpgsqlParameter("master", master[masterField]));
-            }
+            ucECAViewGrid1.ReflashData(_RelateColumn + " = @master", new NpgsqlParameter("master", master[_MasterField]));
         }
 
         public void ClearViewData()
