@@ -52,7 +52,7 @@ namespace Tests
 
         static void Focus(frmCmsMain f, int channel) { Ui.Run(() => Tree(f).SetFocusedNode(Tree(f).FindNodeByKeyID(channel))); }
 
-        static DataGridView Rows(ucPublicList list) { return Ui.Field<DataGridView>(Ui.Field<GridControl>(list.ucECAViewGrid1, "_Grid"), "Grid"); }
+        static DataGridView Rows(ucPublicList list) { return Ui.GridRows(list.ucECAViewGrid1); }
 
         static string Scalar(string sql) { return Convert.ToString(Db.Scalar(sql)); }
 
@@ -161,13 +161,7 @@ namespace Tests
                 Assert.Equal(2, Ui.Run(() => editor.TabPageCount));
 
                 Ui.Post(() => Ui.Field<ToolStripItem>(editor, "btnExport").PerformClick());
-                Form open = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible));
-                Ui.Post(() =>
-                {
-                    Control[] all = open.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).ToArray();
-                    all.OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown).OrderByDescending(c => c.Top).First().Text = pdf;
-                    all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-                });
+                Ui.ChooseFile(pdf);
                 Ui.Until(() => editor.TabPageCount == 4);
                 Assert.StartsWith("<img src=\"http://127.0.0.1:2180/upload", Ui.Run(() => editor.GetPageHtmlControl(3).InnerHtml));
                 Assert.Equal(2, Directory.GetFiles(Path.Combine(FtpRoot, "upload"), "*.jpg").Length);

@@ -17,7 +17,7 @@ namespace Tests
 
         static DataGridView Rows(ucPublicList list)
         {
-            return Ui.Field<DataGridView>(Ui.Field<GridControl>(list.ucECAViewGrid1, "_Grid"), "Grid");
+            return Ui.GridRows(list.ucECAViewGrid1);
         }
 
         static object[] Column(ucPublicList list, string column)

@@ -43,7 +43,7 @@ namespace Tests
         static ucECAViewGrid Header(UCViewData view) { return Ui.Field<ucECAViewGrid>(view, "HeaderGrid"); }
         static ucECAViewGrid Body(UCViewData view) { return Ui.Field<ucECAViewGrid>(view, "BodyGrid"); }
 
-        static DataGridView Rows(ucECAViewGrid grid) { return Ui.Field<DataGridView>(Ui.Field<GridControl>(grid, "_Grid"), "Grid"); }
+        static DataGridView Rows(ucECAViewGrid grid) { return Ui.GridRows(grid); }
 
         static object[] Column(ucECAViewGrid grid, string column)
         {
@@ -153,13 +153,7 @@ namespace Tests
             Assert.Null(doc.SelectSingleNode("//salesorder_head/checked"));
 
             Ui.Click(synchro, "itemUserSynchro");
-            Form open = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "手动上报"));
-            Ui.Post(() =>
-            {
-                Control[] all = open.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).ToArray();
-                all.OfType<ComboBox>().OrderBy(c => c.Top).ElementAt(1).Text = Path.Combine(dir, "销售订单.xml");
-                all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-            });
+            Ui.ChooseFile(Path.Combine(dir, "销售订单.xml"), "手动上报");
             Assert.Equal("上报成功！", Ui.Answer());
             Assert.True(File.Exists(Path.Combine(dir, "销售订单.xml")));
             Assert.Equal("1", Db.Scalar("select string_agg(SO_ID::text, ',') from UF_SO where Status=2"));

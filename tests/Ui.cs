@@ -101,6 +101,24 @@ namespace Tests
             return text;
         }
 
+        /// <summary>The grid under a data-view grid, as the user sees it.</summary>
+        public static DataGridView GridRows(AlvaVia.Windows.WinControl.ucECAViewGrid grid)
+        {
+            return Field<DataGridView>(Field<DevExpress.XtraGrid.GridControl>(grid, "_Grid"), "Grid");
+        }
+
+        /// <summary>Answers the open-file dialog that comes up (with that title, if given) with the file, as a user types it.</summary>
+        public static void ChooseFile(string path, string title = null)
+        {
+            Form open = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible && (title == null || f.Text == title)));
+            Post(() =>
+            {
+                Control[] all = open.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).ToArray();
+                all.OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown).OrderByDescending(c => c.Top).First().Text = path;
+                all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            });
+        }
+
         public static object Field(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
