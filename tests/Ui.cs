@@ -22,6 +22,17 @@ namespace Tests
     {
         static Form _main;
 
+        /// <summary>What the run places beside the test host (model documents, temp pages, the Ghostscript link) goes when it ends.</summary>
+        static Ui()
+        {
+            string[] before = Directory.GetFileSystemEntries(Application.StartupPath);
+            AppDomain.CurrentDomain.DomainUnload += delegate
+            {
+                foreach (string entry in Directory.GetFileSystemEntries(Application.StartupPath).Except(before))
+                    if (Directory.Exists(entry)) Directory.Delete(entry, true); else File.Delete(entry);
+            };
+        }
+
         static Form Main
         {
             get
