@@ -124,13 +124,17 @@ namespace Tests
         [Fact]
         public void Delete_RemovesSubtreeAfterQuestion()
         {
-            Select("总部");
+            // 人事部 beside 财务部, 赵六 inside 财务部.
+            Db.Execute("insert into SYS_DEPTDEF (Dept_NAME, Dept_Code) values ('人事部', 'HR'); insert into SYS_UserDept (NodeId, isUser, PNodeId) values (3, 0, 1), (4, 1, 2)");
+            Refresh();
+            Select("财务部");
             Ui.Click(form, "itemDeleteNode");
             Assert.Equal("确定要删除吗？", Ui.Answer(DialogResult.Yes));
             Assert.Equal("删除成功！", Ui.Answer());
-            Ui.Until(() => Node("总部") == null);
-            Assert.Equal(0L, Db.Scalar("select count(*) from SYS_DEPTDEF") );
-            Assert.Equal(0L, Db.Scalar("select count(*) from SYS_UserDept"));
+            Ui.Until(() => Node("财务部") == null);
+            Assert.Same(Node("总部"), Node("人事部").Parent);
+            Assert.Equal("总部,人事部", Db.Scalar("select string_agg(Dept_NAME, ',' order by DeptID) from SYS_DEPTDEF"));
+            Assert.Equal("1,3", Db.Scalar("select string_agg(NodeId::text, ',' order by RelationId) from SYS_UserDept"));
         }
 
         void DoubleClickStaff(string name)
@@ -138,7 +142,18 @@ namespace Tests
             ucStaffList staff = Ui.Field<ucStaffList>(form, "ucStaffList1");
             TreeView list = Ui.Field<TreeView>(staff, "tvUserList");
             TreeNode node = Ui.Run(() => All(list.Nodes).First(n => n.Text == name));
-            Ui.Post(() => Ui.Call(staff, "tvUserList_NodeMouseDoubleClick", list, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0)));
+            Ui.Post(() => Ui.Call(list, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0)));
+        }
+
+        /// <summary>Drops the node onto the target as the mouse does and confirms the move.</summary>
+        void Drag(TreeNode moved, TreeNode target)
+        {
+            Ui.Post(() =>
+            {
+                Point p = tree.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+                Ui.Call(tree, "OnDragDrop", new DragEventArgs(new DataObject(moved), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
+            });
+            Assert.Equal("确定要移动吗？", Ui.Answer(DialogResult.Yes));
         }
 
         [Fact]
@@ -157,20 +172,29 @@ namespace Tests
         }
 
         [Fact]
-        public void Drag_MovesDepartmentAndSaves()
+        public void Drag_MovesDepartmentWithItsStaff_RefusesStaffOnRootOrTwiceInADepartment()
         {
             Select("总部");
             AddDept("itemAddNextLevel", "人事部", "HR");
-            TreeNode target = Ui.WaitFor(() => Node("人事部"));
-            TreeNode moved = Node("财务部");
-            Ui.Post(() =>
-            {
-                Point p = tree.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
-                DataObject data = new DataObject(moved);
-                Ui.Call(form, "tvUserNode_DragDrop", tree, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
-            });
-            Assert.Equal("确定要移动吗？", Ui.Answer(DialogResult.Yes));
+            Ui.WaitFor(() => Node("人事部"));
+            // 李四 (ST_ID 2, the id of 财务部) in 人事部, 赵六 in 财务部, both from an earlier session.
+            Db.Execute("insert into SYS_UserDept (NodeId, isUser, PNodeId) values (2, 1, 3), (4, 1, 2)");
+            Refresh();
+
+            Drag(Node("赵六"), Ui.Run(() => tree.Nodes[0]));
+            Assert.Equal("请先选择部门节点！", Ui.Answer());
+            Assert.Equal(1L, Db.Scalar("select count(*) from SYS_UserDept where NodeId=4 and isUser=1 and PNodeId=2"));
+
+            TreeNode moved = Node("财务部"), target = Node("人事部");
+            Drag(moved, target);
             Ui.WaitFor(() => moved.Parent == target ? moved : null);
+            Assert.Equal(3, Db.Scalar("select ST_DEPTID from SYS_STAFFDEF where ST_ID=4"));
+
+            Select("财务部");
+            DoubleClickStaff("李四");
+            TreeNode placed = Ui.WaitFor(() => Node("财务部").Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == "李四"));
+            Drag(placed, target);
+            Assert.Equal("李四 已经存在！", Ui.Answer());
             Refresh();
             Assert.Equal("人事部", Node("财务部").Parent.Text);
         }

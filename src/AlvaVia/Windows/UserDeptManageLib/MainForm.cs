@@ -138,6 +138,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
             row["isUser"] =  "1";
             row["ROW_GUID"] = "{" + Guid.NewGuid().ToString().ToUpper() + "}";
             row["PNodeId"] = ParentDataRow[ "RelationId"] ;
+            row["NodeText"] = objUserInfo.ST_Name;
             objUserDeptData.Rows.Add(row);
             objUserDeptData.AcceptChanges();
             // The row is accepted and then re-marked Added so the save call sees exactly one
@@ -265,6 +266,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     {
                         row["PNodeId"] = sourceRow["RelationId"];
                     }
+                    row["NodeText"] = frmDeptDef._ReturnDataRow["Dept_NAME"];
                     objUserDeptData.Rows.Add(row);
                     objUserDeptData.AcceptChanges();
                     row.SetAdded();
@@ -807,7 +809,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                         SystemInfo.ShowMessageInfo("不能直接拖动到下级节点！");
                         return;
                     }
-                    if (CheckIsUserNodeExist(destinationNode, Convert.ToInt32(dataRowNewNode["NodeID"])))
+                    if (Convert.ToInt32(dataRowNewNode["isUser"]) == 1 && CheckIsUserNodeExist(destinationNode, Convert.ToInt32(dataRowNewNode["NodeID"])))
                     {
                         SystemInfo.ShowMessageInfo(string.Format("{0} 已经存在！", dataRowNewNode["NodeText"]));
                         return;
@@ -830,6 +832,12 @@ namespace AlvaVia.Windows.UserDeptManageLib
                         }
                         else
                         {
+                            // Staff belong under a department, not under the root.
+                            if (Convert.ToInt32(dataRowNewNode["isUser"]) == 1)
+                            {
+                                SystemInfo.ShowMessageInfo("请先选择部门节点！");
+                                return;
+                            }
                             dataRowNewNode["PNodeID"] = 0;
                         }
 
@@ -869,9 +877,8 @@ namespace AlvaVia.Windows.UserDeptManageLib
                             }
                             else
                             {
-                                // Moving a department clears the collected choices
-                                // (IsAfterDraged), so each user inside gets the nearest ancestor
-                                // department of type 1 at its new place.
+                                // Moving a department (IsAfterDraged) gives each user inside the
+                                // nearest ancestor department of type 1 at its new place.
                                 ResetUserDeptAfterMoveDeptNode(newNode);
                             }
                             return;
@@ -993,9 +1000,9 @@ namespace AlvaVia.Windows.UserDeptManageLib
 
 
         /// <summary>
-        /// With no department of deptType above CurrentNode nothing is set. Otherwise the user's
-        /// other recorded departments are added too; more than one choice opens a picker, exactly
-        /// one is used directly.
+        /// With no department of deptType above CurrentNode nothing is set. Otherwise, unless a
+        /// department was moved, the user's other recorded departments are added too; more than
+        /// one choice opens a picker, exactly one is used directly.
         /// </summary>
         private void SetUserDeptID(TreeNode CurrentNode, int UserID, string UserName, int deptType, bool IsAfterDraged)
         {
@@ -1006,12 +1013,10 @@ namespace AlvaVia.Windows.UserDeptManageLib
             {
                 return;
             }
-            if (IsAfterDraged)
-            {
-                objDictionary.Clear();
-            }
             int setDeptID = -1;
-            DataRow[] UserNodeRows = _UserTreeNode.Select(string.Format("UserID={0}", UserID));
+            // After a department move only the nearest department at the new place counts, not the
+            // user's other recorded departments.
+            DataRow[] UserNodeRows = IsAfterDraged ? new DataRow[0] : _UserTreeNode.Select(string.Format("UserID={0}", UserID));
             TreeNode perDeptNode;
             foreach (DataRow dr in UserNodeRows)
             {
