@@ -73,6 +73,7 @@ namespace Tests
         [Fact]
         public void SelectingANode_LoadsItsChildrenAndTheTabsOfItsType()
         {
+            Db.Execute("insert into BOM_PART (PART_NAME, P_PART_ID) values ('铃铛', 1)");
             FrmBomBiz f = Open();
             Select(f, "自行车");
             Ui.WaitFor(() => Node(f, "车轮"));
@@ -83,6 +84,9 @@ namespace Tests
             ucPublicList docs = Ui.Run(() => ((ucSubordinateGrid)tabs.TabPages[0].Controls[0]).MasterGridView);
             Assert.Equal(2, Ui.Run(() => docs.ucECAViewGrid1.GridViewDataTable.Rows.Count));
             Select(f, "辐条");
+            Assert.Equal(0, Ui.Run(() => tabs.TabPages.Count));
+            Select(f, "车轮");
+            Select(f, "铃铛");
             Assert.Equal(0, Ui.Run(() => tabs.TabPages.Count));
         }
 
@@ -164,9 +168,13 @@ namespace Tests
         [Fact]
         public void PermissionCodes_EnableTheMenuItems()
         {
-            Db.Execute("insert into SYS_PERMISSION values (1, 'BikeBOM', 'BV-PART', '702'), (1, 'BikeBOM', 'BV-PART', '706'), (1, 'BikeBOM', 'BV-PART', '703')");
+            Db.Execute("insert into SYS_PERMISSION values (1, 'BikeBOM', 'BV-PART', '702'), (1, 'BikeBOM', 'BV-PART', '706'), (1, 'BikeBOM', 'BV-PART', '703'), (1, 'BikeBOM', 'BV-DOC', '708')");
             FrmBomBiz f = Open();
-            Select(f, "自行车");
+            TreeListNode bike = Node(f, "自行车");
+            Ui.Post(() => Tree(f).SetFocusedNode(bike));
+            // The hidden document view gets no tab, and no load error.
+            Assert.Equal(0, Ui.Run(() => Ui.Field<XtraTabControl>(f, "tabMain").TabPages.Count));
+            Assert.False(Ui.Run(() => Application.OpenForms.Cast<Form>().Any(w => w.GetType().Name == "MessageBoxForm")));
             Assert.False(Ui.Run(() => Menu(f, "添加下级/部件").Enabled));
             Assert.False(Ui.Run(() => Menu(f, "删除").Enabled));
             Assert.True(Ui.Run(() => Menu(f, "修改").Enabled));

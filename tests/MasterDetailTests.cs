@@ -58,8 +58,11 @@ namespace Tests
             frmMasterDetail form = (frmMasterDetail)Ui.Open("CSMasterDetail", "OrderMD");
             ucPublicList detail = Ui.WaitFor(() => Detail(form));
             Ui.WaitFor(() => Rows(form.MasterDetail).Rows.Count == 2 ? form : null);
+            Ui.Run(() => Rows(form.MasterDetail).CurrentCell = Rows(form.MasterDetail).Rows[1].Cells[0]);
+            Label message = Ui.Field<Label>(detail, "_ConfigMessage");
             Assert.Equal(0, Ui.Run(() => Rows(detail).Rows.Count));
-            Assert.Equal("没有查看权限！", Ui.Run(() => Ui.Field<Label>(detail, "_ConfigMessage").Text));
+            Assert.True(Ui.Run(() => message.Visible));
+            Assert.Equal("没有查看权限！", Ui.Run(() => message.Text));
         }
     }
 }

@@ -94,6 +94,8 @@ namespace Tests
             TreeView list = Ui.Field<TreeView>(dlg, "tvWidges");
             Ui.Run(() => { list.SelectedNode = list.Nodes[2]; Ui.Field<Button>(dlg, "btnUp").PerformClick(); });
             Ui.Run(() => { list.SelectedNode = list.Nodes[0]; Ui.Field<Button>(dlg, "btnDown").PerformClick(); });
+            Ui.Run(() => { list.SelectedNode = list.Nodes[2]; Ui.Field<Button>(dlg, "btnDown").PerformClick(); });
+            Assert.Equal("公司新闻", Ui.Run(() => list.Nodes[2].Text));
             Ui.Post(() => Ui.Field<Button>(dlg, "btnOk").PerformClick());
             Assert.Equal("设置成功！", Ui.Answer());
             Ui.WaitFor(() => Names()[0] == "天气" ? grid : null);
@@ -122,7 +124,7 @@ namespace Tests
                 list.Items[0].Selected = list.Items[2].Selected = true;
                 TreeNode target = tree.Nodes[0];
                 Point p = tree.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
-                Ui.Call(roles, "tvWidgetsInRenteviaRoles_DragDrop", tree, new DragEventArgs(new DataObject(list.SelectedItems), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Ui.Call(tree, "OnDragDrop", new DragEventArgs(new DataObject(list.SelectedItems), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
             });
             Assert.Equal("1,3", Scalar("select string_agg(WidgetID::text, ',' order by WidgetID) from RP_WIDGETROLE where RoleID=1"));
             Assert.Equal(2, Ui.Run(() => tree.Nodes[0].Nodes.Cast<TreeNode>().Count(n => n.ImageKey == "Item")));
@@ -166,10 +168,12 @@ namespace Tests
 
             TreeNode widget = Ui.Run(() => tree.Nodes[0].Nodes[0]);
             Ui.Run(() => tree.SelectedNode = widget);
-            Ui.Post(() => Ui.Call(roles, "tvWidgetsInRenteviaRoles_NodeMouseDoubleClick", tree, new TreeNodeMouseClickEventArgs(widget, MouseButtons.Left, 2, 0, 0)));
+            Ui.Post(() => Ui.Call(tree, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(widget, MouseButtons.Left, 2, 0, 0)));
             Edit("我的待办|todo2.aspx");
             Assert.Equal("我的待办", Ui.Run(() => widget.Text));
             Assert.Equal("我的待办", Scalar("select Name from RP_WIDGET where ID=1"));
+            Ui.Run(() => Ui.Field<TabControl>(form, "tabMain").SelectedIndex = 0);
+            Assert.Equal("我的待办", Names()[0]);
         }
 
         [Fact]

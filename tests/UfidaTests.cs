@@ -133,14 +133,23 @@ namespace Tests
         {
             Directory.CreateDirectory(dir);
             File.Delete(Path.Combine(dir, "销售订单.xml"));
+            UCDataSynchro synchro;
+            UCViewData view = Synchro(out synchro);
+            // No export folder set and the folder picker cancelled: nothing exported, no success.
+            Dialog(synchro, "itemExportData", "确定要数据导出吗？", 0);
+            Form picker = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible));
+            Ui.Run(() => picker.CancelButton.PerformClick());
+            Ui.Until(() => !picker.Visible);
+            Assert.False(Ui.Run(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")));
+            Ui.Run(() => Ui.Dialog<FrmDataSynchro>().Close());
+
             UCConfig config = Menu<UCConfig>("设置");
             Ui.Run(() => { Ui.Field<TextBox>(config, "txtLocation").Text = dir; Ui.Field<CheckBox>(config, "cbDeleteXml").Checked = false; });
             Ui.Post(() => Ui.Field<Button>(config, "btnSave").PerformClick());
             Assert.Equal("保存成功！", Ui.Answer());
             Assert.Equal("0", Db.Scalar("select ConfigValue from SYS_USERCONFIG where UserID=1 and ConfigKey='Ufida_DeleteXml'"));
 
-            UCDataSynchro synchro;
-            UCViewData view = Synchro(out synchro);
+            view = Synchro(out synchro);
             Ui.Run(() => { Rows(Header(view)).ClearSelection(); Rows(Header(view)).Rows[0].Selected = true; });
             Press(view, "btnCheckSelect");
             Dialog(synchro, "itemExportData", "确定要数据导出吗？", 1);

@@ -72,6 +72,12 @@ namespace Tests
             Assert.Equal("3,6,7", Db.Scalar("select string_agg(WD_Day::text, ',' order by WD_Day) from SYS_WEEKDAY"));
             Ui.Run(() => week.SetItemChecked(6, false));
             Assert.Equal("3,6", Db.Scalar("select string_agg(WD_Day::text, ',' order by WD_Day) from SYS_WEEKDAY"));
+
+            // A refused store leaves the box as the database has it.
+            Db.Execute("alter table SYS_WEEKDAY add check (WD_Day <> 2)");
+            Ui.Post(() => week.SetItemChecked(1, true));
+            Assert.Contains("sys_weekday", Ui.Answer());
+            Assert.False(Ui.Run(() => week.GetItemChecked(1)));
         }
 
         [Fact]
@@ -96,6 +102,7 @@ namespace Tests
             Assert.Equal("12-28,12-29,12-30,12-31", Stored(0));
             Ui.Until(() => Dates("gridWorkDate").Length == 4);
             Assert.Equal(new[] { "12-28", "12-29", "12-30", "12-31" }, Dates("gridWorkDate"));
+            Assert.Equal("星期四", Db.Scalar("select WD_WEEKDATE from SYS_WORKINGDAY where WD_DATE='2026-12-31'"));
             AddDates("itemAddUnWorkDate", new DateTime(2027, 1, 1), new DateTime(2027, 1, 2));
             Assert.Equal("01-01,01-02", Stored(1));
             Ui.Until(() => Dates("gridUnWorkDate").Length == 2);

@@ -108,8 +108,8 @@ namespace Ufida
             if (_Action == "数据导出")
             {
                 directory = SystemConfigInfo.GetUserConfig("Ufida_Location");
-                // A configured export folder skips the folder picker; cancelling the picker leaves
-                // directory null, so ExportXml writes nothing yet the success message still shows.
+                // A configured export folder skips the folder picker; cancelling the picker exports
+                // nothing.
                 if (string.IsNullOrEmpty(directory))
                 {
                     using (FolderBrowserDialog dialog = new FolderBrowserDialog())
@@ -118,6 +118,10 @@ namespace Ufida
                         if (dialog.ShowDialog() == DialogResult.OK)
                         {
                             directory = dialog.SelectedPath;
+                        }
+                        else
+                        {
+                            return;
                         }
                     }
                 }

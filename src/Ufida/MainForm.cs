@@ -70,10 +70,8 @@ namespace Ufida
 
         private void InitMenus(TreeNode pnode, string menuXPath)
         {
-            // Each recursion adds one Menu level, e.g. /UfidaConfig/Menu then
-            // /UfidaConfig/Menu/Menu.
-            string cmenuXPath = menuXPath + "/Menu";
-            // Below the top level only the element's own Menu children are taken.
+            // The top level is read by its path (/UfidaConfig/Menu); below it each recursion takes
+            // only the element's own Menu children.
             XmlNodeList xMenus = pnode == null ? s_UfidaConfigDoc.SelectNodes(menuXPath) : ((XmlElement)pnode.Tag).SelectNodes("Menu");
             string mname = null;
             string mico = null;
@@ -114,7 +112,7 @@ namespace Ufida
                     tvModules.Nodes.Add(tn);
                 }
 
-                InitMenus(tn, cmenuXPath);
+                InitMenus(tn, menuXPath);
             }
         }
 

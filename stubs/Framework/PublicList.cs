@@ -147,7 +147,11 @@ namespace AlvaVia.Windows.WinControl
         /// <summary>A child list loads the rows that follow the master row (the relation read at set-up).</summary>
         public void ReflashData(DataRow master)
         {
-            if (!_CanView) return;
+            if (!_CanView)
+            {
+                ShowConfigMessageInfo("没有查看权限！");
+                return;
+            }
             if (master == null || _RelateColumn == null || _MasterField == "")
             {
                 ClearViewData();

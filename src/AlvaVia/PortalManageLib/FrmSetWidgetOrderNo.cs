@@ -202,7 +202,7 @@ namespace AlvaVia.PortalManageLib
             TreeNode parentNode = curNode.Parent;
             int idx = curNode.Index;
             TreeNodeCollection nodes = (parentNode == null) ? tvWidges.Nodes : parentNode.Nodes;
-            if (idx > nodes.Count - 1) return;
+            if (idx >= nodes.Count - 1) return; // 已经是最后一个
             nodes.Remove(curNode);
             nodes.Insert(idx + 1, curNode);
             tvWidges.SelectedNode = curNode;

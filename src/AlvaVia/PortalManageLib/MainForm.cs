@@ -38,13 +38,14 @@ namespace AlvaVia.PortalManageLib
         }
 
         /// <summary>
-        /// The permissions page loads itself when first shown; shown again, it reloads, so that
-        /// widgets changed on the first page appear.
+        /// Each page loads itself when first shown; shown again, it reloads, so that widgets
+        /// changed on the other page appear.
         /// </summary>
         private void tabMain_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (tabMain.SelectedTab != pageRoles)
             {
+                ucWidgets.ReflashData();
                 return;
             }
             if (_RolesShown)

@@ -735,9 +735,11 @@ namespace AlvaVia.Windows.BomBizExec
                     this.tabMain.SelectedPageChanged -= new TabPageChangedEventHandler(this.tabMain_SelectedPageChanged);
                     for (int ii = 0; ii < this.curNodeInfo.DataViewGuids.Length; ii++)
                     {
-                        // Each data view Guid configured for the node type must be in the sub-view
-                        // cache; a Guid filtered out by permissions throws here and the failure is
-                        // reported as a load error.
+                        // A view that the permissions filtered out of the sub-view cache gets no tab.
+                        if (!this._SubViewCache.ContainsKey(this.curNodeInfo.DataViewGuids[ii].ToLower()))
+                        {
+                            continue;
+                        }
                         SubView sv = this._SubViewCache[this.curNodeInfo.DataViewGuids[ii].ToLower()];
                         XtraTabPage page = new XtraTabPage();
                         ucSubordinateGrid dvTreelist = new ucSubordinateGrid(); ;
@@ -963,6 +965,11 @@ namespace AlvaVia.Windows.BomBizExec
                 {
                     curNodeInfo.DataViewGuids[i] = nodeview[i]["DataViewGuid"].ToString();
                 }
+            }
+            else
+            {
+                // A node without a type has no detail views.
+                curNodeInfo.DataViewGuids = null;
             }
             // A node without children has its children fetched by parent id and merged into the
             // tree's table, so the tree is filled level by level as nodes are selected.

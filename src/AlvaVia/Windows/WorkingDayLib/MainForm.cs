@@ -1262,7 +1262,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 Dr["WD_WEEKDATE"] = GetWeekDate(dTime);
             }
         }
-        private string GetWeekDate(DateTime dTime)
+        internal static string GetWeekDate(DateTime dTime)
         {
             string weekDate = string.Empty;
             switch (dTime.DayOfWeek)
@@ -1342,7 +1342,10 @@ namespace AlvaVia.Windows.WorkingDayLib
             else
                 ModelBuilder.DeleteSysWeekDay(e.Index + 1, ref errInfo);
             if (errInfo.Trim() != string.Empty)
+            {
                 SystemInfo.ShowMessageInfo(errInfo);
+                e.NewValue = e.CurrentValue;
+            }
         }
         #endregion
     }

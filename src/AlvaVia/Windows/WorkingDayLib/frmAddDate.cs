@@ -36,6 +36,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 row["WD_DATE"] = day;
                 row["WD_YEAR"] = day.Year;
                 row["WD_MONTH"] = day.Month;
+                row["WD_WEEKDATE"] = MainForm.GetWeekDate(day);
                 row["WD_DESC"] = txtDesc.Text;
                 row["ST_ID"] = _CurrUserID;
                 row["WD_TYPE"] = _WD_Type;

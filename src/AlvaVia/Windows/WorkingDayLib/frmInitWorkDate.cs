@@ -35,10 +35,6 @@ namespace AlvaVia.Windows.WorkingDayLib
 
         protected virtual void btnOK_Click(object sender, EventArgs e)
         {
-            // Only whole days are generated, from the earlier date to the later one.
-            DateTime min = txtMinDate.Value.Date, max = txtMaxDate.Value.Date;
-            txtMinDate.Value = min < max ? min : max;
-            txtMaxDate.Value = min < max ? max : min;
             DialogResult = DialogResult.OK;
         }
     }
