@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AlvaVia.DataView;
 using AlvaVia.Windows.BizCmsExec;
@@ -90,34 +92,45 @@ namespace Tests
         public void Channels_AddAddSubEditViewDelete()
         {
             frmCmsMain f = Open();
-            Focus(f, 2);
-            Ui.Post(() => Ui.Call(f, "ToolStripMenuItemAdd_Click", null, EventArgs.Empty));
+            // The tree focuses its first channel on opening; the channel added beside it can be selected.
+            Ui.Click(f, "ToolStripMenuItemAdd");
             Fill("CHANNEL_NAME", "科技新闻");
-            Assert.Equal("1", Scalar("select PARENT_ID from CMS_CHANNEL where CHANNEL_NAME='科技新闻'"));
-            Assert.Contains("科技新闻<1", Channels(f));
+            Assert.Equal("-1", Scalar("select PARENT_ID from CMS_CHANNEL where CHANNEL_NAME='科技新闻'"));
+            Assert.Contains("科技新闻<-1", Channels(f));
+            Focus(f, 4);
+            Assert.True(Ui.Run(() => Ui.Field<ucPublicList>(f, "ucMainPublicList").Enabled));
 
             Focus(f, 2);
-            Ui.Post(() => Ui.Call(f, "ToolStripMenuItemEdit_Click", null, EventArgs.Empty));
+            Ui.Click(f, "ToolStripMenuItemEdit");
             Fill("CHANNEL_NAME", "集团新闻");
             Assert.Equal("集团新闻", Scalar("select CHANNEL_NAME from CMS_CHANNEL where CHANNEL_ID=2"));
             Ui.Until(() => Channels(f).Contains("集团新闻<1"));
 
-            Ui.Post(() => Ui.Call(f, "toolBtnAddSub_Click", null, EventArgs.Empty));
+            Ui.Click(f, "toolBtnAddSub");
             Fill("CHANNEL_NAME", "厂区新闻");
             Assert.Equal("2", Scalar("select PARENT_ID from CMS_CHANNEL where CHANNEL_NAME='厂区新闻'"));
             Ui.Until(() => Channels(f).Contains("厂区新闻<2"));
 
-            Focus(f, 2);
-            Ui.Post(() => Ui.Call(f, "ToolStripMenuItemView_Click", null, EventArgs.Empty));
+            Ui.Click(f, "ToolStripMenuItemView");
             FormContainer view = Ui.Dialog<FormContainer>();
             Assert.False(Ui.Run(() => view.Controls.Find("btnSave", true)[0].Visible));
             Ui.Run(() => view.Close());
 
             Focus(f, 3);
-            Ui.Post(() => Ui.Call(f, "ToolStripMenuItemDelete_Click", null, EventArgs.Empty));
+            Ui.Click(f, "ToolStripMenuItemDelete");
             Assert.Equal("确定要删除当前被选中的[栏目]数据吗?", Ui.Answer(DialogResult.Yes));
             Ui.Until(() => !Channels(f).Contains("行业动态<1"));
             Assert.Equal("0", Scalar("select count(*) from CMS_CHANNEL where CHANNEL_ID=3"));
+            // Opened again, the channels come in key order, the edited one in its place.
+            Assert.Equal(new[] { "首页<-1", "集团新闻<1", "科技新闻<-1", "厂区新闻<2" }, Channels(Open()));
+        }
+
+        /// <summary>The colour in the middle of the uploaded image that a page shows.</summary>
+        static Color Shown(RenteviaTabControl editor, int page)
+        {
+            string src = Regex.Match(Ui.Run(() => editor.GetPageHtmlControl(page).InnerHtml), "src=\"http://127.0.0.1:2180/([^\"]+)\"").Groups[1].Value;
+            using (Bitmap image = new Bitmap(Path.Combine(FtpRoot, src)))
+                return image.GetPixel(image.Width / 2, image.Height / 2);
         }
 
         /// <summary>
@@ -133,14 +146,18 @@ namespace Tests
             string pdf = Path.Combine(Path.GetTempPath(), "cms-import.pdf");
             using (FileStream stream = new FileStream(pdf, FileMode.Create))
             {
-                iTextSharp.text.Document document = new iTextSharp.text.Document();
+                // A red page and a blue one.
+                iTextSharp.text.Document document = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(200, 200) { BackgroundColor = new iTextSharp.text.BaseColor(255, 0, 0) });
                 iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
                 document.Open();
                 document.Add(new iTextSharp.text.Paragraph("page 1"));
+                document.SetPageSize(new iTextSharp.text.Rectangle(200, 200) { BackgroundColor = new iTextSharp.text.BaseColor(0, 0, 255) });
                 document.NewPage();
                 document.Add(new iTextSharp.text.Paragraph("page 2"));
                 document.Close();
             }
+            string ppt = Path.Combine(Path.GetTempPath(), "cms-import.ppt");
+            File.WriteAllText(ppt, "slides");
             Form host = null;
             RenteviaTabControl editor = Ui.Run(() =>
             {
@@ -163,11 +180,17 @@ namespace Tests
                 Ui.Post(() => Ui.Field<ToolStripItem>(editor, "btnExport").PerformClick());
                 Ui.ChooseFile(pdf);
                 Ui.Until(() => editor.TabPageCount == 4);
-                Assert.StartsWith("<img src=\"http://127.0.0.1:2180/upload", Ui.Run(() => editor.GetPageHtmlControl(3).InnerHtml));
-                Assert.Equal(2, Directory.GetFiles(Path.Combine(FtpRoot, "upload"), "*.jpg").Length);
+                Color first = Shown(editor, 2), second = Shown(editor, 3);
+                Assert.True(first.R > 200 && first.B < 60, first.ToString());
+                Assert.True(second.B > 200 && second.R < 60, second.ToString());
+
+                Ui.Post(() => Ui.Field<ToolStripItem>(editor, "btnExport").PerformClick());
+                Ui.ChooseFile(ppt);
+                Ui.Until(() => editor.TabPageCount == 5);
+                Assert.Equal(3, Directory.GetFiles(Path.Combine(FtpRoot, "upload"), "*.jpg").Length);
 
                 Assert.Equal("/news/9.shtml", Ui.Run(() => editor.SavePageSource("/news/{@UID}.shtml", "9")));
-                Assert.Equal("/news/9.shtml,/news/9_2.shtml,/news/9_3.shtml,/news/9_4.shtml", Scalar("select string_agg(filename, ',' order by PAGE_ID) from CMS_PAGE where contentid=1"));
+                Assert.Equal("/news/9.shtml,/news/9_2.shtml,/news/9_3.shtml,/news/9_4.shtml,/news/9_5.shtml", Scalar("select string_agg(filename, ',' order by PAGE_ID) from CMS_PAGE where contentid=1"));
 
                 Ui.Post(() => Ui.Field<ToolStripItem>(editor, "btnPre").PerformClick());
                 frmBrowser preview = Ui.Dialog<frmBrowser>();

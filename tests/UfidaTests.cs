@@ -121,6 +121,7 @@ namespace Tests
             Assert.Equal("确定标记勾选的订单吗？", Ui.Answer(DialogResult.Yes));
             Ui.Until(() => Db.Scalar("select count(*) from UF_SO where Status=1").Equals(2L));
             Assert.Equal("1,3", Db.Scalar("select string_agg(SO_ID::text, ',' order by SO_ID) from UF_SO where Status=1"));
+            Assert.Equal(new object[] { "SO0001", "SO0002", "SO0003" }, Column(Header(view), "SO_CODE"));
 
             Db.Execute("drop procedure uf_mark_checked");
             Ui.Post(() => mark.PerformClick());

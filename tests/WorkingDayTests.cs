@@ -98,10 +98,10 @@ namespace Tests
         [Fact]
         public void AddWorkingAndRestDays_SkipsDatesAlreadyInTheGrid()
         {
-            AddDates("itemAddWorkDate", new DateTime(2026, 12, 29), new DateTime(2026, 12, 31));
-            Assert.Equal("12-28,12-29,12-30,12-31", Stored(0));
-            Ui.Until(() => Dates("gridWorkDate").Length == 4);
-            Assert.Equal(new[] { "12-28", "12-29", "12-30", "12-31" }, Dates("gridWorkDate"));
+            AddDates("itemAddWorkDate", new DateTime(2026, 12, 27), new DateTime(2026, 12, 31));
+            Assert.Equal("12-27,12-28,12-29,12-30,12-31", Stored(0));
+            Ui.Until(() => Dates("gridWorkDate").Length == 5);
+            Assert.Equal(new[] { "12-27", "12-28", "12-29", "12-30", "12-31" }, Dates("gridWorkDate"));
             Assert.Equal("星期四", Db.Scalar("select WD_WEEKDATE from SYS_WORKINGDAY where WD_DATE='2026-12-31'"));
             AddDates("itemAddUnWorkDate", new DateTime(2027, 1, 1), new DateTime(2027, 1, 2));
             Assert.Equal("01-01,01-02", Stored(1));

@@ -33,11 +33,11 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Office2003 }
 }
 
 namespace DevExpress.Data
 {
-    public enum ColumnSortOrder { None, Ascending, Descending }
-    public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
+    public enum ColumnSortOrder { None, Ascending }
+    public enum SummaryItemType { Count, None }
 }

@@ -93,12 +93,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
+        public FocusedRowChangedEventArgs(int focusedRowHandle)
         {
-            PrevFocusedRowHandle = prevFocusedRowHandle;
             FocusedRowHandle = focusedRowHandle;
         }
-        public int PrevFocusedRowHandle { get; private set; }
         public int FocusedRowHandle { get; private set; }
     }
 
@@ -117,7 +115,7 @@ namespace DevExpress.XtraGrid.Views.Base
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public class GridOptionsBehavior { public bool AutoExpandAllGroups { get; set; } public bool AutoPopulateColumns { get; set; } }
-    public enum GridMultiSelectMode { RowSelect, CellSelect }
+    public enum GridMultiSelectMode { RowSelect }
     public class GridOptionsSelection { public bool MultiSelect { get; set; } public GridMultiSelectMode MultiSelectMode { get; set; } }
     public class GridOptionsView
     {
@@ -238,7 +236,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             table.RowDeleted += RowDeleted;
             DataView source = GridControl.DataSource as DataView;
             DataView view = new DataView(table) { RowFilter = source == null ? string.Empty : source.RowFilter };
-            view.Sort = string.Join(",", SortInfo.Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
+            view.Sort = string.Join(",", SortInfo.Select(s => s.Column.FieldName));
             _Rows.AddRange(view.Cast<DataRowView>().Select(r => r.Row));
             List<GridColumn> groups = SortInfo.Take(GroupCount).Select(s => s.Column).ToList();
             object[] current = new object[groups.Count];
@@ -274,7 +272,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             int prev = _FocusedRowHandle;
             _FocusedRowHandle = handle;
-            if (prev != handle && FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, handle));
+            if (prev != handle && FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(handle));
         }
 
         private void CurrentCellChanged(object sender, EventArgs e)

@@ -7,8 +7,7 @@ namespace DevExpress.XtraTab
 {
     public class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-        public XtraTabPage PrevPage { get; private set; }
+        public TabPageChangedEventArgs(XtraTabPage page) { Page = page; }
         public XtraTabPage Page { get; private set; }
     }
 
@@ -16,15 +15,11 @@ namespace DevExpress.XtraTab
 
     public class XtraTabControl : TabControl, ISupportInitialize
     {
-        private XtraTabPage _Selected;
-
         public XtraTabControl()
         {
             SelectedIndexChanged += delegate
             {
-                XtraTabPage prev = _Selected;
-                _Selected = SelectedTabPage;
-                if (SelectedPageChanged != null) SelectedPageChanged(this, new TabPageChangedEventArgs(prev, _Selected));
+                if (SelectedPageChanged != null) SelectedPageChanged(this, new TabPageChangedEventArgs(SelectedTabPage));
             };
         }
 

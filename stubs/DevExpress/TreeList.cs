@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress tree list on a TreeView: the rows of the bound table as nodes under
 // their parent (ParentFieldName matching another row's KeyFieldName), shown by the first column.
 // A node's Id is its row's index in the table; rows added to or removed from the table show at once.
+// Bound data focuses its first node; a refresh keeps the focused row.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -75,8 +76,7 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : EventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) { OldNode = oldNode; Node = node; }
-        public TreeListNode OldNode { get; private set; }
+        public FocusedNodeChangedEventArgs(TreeListNode node) { Node = node; }
         public TreeListNode Node { get; private set; }
     }
 
@@ -96,7 +96,6 @@ namespace DevExpress.XtraTreeList
         private readonly TreeView _Tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly Dictionary<DataRow, TreeListNode> _Nodes = new Dictionary<DataRow, TreeListNode>();
         private DataTable _Table;
-        private TreeListNode _Focused;
 
         public TreeList()
         {
@@ -108,9 +107,7 @@ namespace DevExpress.XtraTreeList
             Controls.Add(_Tree);
             _Tree.AfterSelect += delegate (object sender, TreeViewEventArgs e)
             {
-                TreeListNode old = _Focused;
-                _Focused = (TreeListNode)e.Node.Tag;
-                if (FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(old, _Focused));
+                if (FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs((TreeListNode)e.Node.Tag));
             };
             _Tree.MouseDown += delegate (object sender, MouseEventArgs e) { OnMouseDown(e); };
         }
@@ -137,7 +134,7 @@ namespace DevExpress.XtraTreeList
         /// <summary>Shows the bound table's rows again.</summary>
         public void RefreshDataSource()
         {
-            DataSource = _Table;
+            Bind(FocusedNode == null ? null : FocusedNode.Row);
         }
 
         public TreeListColumnCollection Columns { get; private set; }
@@ -158,14 +155,21 @@ namespace DevExpress.XtraTreeList
             {
                 if (_Table != null) { _Table.RowChanged -= RowChanged; _Table.RowDeleted -= RowDeleted; }
                 _Table = value as DataTable;
-                _Tree.Nodes.Clear();
-                _Nodes.Clear();
-                _Focused = null;
-                if (_Table == null) return;
-                foreach (DataRow row in _Table.Rows) Add(row);
-                _Table.RowChanged += RowChanged;
-                _Table.RowDeleted += RowDeleted;
+                if (_Table != null) { _Table.RowChanged += RowChanged; _Table.RowDeleted += RowDeleted; }
+                Bind(null);
             }
+        }
+
+        /// <summary>Shows the table's rows and focuses the node of the given row, or else the first node.</summary>
+        private void Bind(DataRow focus)
+        {
+            _Tree.Nodes.Clear();
+            _Nodes.Clear();
+            if (_Table == null) return;
+            foreach (DataRow row in _Table.Rows) Add(row);
+            TreeListNode node;
+            if (focus != null && _Nodes.TryGetValue(focus, out node)) SetFocusedNode(node);
+            else if (_Tree.Nodes.Count > 0) _Tree.SelectedNode = _Tree.Nodes[0];
         }
 
         public TreeListNode FocusedNode { get { return _Tree.SelectedNode == null ? null : (TreeListNode)_Tree.SelectedNode.Tag; } }

@@ -127,13 +127,11 @@ namespace AlvaVia.Windows.WinControl
 
         public EcaBizModel BizModel { get; set; }
         public string ViewType { get; set; }
-        public string FunctionParam { get; private set; }
         /// <summary>The cross-tab shown, null when the biz type has no data view.</summary>
         public DataTable PivotTable { get; private set; }
 
         public void InitECAViewGrid(string bizType, string functionParam)
         {
-            FunctionParam = functionParam;
             DataRow top = (BizModel ?? new EcaBizModel(bizType)).GetDataView().Select("PGUID=''").FirstOrDefault();
             if (top == null)
             {

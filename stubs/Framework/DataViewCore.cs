@@ -34,7 +34,7 @@ namespace AlvaVia.ClientModel
                     string content = Db.Execute(conn, null, "select Content from SYS_MODEL where Name=@name", new NpgsqlParameter("name", modelName)) as string;
                     if (content == null)
                     {
-                        errorInfo = modelName + " not found";
+                        errorInfo = string.Format("模型<{0}>不存在！", modelName);
                         return false;
                     }
                     Directory.CreateDirectory(folder);
@@ -86,16 +86,26 @@ namespace AlvaVia.ClientModel
             return Select(where, 0, int.MaxValue, args);
         }
 
-        /// <summary>count of those rows from start, in key order.</summary>
+        /// <summary>count of those rows from start, in key order (where the view holds its key).</summary>
         internal DataTable Select(string where, int start, int count, params NpgsqlParameter[] args)
         {
-            string sql = "select " + string.Join(", ", _Fields.Rows.Cast<DataRow>().Select(r => r["FieldName"] + " as \"" + r["Alias_Name"] + "\"")) +
-                " from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where) +
-                (count == int.MaxValue ? "" : string.Format(" order by {0} offset {1} limit {2}", Column(KeyField), start, count));
+            string key = getFieldNameWithTableName(KeyField);
+            string sql = "select " + AliasedFields + " from " + _View["TableName"] + (string.IsNullOrEmpty(where) ? "" : " where " + where) +
+                (key == null ? "" : " order by " + key) + (count == int.MaxValue ? "" : " offset @offset_ limit @limit_");
+            if (count != int.MaxValue)
+            {
+                args = args.Concat(new[] { new NpgsqlParameter("offset_", start), new NpgsqlParameter("limit_", count) }).ToArray();
+            }
             using (NpgsqlConnection conn = Db.Open())
             {
                 return Db.Fill(conn, null, Convert.ToString(_View["TableName"]), sql, args);
             }
+        }
+
+        /// <summary>The view's fields as a select list, each named by its alias.</summary>
+        private string AliasedFields
+        {
+            get { return string.Join(", ", _Fields.Rows.Cast<DataRow>().Select(r => r["FieldName"] + " as \"" + r["Alias_Name"] + "\"")); }
         }
 
         internal int Count(string where, params NpgsqlParameter[] args)
@@ -121,16 +131,24 @@ namespace AlvaVia.ClientModel
             return getFieldNameWithTableName(alias).Split('.').Last();
         }
 
-        /// <summary>Inserts the row's non-null fields into the view's table and returns the new key.</summary>
-        internal object Insert(DataRow row)
+        /// <summary>
+        /// Inserts the row's non-null fields into the view's table; the row then holds what the
+        /// database stored (the new key and the defaults).
+        /// </summary>
+        internal void Insert(DataRow row)
         {
             var values = _Fields.Rows.Cast<DataRow>().Select(f => (string)f["Alias_Name"])
                 .Where(a => row.Table.Columns.Contains(a) && row[a] != DBNull.Value && !a.Equals(KeyField, StringComparison.OrdinalIgnoreCase))
                 .Select((a, i) => new { Column = Column(a), Parameter = new NpgsqlParameter("p" + i, row[a]) }).ToList();
             using (NpgsqlConnection conn = Db.Open())
             {
-                return Db.Execute(conn, null, string.Format("insert into {0} ({1}) values ({2}) returning {3}", _View["TableName"], string.Join(",", values.Select(v => v.Column)),
-                    string.Join(",", values.Select(v => "@" + v.Parameter.ParameterName)), Column(KeyField)), values.Select(v => v.Parameter).ToArray());
+                DataRow stored = Db.Fill(conn, null, "", string.Format("insert into {0} ({1}) values ({2}) returning {3}", _View["TableName"], string.Join(",", values.Select(v => v.Column)),
+                    string.Join(",", values.Select(v => "@" + v.Parameter.ParameterName)), AliasedFields),
+                    values.Select(v => v.Parameter).ToArray()).Rows[0];
+                foreach (DataColumn column in stored.Table.Columns)
+                {
+                    if (row.Table.Columns.Contains(column.ColumnName)) row[column.ColumnName] = stored[column];
+                }
             }
         }
 
@@ -143,7 +161,7 @@ namespace AlvaVia.ClientModel
                 {
                     if (row.RowState == DataRowState.Added)
                     {
-                        row[KeyField] = Insert(row);
+                        Insert(row);
                     }
                     else if (row.RowState == DataRowState.Modified)
                     {

@@ -50,8 +50,6 @@ namespace AxSHDocVw
 
     public class DWebBrowserEvents2_WindowClosingEvent
     {
-        public DWebBrowserEvents2_WindowClosingEvent(bool isChildWindow, bool cancel) { this.isChildWindow = isChildWindow; this.cancel = cancel; }
-        public bool isChildWindow;
         public bool cancel;
     }
 

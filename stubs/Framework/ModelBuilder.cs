@@ -112,7 +112,7 @@ namespace AlvaVia.Framework
         /// </summary>
         public static DataSet GetSpecialWorkingDay(int userId, int type, ref string errInfo)
         {
-            return Db.Query("SYS_WORKINGDAY", "select WD_ID, WD_YEAR, WD_MONTH, WD_DATE, WD_WEEKDATE, WD_DESC, ST_ID, WD_TYPE from SYS_WORKINGDAY where ST_ID=@user and WD_TYPE=@type",
+            return Db.Query("SYS_WORKINGDAY", "select WD_ID, WD_YEAR, WD_MONTH, WD_DATE, WD_WEEKDATE, WD_DESC, ST_ID, WD_TYPE from SYS_WORKINGDAY where ST_ID=@user and WD_TYPE=@type order by WD_DATE",
                 ref errInfo, new NpgsqlParameter("user", userId), new NpgsqlParameter("type", type));
         }
 

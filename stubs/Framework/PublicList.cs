@@ -41,7 +41,6 @@ namespace AlvaVia.Windows.WinControl
             BizType = bizType;
             DataName = dataName;
             ParentGuid = parentViewInstGuid;
-            ParentDataGuid = parentDataGuid;
             Guid = viewInstGuid;
             DataGuid = dataGuid;
         }
@@ -50,7 +49,6 @@ namespace AlvaVia.Windows.WinControl
         public string DataName { get; private set; }
         public string Title { get { return DataName; } }
         public string ParentGuid { get; private set; }
-        public string ParentDataGuid { get; private set; }
         public string Guid { get; private set; }
         public string DataGuid { get; private set; }
     }

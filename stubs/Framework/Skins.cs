@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace AlvaVia.Windows.SkinsLib
 {
-    public enum EcaFormType { EcaForm, RenteviaForm }
+    public enum EcaFormType { EcaForm }
 
     public class SkinColor { public Color Color { get; set; } }
     public class SkinFont { public Font Font { get; set; } }

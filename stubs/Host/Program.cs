@@ -18,6 +18,7 @@ namespace Host
         [STAThread]
         public static void Main(string[] args)
         {
+            Application.EnableVisualStyles();
             Application.Run(CreateMainWindow(args));
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Office interop assemblies. Word, Excel and PowerPoint are host programs and are
 // not here: these classes open the given file and write what the calling code reads next (the
-// file's text as HTML, its lines as an HTML table, one blank JPEG per slide).
+// file's text as HTML, its lines as an HTML table, and for any presentation one blank JPEG, as
+// if it held one slide).
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -11,12 +12,12 @@ using System.Text;
 
 namespace Microsoft.Office.Core
 {
-    public enum MsoTriState { msoTrue = -1, msoFalse = 0, msoCTrue = 1 }
+    public enum MsoTriState { msoFalse = 0, msoCTrue = 1 }
 }
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdSaveFormat { wdFormatDocument = 0, wdFormatHTML = 8, wdFormatFilteredHTML = 10 }
+    public enum WdSaveFormat { wdFormatFilteredHTML = 10 }
 
     public interface _Application { void Quit(ref object saveChanges, ref object originalFormat, ref object routeDocument); }
     public interface Application : _Application { Documents Documents { get; } }
@@ -64,7 +65,7 @@ namespace Microsoft.Office.Interop.Word
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public enum XlFileFormat { xlWorkbookNormal = -4143, xlHtml = 44 }
+    public enum XlFileFormat { xlHtml = 44 }
 
     public interface Application
     {
@@ -104,7 +105,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     using Microsoft.Office.Core;
 
-    public enum PpSaveAsFileType { ppSaveAsPresentation = 1, ppSaveAsJPG = 17 }
+    public enum PpSaveAsFileType { ppSaveAsJPG = 17 }
 
     public interface Application
     {
@@ -126,7 +127,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Slides { public int Count { get { return 1; } } }
 
-    /// <summary>A presentation of one slide; saved as JPEGs it writes a blank 幻灯片1.jpg into the folder.</summary>
+    /// <summary>
+    /// Any presentation is taken as one slide; saved as JPEGs it writes a blank 幻灯片1.jpg into the
+    /// folder, through a stream, since libgdiplus does not map the code's backslash paths.
+    /// </summary>
     public class Presentation
     {
         private readonly Slides _Slides = new Slides();
@@ -137,7 +141,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             Directory.CreateDirectory(fileName);
             for (int i = 1; i <= Slides.Count; i++)
                 using (Bitmap slide = new Bitmap(320, 240))
-                    slide.Save(Path.Combine(fileName, "幻灯片" + i + ".jpg"), ImageFormat.Jpeg);
+                using (FileStream stream = File.Create(Path.Combine(fileName, "幻灯片" + i + ".jpg")))
+                    slide.Save(stream, ImageFormat.Jpeg);
         }
 
         public void Close() { }

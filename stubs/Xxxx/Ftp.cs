@@ -6,15 +6,14 @@ using System.Net;
 
 namespace XXXX.Net
 {
-    public enum ProxyType { None, Socks4, Socks5, Http }
-    public enum FtpConnectMode { PASV, ACTIVE }
-    public enum FtpTransferType { ASCII, Binary }
+    public enum ProxyType { None }
+    public enum FtpConnectMode { PASV }
+    public enum FtpTransferType { Binary }
 
     /// <summary>The server to reach (no proxy is supported).</summary>
     public class Proxy
     {
-        public Proxy(ProxyType type) { Type = type; }
-        public ProxyType Type { get; private set; }
+        public Proxy(ProxyType type) { }
         public string TargetHost { get; set; }
         public ushort TargetPort { get; set; }
     }
@@ -22,13 +21,11 @@ namespace XXXX.Net
     public class FtpClient
     {
         private readonly Proxy _Proxy;
-        private readonly bool _Passive;
         private readonly NetworkCredential _Credential;
 
         public FtpClient(Proxy proxy, FtpConnectMode mode, string user, string password)
         {
             _Proxy = proxy;
-            _Passive = mode == FtpConnectMode.PASV;
             _Credential = new NetworkCredential(user, password);
         }
 
@@ -37,7 +34,6 @@ namespace XXXX.Net
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri(string.Format("ftp://{0}:{1}{2}", _Proxy.TargetHost, _Proxy.TargetPort, path.StartsWith("/") ? path : "/" + path)));
             request.Method = method;
             request.Credentials = _Credential;
-            request.UsePassive = _Passive;
             request.KeepAlive = false;
             return request;
         }
@@ -72,7 +68,6 @@ namespace XXXX.Net
         public void Put(string localPath, string remotePath, FtpTransferType type)
         {
             FtpWebRequest request = Request(remotePath, WebRequestMethods.Ftp.UploadFile);
-            request.UseBinary = type == FtpTransferType.Binary;
             byte[] data = File.ReadAllBytes(localPath);
             request.ContentLength = data.Length;
             using (Stream stream = request.GetRequestStream())

@@ -34,7 +34,6 @@ namespace AlvaVia.Windows.BizCmsExec.RenteviaPdfConvertClass
         public bool FitPage = false;
         public int JPEGQuality = 75;
         public string OutputFormat = "jpeg";
-        public int ResolutionX = 96;
 
         public GhostScriptRevision GetRevision()
         {
@@ -60,7 +59,7 @@ namespace AlvaVia.Windows.BizCmsExec.RenteviaPdfConvertClass
                 outputFile = Path.Combine(Path.GetDirectoryName(outputFile), Path.GetFileNameWithoutExtension(outputFile) + "%d" + Path.GetExtension(outputFile));
             }
             List<string> args = new List<string> { "gs", "-dNOPAUSE", "-dBATCH", "-dSAFER", "-dQUIET", "-sDEVICE=" + OutputFormat,
-                "-dJPEGQ=" + JPEGQuality, "-r" + ResolutionX, "-dNumRenderingThreads=" + RenderingThreads, "-sOutputFile=" + outputFile };
+                "-dJPEGQ=" + JPEGQuality, "-r96", "-dNumRenderingThreads=" + RenderingThreads, "-sOutputFile=" + outputFile };
             if (FitPage) args.Add("-dPDFFitPage");
             args.Add(inputFile);
             IntPtr[] argv = args.ConvertAll(a => Marshal.StringToHGlobalAnsi(a)).ToArray();
