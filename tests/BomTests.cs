@@ -44,7 +44,7 @@ namespace Tests
             ToolStripDropDownButton action = Ui.Field<ToolStripDropDownButton>(f, "btnAction");
             return Ui.Run(() =>
             {
-                Ui.Call(f, "btnAction_DropDownOpening", action, System.EventArgs.Empty);
+                action.ShowDropDown();
                 ToolStripItemCollection items = action.DropDownItems;
                 ToolStripMenuItem item = null;
                 foreach (string name in path.Split('/'))
@@ -52,6 +52,7 @@ namespace Tests
                     item = items.OfType<ToolStripMenuItem>().First(i => i.Text == name);
                     items = item.DropDownItems;
                 }
+                action.HideDropDown();
                 return item;
             });
         }
@@ -155,13 +156,13 @@ namespace Tests
             FrmBomBiz f = Open();
             Select(f, "自行车");
             Ui.WaitFor(() => Node(f, "车轮"));
-            Ui.Post(() => Ui.Call(f, "FrmBomBiz_KeyDown", f, new KeyEventArgs(Keys.Control | Keys.F)));
+            Ui.Post(() => Ui.Call(f, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.F)));
             frmFind find = Ui.Dialog<frmFind>();
             Ui.Run(() => Ui.Field<TextBox>(find, "txtCondition").Text = "车");
             Ui.Post(() => Ui.Field<Button>(find, "btnOK").PerformClick());
             Ui.WaitFor(() => find.Visible ? null : find);
             Assert.Equal("自行车", Ui.Run(() => Tree(f).FocusedNode["PART_NAME"]));
-            Ui.Run(() => Ui.Call(f, "FrmBomBiz_KeyDown", f, new KeyEventArgs(Keys.F3)));
+            Ui.Run(() => Ui.Call(f, "OnKeyDown", new KeyEventArgs(Keys.F3)));
             Assert.Equal("车架", Ui.Run(() => Tree(f).FocusedNode["PART_NAME"]));
         }
 

@@ -48,7 +48,7 @@ namespace Tests
             Assert.Equal(new[] { "部门结构", "我的工作日" }, Ui.Run(() => Shortcuts(f).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
             Assert.True(Ui.Run(() => Shortcuts(f).LargeImageList.Images.ContainsKey(Item(f, "我的工作日").ImageKey)));
             Ui.Run(() => { Shortcuts(f).SelectedItems.Clear(); Item(f, "我的工作日").Selected = true; });
-            Ui.Post(() => Ui.Call(f, "lvDesktopFill_DoubleClick", Shortcuts(f), System.EventArgs.Empty));
+            Ui.Post(() => Ui.Call(Shortcuts(f), "OnDoubleClick", System.EventArgs.Empty));
             Ui.WaitFor(() => Application.OpenForms.OfType<AlvaVia.Windows.WorkingDayLib.MainForm>().FirstOrDefault());
         }
 
@@ -58,13 +58,21 @@ namespace Tests
             FrmDesktop f = Open();
             int common = Ui.Run(() => Item(f, "部门结构").Index), mine = Ui.Run(() => Item(f, "我的工作日").Index);
             LabelEditEventArgs before = new LabelEditEventArgs(common);
-            Ui.Run(() => Ui.Call(f, "lvDesktopFill_BeforeLabelEdit", Shortcuts(f), before));
+            Ui.Run(() => Ui.Call(Shortcuts(f), "OnBeforeLabelEdit", before));
             Assert.True(before.CancelEdit);
 
-            Ui.Post(() => Ui.Call(f, "lvDesktopFill_AfterLabelEdit", Shortcuts(f), new LabelEditEventArgs(mine, "")));
+            Ui.Post(() => Ui.Call(Shortcuts(f), "OnAfterLabelEdit", new LabelEditEventArgs(mine, "")));
             Assert.Equal("请输入名称！", Ui.Answer());
-            Ui.Post(() => Ui.Call(f, "lvDesktopFill_AfterLabelEdit", Shortcuts(f), new LabelEditEventArgs(mine, "考勤日历")));
+            // A name the database refuses (longer than its 60 characters): the edit is cancelled, the old name stays.
+            LabelEditEventArgs refused = new LabelEditEventArgs(mine, new string('长', 61));
+            Ui.Post(() => Ui.Call(Shortcuts(f), "OnAfterLabelEdit", refused));
+            Assert.StartsWith("修改失败！", Ui.Answer());
+            Assert.True(refused.CancelEdit);
+            Assert.Equal("我的工作日", Scalar("select navname from SYS_DESKTOPMODULE"));
+            LabelEditEventArgs after = new LabelEditEventArgs(mine, "考勤日历");
+            Ui.Post(() => Ui.Call(Shortcuts(f), "OnAfterLabelEdit", after));
             Assert.Equal("修改成功！", Ui.Answer());
+            Assert.False(after.CancelEdit);
             Assert.Equal("考勤日历", Scalar("select navname from SYS_DESKTOPMODULE"));
 
             Ui.Run(() => { Shortcuts(f).SelectedItems.Clear(); Shortcuts(f).Items[mine].Selected = true; });
@@ -138,7 +146,7 @@ namespace Tests
             FrmDesktop f = Open();
             Focus(f, "_ProjectGridControl", 0);
             ContextMenuStrip menu = Ui.Field<GridControl>(f, "_ProjectGridControl").ContextMenuStrip;
-            Ui.Run(() => Ui.Call(f, "PrjContextMenuStrip_Opening", menu, new System.ComponentModel.CancelEventArgs()));
+            Ui.Run(() => Ui.Call(menu, "OnOpening", new System.ComponentModel.CancelEventArgs()));
             Assert.Equal(new[] { "项目销售分析", "项目订单", "重命名", "删  除" }, Ui.Run(() => menu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
             Ui.Post(() => menu.Items[1].PerformClick());
             AlvaVia.Windows.CSMasterDetail.frmMasterDetail opened = Ui.WaitFor(() => Application.OpenForms.OfType<AlvaVia.Windows.CSMasterDetail.frmMasterDetail>().FirstOrDefault());

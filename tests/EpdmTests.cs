@@ -43,9 +43,21 @@ namespace Tests
             Assert.NotNull(Ui.Run(() => Window("M01").MdiParent));
             Ui.Until(() => other.IsDisposed);
             object bridge = Bridge;
-            Assert.Equal("Admin", bridge.GetType().GetProperty("UserName").GetValue(bridge));
-            Load("M02");
-            Window("M02");
+            // Logged in once: another user set later does not log in again.
+            Setting("EpdmUserName", "Other");
+            try
+            {
+                Load("M02");
+                Window("M02");
+                Load("ShowRegisterInfo");
+                Form register = Window("Epdm注册信息");
+                Assert.Equal("已注册用户：Admin", Ui.Run(() => register.Controls[0].Text));
+                Ui.Run(() => register.Close());
+            }
+            finally
+            {
+                Setting("EpdmUserName", "Admin");
+            }
             Assert.Same(bridge, Bridge);
         }
 
@@ -64,17 +76,17 @@ namespace Tests
         }
 
         /// <summary>Rewrites the setting in the test's .config and has the configuration read again.</summary>
-        static void ConnString(string value)
+        static void Setting(string key, string value)
         {
-            Ui.Until(() => { Rewrite(value); return AlvaVia.Common.EcaConfig.GetClientValue("EpdmConnString") == value; });
+            Ui.Until(() => { Rewrite(key, value); return AlvaVia.Common.EcaConfig.GetClientValue(key) == value; });
         }
 
-        static void Rewrite(string value)
+        static void Rewrite(string key, string value)
         {
             string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.Load(file);
-            ((System.Xml.XmlElement)doc.SelectSingleNode("//appSettings/add[@key='EpdmConnString']")).SetAttribute("value", value);
+            ((System.Xml.XmlElement)doc.SelectSingleNode("//appSettings/add[@key='" + key + "']")).SetAttribute("value", value);
             doc.Save(file);
             object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             system.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(system, null);
@@ -84,7 +96,7 @@ namespace Tests
         public void RefusedLogin_ShowsTheReasonAndTheNextCallTriesAgain()
         {
             string conn = ConfigurationManager.AppSettings["EpdmConnString"];
-            ConnString("");
+            Setting("EpdmConnString", "");
             try
             {
                 Load("M01");
@@ -92,7 +104,7 @@ namespace Tests
             }
             finally
             {
-                ConnString(conn);
+                Setting("EpdmConnString", conn);
             }
             Load("M01");
             Window("M01");

@@ -1,4 +1,3 @@
-using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using AlvaVia.Windows.WinControl;
@@ -18,9 +17,16 @@ namespace Tests
             Form form = Ui.Open("BizPivotExec", bizType);
             Assert.Equal("多维分析", Ui.Run(() => form.Text));
             Assert.Equal(FormWindowState.Maximized, Ui.Run(() => form.WindowState));
-            ucPublicPivotList pivot = Ui.Field<ucPublicPivotList>(form, "ucPublicPivotList1");
-            DataTable table = Ui.WaitFor(() => pivot.PivotTable);
-            return table.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray.Select(v => v is decimal ? ((decimal)v).ToString("0") : v))).ToArray();
+            DataGridView grid = Grid(form);
+            Ui.WaitFor(() => grid.Rows.Count > 0 ? grid : null);
+            return Ui.Run(() => grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>()
+                .Select(c => c.Value is decimal ? ((decimal)c.Value).ToString("0") : c.Value))).ToArray());
+        }
+
+        /// <summary>The cross-tab as the screen shows it.</summary>
+        static DataGridView Grid(Form form)
+        {
+            return Ui.Field<DataGridView>(Ui.Field<ucPublicPivotList>(form, "ucPublicPivotList1"), "_Grid");
         }
 
         [Fact]
@@ -41,7 +47,7 @@ namespace Tests
         {
             Form form = Ui.Open("BizPivotExec", "NoSuchBiz");
             Assert.Equal("业务类型<NoSuchBiz>没有配置数据视图！", Ui.Answer());
-            Assert.Null(Ui.Run(() => Ui.Field<ucPublicPivotList>(form, "ucPublicPivotList1").PivotTable));
+            Assert.Equal(0, Ui.Run(() => Grid(form).Rows.Count));
         }
     }
 }

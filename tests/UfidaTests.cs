@@ -163,7 +163,8 @@ namespace Tests
             Assert.Null(doc.SelectSingleNode("//salesorder_head/checked"));
 
             Ui.Click(synchro, "itemUserSynchro");
-            Ui.ChooseFile(Path.Combine(dir, "销售订单.xml"), "手动上报");
+            // The dialog opens in the export folder, so the bare name is enough.
+            Ui.ChooseFile("销售订单.xml", "手动上报");
             Assert.Equal("上报成功！", Ui.Answer());
             Assert.True(File.Exists(Path.Combine(dir, "销售订单.xml")));
             Assert.Equal("1", Db.Scalar("select string_agg(SO_ID::text, ',') from UF_SO where Status=2"));

@@ -127,8 +127,6 @@ namespace AlvaVia.Windows.WinControl
 
         public EcaBizModel BizModel { get; set; }
         public string ViewType { get; set; }
-        /// <summary>The cross-tab shown, null when the biz type has no data view.</summary>
-        public DataTable PivotTable { get; private set; }
 
         public void InitECAViewGrid(string bizType, string functionParam)
         {
@@ -145,8 +143,7 @@ namespace AlvaVia.Windows.WinControl
                 data = model.Select(null);
             }
             Func<string, DataRow[]> area = a => fields.Select("PivotArea='" + a + "'");
-            PivotTable = Pivot(data, area("row"), area("column"), area("data"));
-            _Grid.DataSource = PivotTable;
+            _Grid.DataSource = Pivot(data, area("row"), area("column"), area("data"));
         }
 
         private static DataTable Pivot(DataTable data, DataRow[] rowFields, DataRow[] columnFields, DataRow[] dataFields)
