@@ -10,21 +10,91 @@ namespace Ufida
     /// </summary>
     public class UCConfig : UserControl
     {
+        private System.ComponentModel.IContainer components = null;
+        private Label label1;
         private TextBox txtLocation;
         private Button btnBrowse;
         private CheckBox cbDeleteXml;
         private Button btnSave;
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 组件设计器生成的代码
+        private void InitializeComponent()
+        {
+            this.label1 = new Label();
+            this.txtLocation = new TextBox();
+            this.btnBrowse = new Button();
+            this.cbDeleteXml = new CheckBox();
+            this.btnSave = new Button();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new Point(16, 20);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(65, 12);
+            this.label1.TabIndex = 0;
+            this.label1.Text = "导出目录：";
+            // 
+            // txtLocation
+            // 
+            this.txtLocation.Location = new Point(100, 16);
+            this.txtLocation.Name = "txtLocation";
+            this.txtLocation.Size = new Size(300, 21);
+            this.txtLocation.TabIndex = 1;
+            // 
+            // btnBrowse
+            // 
+            this.btnBrowse.Location = new Point(405, 15);
+            this.btnBrowse.Name = "btnBrowse";
+            this.btnBrowse.Size = new Size(30, 23);
+            this.btnBrowse.TabIndex = 2;
+            this.btnBrowse.Text = "...";
+            this.btnBrowse.Click += new EventHandler(this.btnBrowse_Click);
+            // 
+            // cbDeleteXml
+            // 
+            this.cbDeleteXml.AutoSize = true;
+            this.cbDeleteXml.Location = new Point(100, 48);
+            this.cbDeleteXml.Name = "cbDeleteXml";
+            this.cbDeleteXml.Size = new Size(168, 16);
+            this.cbDeleteXml.TabIndex = 3;
+            this.cbDeleteXml.Text = "手工上报成功后删除XML文件";
+            // 
+            // btnSave
+            // 
+            this.btnSave.Location = new Point(100, 80);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Size = new Size(75, 23);
+            this.btnSave.TabIndex = 4;
+            this.btnSave.Text = "保存";
+            this.btnSave.Click += new EventHandler(this.btnSave_Click);
+            // 
+            // UCConfig
+            // 
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.txtLocation);
+            this.Controls.Add(this.btnBrowse);
+            this.Controls.Add(this.cbDeleteXml);
+            this.Controls.Add(this.btnSave);
+            this.Name = "UCConfig";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+        #endregion
+
         public UCConfig()
         {
-            txtLocation = new TextBox { Name = "txtLocation", Location = new Point(100, 16), Width = 300 };
-            btnBrowse = new Button { Name = "btnBrowse", Text = "...", Location = new Point(405, 15), Width = 30 };
-            cbDeleteXml = new CheckBox { Name = "cbDeleteXml", Text = "手工上报成功后删除XML文件", Location = new Point(100, 48), AutoSize = true };
-            btnSave = new Button { Name = "btnSave", Text = "保存", Location = new Point(100, 80) };
-            btnBrowse.Click += new EventHandler(btnBrowse_Click);
-            btnSave.Click += new EventHandler(btnSave_Click);
-            Controls.AddRange(new Control[] { new Label { Text = "导出目录：", Location = new Point(16, 20), AutoSize = true },
-                txtLocation, btnBrowse, cbDeleteXml, btnSave });
+            InitializeComponent();
             txtLocation.Text = SystemConfigInfo.GetUserConfig("Ufida_Location");
             cbDeleteXml.Checked = SystemConfigInfo.GetUserConfig("Ufida_DeleteXml") != "0";
         }

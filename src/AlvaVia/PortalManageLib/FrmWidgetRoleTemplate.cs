@@ -13,6 +13,9 @@ namespace AlvaVia.PortalManageLib
     /// </summary>
     public class FrmWidgetRoleTemplate : RenteviaForm
     {
+        private System.ComponentModel.IContainer components = null;
+        private Label label1;
+        private Label label2;
         private TextBox txtTemplateName;
         private NumericUpDown txtPriority;
         private Button btnOK;
@@ -21,22 +24,113 @@ namespace AlvaVia.PortalManageLib
         /// <summary>The role's tree node; its Tag is the RoleID.</summary>
         public TreeNode RoleNode { get; set; }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 窗体设计器生成的代码
+        private void InitializeComponent()
+        {
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.txtTemplateName = new TextBox();
+            this.txtPriority = new NumericUpDown();
+            this.btnOK = new Button();
+            this.btnCancel = new Button();
+            this.Domain.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPriority)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // Domain
+            // 
+            this.Domain.Controls.Add(this.label1);
+            this.Domain.Controls.Add(this.txtTemplateName);
+            this.Domain.Controls.Add(this.label2);
+            this.Domain.Controls.Add(this.txtPriority);
+            this.Domain.Controls.Add(this.btnOK);
+            this.Domain.Controls.Add(this.btnCancel);
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new Point(12, 18);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(65, 12);
+            this.label1.TabIndex = 0;
+            this.label1.Text = "模板名称：";
+            // 
+            // txtTemplateName
+            // 
+            this.txtTemplateName.Location = new Point(90, 14);
+            this.txtTemplateName.Name = "txtTemplateName";
+            this.txtTemplateName.Size = new Size(200, 21);
+            this.txtTemplateName.TabIndex = 1;
+            // 
+            // label2
+            // 
+            this.label2.AutoSize = true;
+            this.label2.Location = new Point(12, 48);
+            this.label2.Name = "label2";
+            this.label2.Size = new Size(41, 12);
+            this.label2.TabIndex = 2;
+            this.label2.Text = "级别：";
+            // 
+            // txtPriority
+            // 
+            this.txtPriority.Location = new Point(90, 44);
+            this.txtPriority.Maximum = new decimal(new int[] {
+            999,
+            0,
+            0,
+            0});
+            this.txtPriority.Name = "txtPriority";
+            this.txtPriority.Size = new Size(80, 21);
+            this.txtPriority.TabIndex = 3;
+            // 
+            // btnOK
+            // 
+            this.btnOK.Location = new Point(134, 80);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new Size(75, 23);
+            this.btnOK.TabIndex = 4;
+            this.btnOK.Text = "确定";
+            this.btnOK.Click += new EventHandler(this.btnOK_Click);
+            // 
+            // btnCancel
+            // 
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new Point(215, 80);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new Size(75, 23);
+            this.btnCancel.TabIndex = 5;
+            this.btnCancel.Text = "取消";
+            // 
+            // FrmWidgetRoleTemplate
+            // 
+            this.AcceptButton = this.btnOK;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new Size(320, 145);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "FrmWidgetRoleTemplate";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Load += new EventHandler(this.FrmWidgetRoleTemplate_Load);
+            this.Domain.ResumeLayout(false);
+            this.Domain.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPriority)).EndInit();
+            this.ResumeLayout(false);
+        }
+        #endregion
+
         public FrmWidgetRoleTemplate()
         {
-            txtTemplateName = new TextBox { Name = "txtTemplateName", Location = new Point(90, 14), Width = 200 };
-            txtPriority = new NumericUpDown { Name = "txtPriority", Location = new Point(90, 44), Width = 80, Maximum = 999 };
-            btnOK = new Button { Name = "btnOK", Text = "确定", Location = new Point(134, 80) };
-            btnCancel = new Button { Name = "btnCancel", Text = "取消", Location = new Point(215, 80), DialogResult = DialogResult.Cancel };
-            btnOK.Click += new EventHandler(btnOK_Click);
-            Domain.Controls.AddRange(new Control[] {
-                new Label { Text = "模板名称：", Location = new Point(12, 18), AutoSize = true }, txtTemplateName,
-                new Label { Text = "级别：", Location = new Point(12, 48), AutoSize = true }, txtPriority, btnOK, btnCancel });
-            ClientSize = new Size(320, 145);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Load += new EventHandler(FrmWidgetRoleTemplate_Load);
+            InitializeComponent();
         }
 
         private TreeNode TemplateNode

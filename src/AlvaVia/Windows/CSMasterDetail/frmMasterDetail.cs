@@ -16,23 +16,83 @@ namespace AlvaVia.Windows.CSMasterDetail
     public class frmMasterDetail : EcaForm
     {
         private readonly string _BizType;
-        private readonly XtraTabControl tabDetail = new XtraTabControl { Dock = DockStyle.Fill };
+        private System.ComponentModel.IContainer components = null;
+        private SplitContainer splitContainer1;
+        private XtraTabControl tabDetail;
 
         /// <summary>主表列表。</summary>
-        public ucPublicList MasterDetail = new ucPublicList { Dock = DockStyle.Fill };
+        public ucPublicList MasterDetail;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 窗体设计器生成的代码
+        private void InitializeComponent()
+        {
+            this.splitContainer1 = new SplitContainer();
+            this.MasterDetail = new ucPublicList();
+            this.tabDetail = new XtraTabControl();
+            this.Domain.SuspendLayout();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // Domain
+            // 
+            this.Domain.Controls.Add(this.splitContainer1);
+            // 
+            // labelText
+            // 
+            this.labelText.Text = "主从表";
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Dock = DockStyle.Fill;
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Orientation = Orientation.Horizontal;
+            this.splitContainer1.Panel1.Controls.Add(this.MasterDetail);
+            this.splitContainer1.Panel2.Controls.Add(this.tabDetail);
+            this.splitContainer1.TabIndex = 0;
+            // 
+            // MasterDetail
+            // 
+            this.MasterDetail.Dock = DockStyle.Fill;
+            this.MasterDetail.Name = "MasterDetail";
+            this.MasterDetail.TabIndex = 0;
+            this.MasterDetail.OnMasterCurrRowChangedHander += new ucPublicList.MasterViewRelateHander(this.MasterDetail_OnMasterRelate);
+            this.MasterDetail.OnMasterViewRelateHander += new ucPublicList.MasterViewRelateHander(this.MasterDetail_OnMasterRelate);
+            // 
+            // tabDetail
+            // 
+            this.tabDetail.Dock = DockStyle.Fill;
+            this.tabDetail.Name = "tabDetail";
+            this.tabDetail.TabIndex = 0;
+            this.tabDetail.SelectedIndexChanged += new EventHandler(this.tabDetail_SelectedIndexChanged);
+            // 
+            // frmMasterDetail
+            // 
+            this.Name = "frmMasterDetail";
+            this.Text = "主从表";
+            this.Shown += new EventHandler(this.frmMasterDetail_Shown);
+            this.Domain.ResumeLayout(false);
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+        #endregion
 
         public frmMasterDetail(string bizType)
         {
             _BizType = bizType;
-            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
-            split.Panel1.Controls.Add(MasterDetail);
-            split.Panel2.Controls.Add(tabDetail);
-            Domain.Controls.Add(split);
-            labelText.Text = Text = "主从表";
-            MasterDetail.OnMasterCurrRowChangedHander += new ucPublicList.MasterViewRelateHander(MasterDetail_OnMasterRelate);
-            MasterDetail.OnMasterViewRelateHander += new ucPublicList.MasterViewRelateHander(MasterDetail_OnMasterRelate);
-            tabDetail.SelectedIndexChanged += delegate { ReflashSubView(); };
-            Shown += new EventHandler(frmMasterDetail_Shown);
+            InitializeComponent();
         }
 
         /// <summary>
@@ -70,6 +130,11 @@ namespace AlvaVia.Windows.CSMasterDetail
             {
                 page.Tag = e;
             }
+            ReflashSubView();
+        }
+
+        private void tabDetail_SelectedIndexChanged(object sender, EventArgs e)
+        {
             ReflashSubView();
         }
 

@@ -8,26 +8,96 @@ namespace AlvaVia.Windows.UserDeptManageLib
     /// </summary>
     public class frmSelecTreeNode : EcaForm
     {
+        private System.ComponentModel.IContainer components = null;
+        private Label label1;
         private TextBox txtNodeText;
         private Button btnOK;
         private Button btnCancel;
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 窗体设计器生成的代码
+        private void InitializeComponent()
+        {
+            this.label1 = new Label();
+            this.txtNodeText = new TextBox();
+            this.btnOK = new Button();
+            this.btnCancel = new Button();
+            this.Domain.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // Domain
+            // 
+            this.Domain.Controls.Add(this.label1);
+            this.Domain.Controls.Add(this.txtNodeText);
+            this.Domain.Controls.Add(this.btnOK);
+            this.Domain.Controls.Add(this.btnCancel);
+            // 
+            // labelText
+            // 
+            this.labelText.Text = "查找节点";
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(12, 18);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(65, 12);
+            this.label1.TabIndex = 0;
+            this.label1.Text = "节点名称：";
+            // 
+            // txtNodeText
+            // 
+            this.txtNodeText.Location = new System.Drawing.Point(80, 14);
+            this.txtNodeText.Name = "txtNodeText";
+            this.txtNodeText.Size = new System.Drawing.Size(200, 21);
+            this.txtNodeText.TabIndex = 1;
+            // 
+            // btnOK
+            // 
+            this.btnOK.DialogResult = DialogResult.OK;
+            this.btnOK.Location = new System.Drawing.Point(124, 50);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new System.Drawing.Size(75, 23);
+            this.btnOK.TabIndex = 2;
+            this.btnOK.Text = "确定";
+            // 
+            // btnCancel
+            // 
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(205, 50);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(75, 23);
+            this.btnCancel.TabIndex = 3;
+            this.btnCancel.Text = "取消";
+            // 
+            // frmSelecTreeNode
+            // 
+            this.AcceptButton = this.btnOK;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new System.Drawing.Size(310, 115);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "frmSelecTreeNode";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "查找节点";
+            this.Domain.ResumeLayout(false);
+            this.Domain.PerformLayout();
+            this.ResumeLayout(false);
+        }
+        #endregion
+
         public frmSelecTreeNode()
         {
-            Label label1 = new Label { Text = "节点名称：", Location = new System.Drawing.Point(12, 18), AutoSize = true };
-            txtNodeText = new TextBox { Name = "txtNodeText", Location = new System.Drawing.Point(80, 14), Width = 200 };
-            btnOK = new Button { Name = "btnOK", Text = "确定", Location = new System.Drawing.Point(124, 50), DialogResult = DialogResult.OK };
-            btnCancel = new Button { Name = "btnCancel", Text = "取消", Location = new System.Drawing.Point(205, 50), DialogResult = DialogResult.Cancel };
-            Domain.Controls.AddRange(new Control[] { label1, txtNodeText, btnOK, btnCancel });
-            labelText.Text = "查找节点";
-            Text = "查找节点";
-            ClientSize = new System.Drawing.Size(310, 115);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            InitializeComponent();
         }
 
         public string NodeText
