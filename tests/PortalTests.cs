@@ -177,6 +177,33 @@ namespace Tests
         }
 
         [Fact]
+        public void Roles_FailedLoadsAreReported()
+        {
+            TreeView tree;
+            Roles(out tree);
+            string shown = Tree(tree);
+            TabControl tabs = Ui.Field<TabControl>(form, "tabMain");
+            Db.Execute("drop table RP_ROLETEMPLATE");
+            Ui.Run(() => tabs.SelectedIndex = 0);
+            Ui.Post(() => tabs.SelectedIndex = 1);
+            Assert.StartsWith("加载模板信息失败！", Ui.Answer());
+            Assert.Equal(shown.Replace("模板<经理首页>,级别1;", ""), Tree(tree));
+
+            Db.Execute("drop table RP_ROLE");
+            Ui.Run(() => tabs.SelectedIndex = 0);
+            System.Exception thrown = null;
+            Ui.Post(() => { try { tabs.SelectedIndex = 1; } catch (System.Exception ex) { thrown = ex; } });
+            Assert.StartsWith("加角色信息失败！", Ui.Answer());
+            Assert.Null(thrown);
+
+            TreeNode widget = Ui.Run(() => tree.Nodes[0].Nodes[0]);
+            Db.Execute("delete from RP_WIDGET where ID=1");
+            Ui.Run(() => tree.SelectedNode = widget);
+            Ui.Post(() => Ui.Call(tree, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(widget, MouseButtons.Left, 2, 0, 0)));
+            Assert.Equal("加载栏目信息失败！", Ui.Answer());
+        }
+
+        [Fact]
         public void Roles_ConfigureTemplateRecordsTheRequestThePortalAddressCarries()
         {
             TreeView tree;

@@ -138,7 +138,7 @@ namespace AlvaVia.Framework
 
         public static DataSet GetWidgetRoleTemplate(ref string errMsg)
         {
-            return Db.Query("Table", "select RoleID, TemplateName, Priority from RP_ROLETEMPLATE", ref errMsg) ?? new DataSet { Tables = { new DataTable() } };
+            return Db.Query("Table", "select RoleID, TemplateName, Priority from RP_ROLETEMPLATE", ref errMsg);
         }
 
         /// <summary>Sets or replaces the role's one template.</summary>

@@ -35,6 +35,10 @@ namespace AlvaVia.PortalManageLib
         internal void ReflashData()
         {
             CreateRenteviaRolesTree();
+            if (_RenteviaRolesDataSet == null)
+            {
+                return;
+            }
             CreateWidgetsInRenteviaRolesTree();
             CreateRoleTemplateTree();
         }
@@ -202,6 +206,11 @@ namespace AlvaVia.PortalManageLib
             string errMsg = null;
             using (DataSet ds = RenteviaPortal.GetWidgetRoleTemplate(ref errMsg))
             {
+                if (ds == null)
+                {
+                    SystemInfo.ShowMessageInfo("加载模板信息失败！" + errMsg);
+                    return;
+                }
                 TreeNode roleNode, templateNode;
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
@@ -248,9 +257,9 @@ namespace AlvaVia.PortalManageLib
 
         private void tvWidgetsInRenteviaRoles_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Delete)
+            if (e.KeyCode == Keys.Delete && tvWidgetsInRenteviaRoles.SelectedNode != null)
             {
-                // Delete key reuses the menu handler; it assumes a node is selected.
+                // Delete key reuses the menu handler, which acts on the selected node.
                 itemDelete_Click(null, null);
             }
         }
@@ -388,6 +397,7 @@ namespace AlvaVia.PortalManageLib
                 int wID = -1;
                 string roleID = DestinationNode.Tag.ToString();
                 List<int> selWidgets = new List<int>();
+                List<TreeNode> newNodes = new List<TreeNode>();
                 int index = 0;
                 TreeNode widgetNode;
                 foreach (ListViewItem litem in lvWidgets.SelectedItems)
@@ -403,16 +413,17 @@ namespace AlvaVia.PortalManageLib
                         widgetNode.Tag = litem.Tag;
                         index = GetWidgetNodeNewIndex(DestinationNode);
                         DestinationNode.Nodes.Insert(index, widgetNode);
+                        newNodes.Add(widgetNode);
                     }
                 }
-                // Nodes are added before saving; on failure they stay in the tree until the data
-                // is reloaded.
+                // Nodes are added before saving; on failure they are taken out again.
                 DestinationNode.Expand();
 
                 // May be called with an empty list when every dropped widget was already granted.
                 bool r = RenteviaPortal.SaveRenteviaPortalWidgetsPermission(selWidgets, Convert.ToInt32(DestinationNode.Tag), ref errMsg);
                 if (!r)
                 {
+                    newNodes.ForEach(n => n.Remove());
                     SystemInfo.ShowMessageInfo("保存失败！" + errMsg);
                 }
             }
@@ -458,6 +469,11 @@ namespace AlvaVia.PortalManageLib
                 int wID = Convert.ToInt32(tvWidgetsInRenteviaRoles.SelectedNode.Tag);
                 using (DataSet ds = RenteviaPortal.GetRenteviaPortalWidget(MainForm.RenteviaPortalDataSourceGuid, wID, ref errMsg))
                 {
+                    if (ds == null || ds.Tables[0].Rows.Count == 0)
+                    {
+                        SystemInfo.ShowMessageInfo("加载栏目信息失败！" + errMsg);
+                        return;
+                    }
                     using (FrmWidgetEdit frm = new FrmWidgetEdit())
                     {
                         frm.IsAdd = false;
