@@ -79,6 +79,15 @@ namespace Tests
             Ui.WaitFor(() => Rows(pages).Rows.Count == 2 ? pages : null);
             Ui.Run(() => Rows(contents).CurrentCell = Rows(contents).Rows[1].Cells[0]);
             Ui.WaitFor(() => Rows(pages).Rows.Count == 0 ? pages : null);
+
+            // A model without child views has no tab for the pages: relating only opens the lower panel.
+            Db.Execute("delete from SYS_BIZVIEW where GUID='BV-PAGE'");
+            f = Open();
+            contents = Ui.Field<ucPublicList>(f, "ucMainPublicList");
+            Focus(f, 2);
+            Ui.WaitFor(() => Rows(contents).Rows.Count == 2 ? contents : null);
+            Ui.Run(() => ((ToolStrip)contents.Controls.OfType<ToolStrip>().Single()).Items["btnRelate"].PerformClick());
+            Assert.False(Ui.Run(() => Ui.Field<SplitContainer>(f, "splitContainer2").Panel2Collapsed));
         }
 
         [Fact]
@@ -116,6 +125,14 @@ namespace Tests
             Assert.False(Ui.Run(() => view.Controls.Find("btnSave", true)[0].Visible));
             Ui.Run(() => view.Close());
 
+            // A channel that still holds contents cannot be deleted: it stays, and the next delete works.
+            Db.Execute("alter table CMS_CONTENT add foreign key (channelid) references CMS_CHANNEL (CHANNEL_ID)");
+            Focus(f, 3);
+            Ui.Click(f, "ToolStripMenuItemDelete");
+            Assert.Equal("确定要删除当前被选中的[栏目]数据吗?", Ui.Answer(DialogResult.Yes));
+            Assert.StartsWith("删除数据出错！原因：", Ui.Answer());
+            Assert.Contains("行业动态<1", Channels(f));
+            Db.Execute("delete from CMS_CONTENT where channelid=3");
             Focus(f, 3);
             Ui.Click(f, "ToolStripMenuItemDelete");
             Assert.Equal("确定要删除当前被选中的[栏目]数据吗?", Ui.Answer(DialogResult.Yes));
@@ -123,6 +140,13 @@ namespace Tests
             Assert.Equal("0", Scalar("select count(*) from CMS_CHANNEL where CHANNEL_ID=3"));
             // Opened again, the channels come in key order, the edited one in its place.
             Assert.Equal(new[] { "首页<-1", "集团新闻<1", "科技新闻<-1", "厂区新闻<2" }, Channels(Open()));
+
+            // In an empty tree the first channel is added at the top level.
+            Db.Execute("delete from CMS_CONTENT; delete from CMS_CHANNEL");
+            f = (frmCmsMain)Ui.Open("BizCmsExec", "CmsSite", "CmsConfig=CMS-SITE;ShowContent=0");
+            Ui.Click(f, "ToolStripMenuItemAdd");
+            Fill("CHANNEL_NAME", "首页");
+            Ui.Until(() => Channels(f).SequenceEqual(new[] { "首页<-1" }));
         }
 
         /// <summary>The colour in the middle of the uploaded image that a page shows.</summary>
@@ -189,6 +213,13 @@ namespace Tests
                 Ui.Until(() => editor.TabPageCount == 5);
                 Assert.Equal(3, Directory.GetFiles(Path.Combine(FtpRoot, "upload"), "*.jpg").Length);
 
+                // A failed save is shown and gives no file name; the pages stay changed for the next save.
+                Db.Execute("alter table CMS_PAGE add constraint shortname check (length(filename) < 6) not valid");
+                string saved = "";
+                Ui.Post(() => saved = editor.SavePageSource("/news/{@UID}.shtml", "9"));
+                Assert.Contains("shortname", Ui.Answer());
+                Assert.Null(saved);
+                Db.Execute("alter table CMS_PAGE drop constraint shortname");
                 Assert.Equal("/news/9.shtml", Ui.Run(() => editor.SavePageSource("/news/{@UID}.shtml", "9")));
                 Assert.Equal("/news/9.shtml,/news/9_2.shtml,/news/9_3.shtml,/news/9_4.shtml,/news/9_5.shtml", Scalar("select string_agg(filename, ',' order by PAGE_ID) from CMS_PAGE where contentid=1"));
 

@@ -85,10 +85,15 @@ namespace AlvaVia.DataView
             }
         }
 
+        /// <summary>Saves the changed rows; a failure is thrown, as the callers catch it.</summary>
         public bool UpdateViewData(DataSet data)
         {
             string err = null;
-            return BatchUpdate(data, ref err);
+            if (!BatchUpdate(data, ref err))
+            {
+                throw new Exception(err);
+            }
+            return true;
         }
 
         public DataRow NewDataViewRow()

@@ -41,6 +41,8 @@ namespace AxSHDocVw
         public string LocationURL { get; private set; }
         /// <summary>Raised by the page's window.close; no page runs here.</summary>
         public event DWebBrowserEvents2_WindowClosingEventHandler WindowClosing;
+        /// <summary>Raised by a link that opens a new window; no page runs here.</summary>
+        public event DWebBrowserEvents2_NewWindow3EventHandler NewWindow3;
 
         public void Navigate(string url) { LocationURL = url; }
 
@@ -60,6 +62,8 @@ namespace AxSHDocVw
         public bool cancel;
         public string bstrUrl;
     }
+
+    public delegate void DWebBrowserEvents2_NewWindow3EventHandler(object sender, DWebBrowserEvents2_NewWindow3Event e);
 }
 
 namespace EcaPLFa.GroupPlugIn

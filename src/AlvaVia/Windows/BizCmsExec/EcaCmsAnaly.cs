@@ -438,7 +438,7 @@ namespace AlvaVia.Windows.BizCmsExec
                                     }
                                     catch (Exception)
                                     {
-                                        string myCodeFault = "<div style='width:100%'><a style='width:50%' href='{0}' target='_self'>{1}</a><a style='width:50%' href='{2}' target='_self'>{3}</a><font color=red><script type='text/javascript'>if(dateDiff('D','{2}')>=1){}";
+                                        string myCodeFault = "<div style='width:100%'><a style='width:50%' href='{0}' target='_self'>{1}</a><a style='width:50%' href='{2}' target='_self'>{3}</a><font color=red><script type='text/javascript'>if(dateDiff('D','{2}')>=1){{}}";
                                         myCodeFault = string.Format(myCodeFault, "1", "2", "3", "4", "5", "6");
                                     }
                                     break;
@@ -695,7 +695,7 @@ namespace AlvaVia.Windows.BizCmsExec
                                     if (vcount == 1 && bShowContentOnOneData)
                                     {
                                         AlvaViaDataView ecadvcontent = new AlvaViaDataView(this.pdataviewguid);
-                                        ecadvcontent.Filter = string.Format("{0}={1}", this.ppageForeignKey, dr1[this.ccontentkey].ToString());
+                                        ecadvcontent.Filter = string.Format("{0}={1}", this.ppageForeignKey, ecadv.Tables[0].Rows[0][this.ccontentkey].ToString());
                                         ecadvcontent.OpenDataView();
                                         if (ecadvcontent.Tables[0].Rows.Count > 0)
                                         {
@@ -967,9 +967,9 @@ namespace AlvaVia.Windows.BizCmsExec
                             saveTempFile(temp, pagehtml, ecadv.Tables[0].Rows[k][ppageName].ToString());
                         }
                     }
-
-                    prompt.EcaHideProcessPrompt();
                 }
+
+                prompt.EcaHideProcessPrompt();
                 #endregion
                 bcontent = true;
             }

@@ -370,21 +370,21 @@ namespace AlvaVia.Windows.BizCmsExec
                     tag[this.ContentField] = (this.tabControl1.TabPages[i].Controls[0] as XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl).InnerHtml;
                 }
             }
-            // The data set name is set before the null check below, so a null pageSource throws
-            // here rather than being skipped.
-            this.pageSource.DataSetName = "ECAFORMDATASET_UPDATE";
             if (((this.pageSource != null) && (this.pageSource.Tables.Count > 0)) && ((this.pageSource.Tables[0].Rows.Count > 0) && (this.pageSource.GetChanges() != null)))
             {
+                this.pageSource.DataSetName = "ECAFORMDATASET_UPDATE";
                 try
                 {
                     // Only the changed rows are sent, and AcceptChanges runs only if the update
-                    // returns without throwing; on an exception the rows stay marked as changed
-                    // and the error is discarded.
+                    // returns without throwing; on an exception the rows stay marked as changed,
+                    // the error is shown and no file name is returned.
                     this.pageSource.UpdateViewData(this.pageSource.GetChanges());
                     this.pageSource.AcceptChanges();
                 }
-                catch
+                catch (Exception exception)
                 {
+                    MessageBox.Show(exception.Message);
+                    return null;
                 }
             }
             return str;
@@ -402,7 +402,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
         public void SetTabPageHtmlInnerText(int index, string Content)
         {
-            (this.tabControl1.TabPages[index].Controls[0] as XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl).BodyHtml = Content;
+            (this.tabControl1.TabPages[index].Controls[0] as XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl).BodyHtml = System.Web.HttpUtility.HtmlEncode(Content);
         }
 
         public int TabPageCount
@@ -655,6 +655,7 @@ namespace AlvaVia.Windows.BizCmsExec
                 }
             }
             document.Close();
+            reader.Close();
             return sNewPdf;
         }
 

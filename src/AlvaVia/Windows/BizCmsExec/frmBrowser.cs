@@ -61,6 +61,7 @@ namespace AlvaVia.Windows.BizCmsExec
             this.axWebBrowser1.OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("axWebBrowser1.OcxState")));
             this.axWebBrowser1.Size = new System.Drawing.Size(606, 423);
             this.axWebBrowser1.TabIndex = 0;
+            this.axWebBrowser1.NewWindow3 += new AxSHDocVw.DWebBrowserEvents2_NewWindow3EventHandler(this.axWebBrowser1_NewWindow3);
             this.axWebBrowser1.WindowClosing += new AxSHDocVw.DWebBrowserEvents2_WindowClosingEventHandler(this.axWebBrowser1_WindowClosing);
             // 
             // frmBrowser
@@ -94,8 +95,10 @@ namespace AlvaVia.Windows.BizCmsExec
         private void axWebBrowser1_NewWindow3(object sender, AxSHDocVw.DWebBrowserEvents2_NewWindow3Event e)
         {
             e.cancel = true;
-            frmBrowser frm = new frmBrowser(e.bstrUrl);
-            frm.ShowDialog();
+            using (frmBrowser frm = new frmBrowser(e.bstrUrl))
+            {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>

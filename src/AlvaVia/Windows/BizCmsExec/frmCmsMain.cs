@@ -560,12 +560,17 @@ namespace AlvaVia.Windows.BizCmsExec
         }
 
         /// <summary>
-        /// Only the selected tab's list is refreshed. Its Tag must hold the RelateArg set by the
-        /// caller, and a non-empty config error shows a message instead of data.
+        /// Only the selected tab's list is refreshed (a model with no child views has no tab). Its
+        /// Tag must hold the RelateArg set by the caller, and a non-empty config error shows a
+        /// message instead of data.
         /// </summary>
         private void ReflashSubView()
         {
             DevExpress.XtraTab.XtraTabPage selectitem = tabMain.SelectedTabPage;
+            if (selectitem == null)
+            {
+                return;
+            }
             foreach (Control item in selectitem.Controls)
             {
                 if (item is ucPublicList)
@@ -719,8 +724,9 @@ namespace AlvaVia.Windows.BizCmsExec
 
         private void ToolStripMenuItemAdd_Click(object sender, EventArgs e)
         {
-            // A negative key is treated as having no usable selection.
-            int iID = Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
+            // A negative key is treated as having no usable selection; with no node at all (an
+            // empty tree) the new channel goes to the top level.
+            int iID = treeList1.FocusedNode == null ? 0 : Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
 
             if (iID < 0)
             {
@@ -738,7 +744,7 @@ namespace AlvaVia.Windows.BizCmsExec
                 ecaAdd.NewDataView();
                 // Add copies the focused node's parent, so the new channel becomes a sibling.
                 // toolBtnAddSub copies the key instead, which makes a child.
-                ecaAdd.Tables[0].Rows[0][treeList1.ParentFieldName] = treeList1.FocusedNode.GetValue(treeList1.ParentFieldName);
+                ecaAdd.Tables[0].Rows[0][treeList1.ParentFieldName] = treeList1.FocusedNode == null ? treeList1.RootValue : treeList1.FocusedNode.GetValue(treeList1.ParentFieldName);
 
                 foreach (AlvaViaDataView ecaGlobalDictTbl in _DictionaryCache.Values)
                 {
@@ -771,7 +777,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
         private void ToolStripMenuItemEdit_Click(object sender, EventArgs e)
         {
-            int iID = Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
+            int iID = treeList1.FocusedNode == null ? -1 : Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
 
             if (iID < 0)
             {
@@ -820,7 +826,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
         private void ToolStripMenuItemDelete_Click(object sender, EventArgs e)
         {
-            int iID = Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
+            int iID = treeList1.FocusedNode == null ? -1 : Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
 
             if (iID < 0)
             {
@@ -852,8 +858,8 @@ namespace AlvaVia.Windows.BizCmsExec
                     try
                     {
                         // The focus handler is detached while the row is removed, so the list is
-                        // not reloaded for a node that is being deleted. It is reattached only
-                        // after the server delete returns.
+                        // not reloaded for a node that is being deleted. It is reattached after
+                        // the server delete; a failed delete puts the row back and is reported.
                         this.treeList1.FocusedNodeChanged -= treeList1_FocusedNodeChanged;
                         (treeList1.DataSource as DataTable).Rows.Remove(rows[0]);
 
@@ -864,6 +870,9 @@ namespace AlvaVia.Windows.BizCmsExec
                     }
                     catch (Exception)
                     {
+                        (treeList1.DataSource as DataTable).ImportRow(dtClone.Rows[0]);
+                        this.treeList1.FocusedNodeChanged += treeList1_FocusedNodeChanged;
+                        throw;
                     }
                 }
 
@@ -876,7 +885,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
         private void ToolStripMenuItemView_Click(object sender, EventArgs e)
         {
-            int iID = Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
+            int iID = treeList1.FocusedNode == null ? -1 : Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
 
             if (iID < 0)
             {
@@ -929,7 +938,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
         private void toolBtnAddSub_Click(object sender, EventArgs e)
         {
-            int iID = Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
+            int iID = treeList1.FocusedNode == null ? -1 : Convert.ToInt32(treeList1.FocusedNode.GetValue(treeList1.KeyFieldName));
 
             if (iID < 0)
             {
