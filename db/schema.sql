@@ -226,7 +226,7 @@ create table BOM_DOC (DOC_ID serial primary key, PART_ID int not null, DOC_NAME 
 insert into BOM_PART (PART_NAME, PART_CODE, NODE_TYPE, P_PART_ID) values
   ('自行车', 'BIKE', 1, null), ('车架', 'FRAME', 2, 1), ('车轮', 'WHEEL', 2, 1), ('轮胎', 'TYRE', 3, 3), ('辐条', 'SPOKE', 3, 3);
 insert into BOM_DOC (PART_ID, DOC_NAME) values (1, '自行车总图'), (3, '车轮装配图'), (3, '车轮检验规程');
-insert into SYS_DATAVIEW values ('BOM-PART', '零部件', 'BOM_PART', 'PART_ID', 'P_PART_ID', null, 0, 0, 1, null), ('BOM-DOC', '技术文档', 'BOM_DOC', 'DOC_ID', null, null, null, null, null, null);
+insert into SYS_DATAVIEW values ('BOM-PART', '零部件', 'BOM_PART', 'PART_ID', 'P_PART_ID', 0, 0, 0, 1, null), ('BOM-DOC', '技术文档', 'BOM_DOC', 'DOC_ID', null, null, null, null, null, null);
 insert into SYS_DATAVIEWFIELD (DataGuid, Alias_Name, FieldName, Caption, SortNum) values
   ('BOM-PART', 'PART_NAME', 'BOM_PART.PART_NAME', '名称', 1), ('BOM-PART', 'PART_CODE', 'BOM_PART.PART_CODE', '编码', 2),
   ('BOM-PART', 'NODE_TYPE', 'BOM_PART.NODE_TYPE', '类型', 3), ('BOM-PART', 'PART_ID', 'BOM_PART.PART_ID', '编号', 4),

@@ -103,6 +103,8 @@ namespace Tests
             Assert.Equal("2|1", Scalar("select NODE_TYPE || '|' || P_PART_ID from BOM_PART where PART_NAME='车把'"));
             Assert.Equal("自行车", Ui.WaitFor(() => Node(f, "车把")).ParentNode["PART_NAME"]);
 
+            // A top-level node gets no parent, whatever was selected before.
+            Select(f, "车把");
             Ui.Run(() => Ui.Field<TreeView>(Tree(f), "_Tree").SelectedNode = null);
             ToolStripMenuItem top = Menu(f, "添加顶级/产品");
             Ui.Post(() => top.PerformClick());
@@ -110,6 +112,22 @@ namespace Tests
             Ui.Until(() => Scalar("select NODE_TYPE from BOM_PART where PART_NAME='三轮车'") != "");
             Assert.Equal("1|", Scalar("select NODE_TYPE || '|' || coalesce(P_PART_ID::text, '') from BOM_PART where PART_NAME='三轮车'"));
             Assert.Null(Ui.WaitFor(() => Node(f, "三轮车")).ParentNode);
+
+            // A view that does not allow top-level adding offers it disabled.
+            Db.Execute("update SYS_DATAVIEW set BomNotAllowAddTop=1 where GUID='BOM-PART'");
+            f = Open();
+            Ui.Run(() => Ui.Field<TreeView>(Tree(f), "_Tree").SelectedNode = null);
+            Assert.False(Ui.Run(() => Menu(f, "添加顶级").Enabled));
+        }
+
+        [Fact]
+        public void MissingBomDefinition_IsReportedAndTheScreenCloses()
+        {
+            Db.Execute("update SYS_BIZVIEW set BOMRow_GUID='BOM-NONE' where GUID='BV-PART'");
+            Ui.CloseAll();
+            Ui.Post(() => Host.Program.LoadModule("BomBizExec", "BikeBOM", ""));
+            Assert.StartsWith("加载BOM定义失败！", Ui.Answer());
+            Ui.Until(() => !Application.OpenForms.OfType<FrmBomBiz>().Any());
         }
 
         [Fact]

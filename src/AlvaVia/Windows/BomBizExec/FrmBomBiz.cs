@@ -36,7 +36,10 @@ namespace AlvaVia.Windows.BomBizExec
                 this._common = new WinControlCommon(this._BizType);
                 this._bizModel = this._common.BizModel;
 
-                GetBomInfo();
+                if (!GetBomInfo())
+                {
+                    return;
+                }
                 // When the BOM defines no node views, the detail panels are hidden and the tree
                 // fills the form.
                 if (bomInfo.BOMInfo.Tables["BOMNodeViews"].Rows.Count == 0)
@@ -50,7 +53,8 @@ namespace AlvaVia.Windows.BomBizExec
             }
             catch (Exception e)
             {
-                ;
+                this.bomInfo = null;
+                ShowMessageInfo("加载BOM定义失败！" + e.Message);
             }
         }
 
@@ -331,13 +335,13 @@ namespace AlvaVia.Windows.BomBizExec
                     if (childNode.AddLevel == 1) //添加子节点
                     {
                         // AddLevel 1 makes the new row a child of the selected node by copying its
-                        // node id into the parent-id field; levels 0 and 2 copy the selected
-                        // node's own parent id, making it a sibling.
+                        // node id into the parent-id field; level 0 copies the selected node's own
+                        // parent id, making it a sibling, and level 2 (top level) has no parent.
                         MyView.Tables[0].Rows[0][this.bomInfo.FieldToPNodeId] = this._CurrentSelectedRow[this.bomInfo.FieldToNodeId];
                     }
                     else if (childNode.AddLevel == 0 || childNode.AddLevel == 2) //添加同级和添加顶级
                     {
-                        MyView.Tables[0].Rows[0][this.bomInfo.FieldToPNodeId] = this._CurrentSelectedRow == null ? DBNull.Value : this._CurrentSelectedRow[this.bomInfo.FieldToPNodeId];
+                        MyView.Tables[0].Rows[0][this.bomInfo.FieldToPNodeId] = childNode.AddLevel == 2 || this._CurrentSelectedRow == null ? DBNull.Value : this._CurrentSelectedRow[this.bomInfo.FieldToPNodeId];
                     }
 
 
@@ -358,6 +362,7 @@ namespace AlvaVia.Windows.BomBizExec
                     }
                     catch
                     {
+                        this.bAdded = true;
                     }
 
                     if (extend != null)
@@ -538,7 +543,7 @@ namespace AlvaVia.Windows.BomBizExec
             if (extend != null)
             {
                 BizExtendBase.BeforeModifyArgs e1 = new BizExtendBase.BeforeModifyArgs();
-                e1.DataRow = MyView.Tables[0].Rows[0];
+                e1.DataRow = MyView.Tables[0].Rows[handle];
                 extend.BeforeModify(e1);
                 if (e1.Cancel)
                 {
@@ -890,12 +895,17 @@ namespace AlvaVia.Windows.BomBizExec
             try
             {
                 // The tree is built when the form is first shown rather than in the constructor;
-                // any exception during that setup is swallowed.
+                // without a BOM definition the form closes, and a setup error is shown.
+                if (this.bomInfo == null)
+                {
+                    this.Close();
+                    return;
+                }
                 this.InitECAViewTreeList(this._BizType, this._UserPermission);
             }
             catch (Exception ee)
             {
-                ;
+                ShowMessageInfo(ee.Message);
             }
         }
 
@@ -1119,9 +1129,9 @@ namespace AlvaVia.Windows.BomBizExec
 
                     ToolStripMenuItem item = new ToolStripMenuItem("添加顶级", null, subMenuItem);
                     dropDownItems.Add(item);
-                    // Top-level adding is enabled only when _BomNotAllowAddTop is true, the
-                    // opposite of how the same flag disables sibling adding at a root node.
-                    item.Enabled = this._EcaAllowAddPermission && this._BomNotAllowAddTop;
+                    // Top-level adding is enabled only when _BomNotAllowAddTop is false, as the
+                    // same flag disables sibling adding at a root node.
+                    item.Enabled = this._EcaAllowAddPermission && !this._BomNotAllowAddTop;
                 }
                 else
                 {
@@ -1129,7 +1139,7 @@ namespace AlvaVia.Windows.BomBizExec
                     ToolStripMenuItem item = new ToolStripMenuItem("添加顶级", null, this.itemAdd_Click);
                     item.Tag = nodeInfo;
                     dropDownItems.Add(item);
-                    item.Enabled = this._EcaAllowAddPermission && this._BomNotAllowAddTop;
+                    item.Enabled = this._EcaAllowAddPermission && !this._BomNotAllowAddTop;
                 }
                 #endregion
                 #endregion
