@@ -61,6 +61,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
 
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
             if (_DesktopBrowser != null)
             {
                 _DesktopBrowser.Size = this.Size;
@@ -154,8 +155,8 @@ namespace AlvaVia.Windows.RenteviaDesktop
         public void InitDesktop(string webDesktopUrl)
         {
             webDesktopUrl = string.Format(webDesktopUrl, CurrentUserInfo.UserID);
-            webDesktopUrl = webDesktopUrl.ToLower();
-            if (webDesktopUrl.StartsWith("http://"))
+            string scheme = webDesktopUrl.ToLower();
+            if (scheme.StartsWith("http://") || scheme.StartsWith("https://"))
             {
                 _DesktopBrowser = new WebBrowser();
                 // Script on the hosted page can call into DesktopScriptCore through
@@ -715,7 +716,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
 
                 int id = int.Parse(dr["id"].ToString());
                 string msg = null;
-                bool success = DesktopService.UpdateDesktopData(id, input.Input.Text, ref msg);
+                bool success = DesktopService.UpdateDesktopData(id, input.Input.Text.Trim(), ref msg);
                 if (success)
                 {
                     // The local row is updated only after the service accepts the new name.
