@@ -62,6 +62,11 @@ namespace Tests
             Ui.Run(() => tree.SelectedNode = tree.Nodes[1].Nodes[0]);
             Assert.Equal("加班时间", Ui.Run(() => Ui.Field<GroupBox>(form, "gbWorkDate").Text));
             Assert.False(Ui.Run(() => Ui.Field<ToolStripItem>(form, "initWorkDate").Enabled));
+
+            // Built for choosing several, the list starts with the preset staff chosen.
+            ucStaffList staff = Ui.Run(() => new ucStaffList { _MultiSelect = true, _ST_ids = "2,4" });
+            Ui.Run(() => staff.InitUserTree());
+            Assert.Equal(new[] { "2", "4" }, Ui.Run(() => staff._SelectedUser.Select(u => u.ST_ID).OrderBy(id => id).ToArray()));
         }
 
         [Fact]

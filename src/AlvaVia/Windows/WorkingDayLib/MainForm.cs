@@ -940,6 +940,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 if (!Flag)
                 {
                     SystemInfo.ShowMessageInfo("初始化失败！原因：" + errInfo);
+                    frm.Dispose();
                     return;
                 }
 
@@ -969,6 +970,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 // The list is reloaded only inside Save, and only when Save succeeds.
                 Save(dsData, true,true);
             }
+            frm.Dispose();
         }
         /// <summary>
         /// 初始化设置工作日时检测是否存在于放假天
@@ -1223,7 +1225,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 dsData.Dispose();
                 frm._dsDate.Dispose();
             }
-
+            frm.Dispose();
         }
 
 
@@ -1251,7 +1253,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                 dsData.Dispose();
                 frm._dsDate.Dispose();
             }
-
+            frm.Dispose();
         }
         #region 系统公共 假期设置
         private void InitWeekDate(ref DataSet dsData)

@@ -158,9 +158,10 @@ namespace AlvaVia.Windows.WorkingDayLib
                     objTreeNode.ImageKey = "User";
                     objTreeNode.SelectedImageKey = "User";
                     objTreeNode.Tag = objUserInfo;
+                    // Checked once in the tree, so that AfterCheck adds the preset users.
+                    _modeTreeNode.Nodes.Add(objTreeNode);
                     if (_MultiSelect)
                         objTreeNode.Checked = CheckIsExist(objUserInfo.ST_ID);
-                    _modeTreeNode.Nodes.Add(objTreeNode);
                 }
             }
 
