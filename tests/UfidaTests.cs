@@ -186,6 +186,12 @@ namespace Tests
             Assert.Equal("1,2", Db.Scalar("select billpk from UF_LOG where resultcode='1'"));
             Assert.Equal(2L, Db.Scalar("select count(*) from UF_SO where Status=2"));
             Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "销售订单.xml")));
+
+            // Accepted, but the records cannot be marked: that is said.
+            Db.Execute("drop procedure uf_set_reported");
+            Press(view, "btnCheckSelectAll");
+            Dialog(synchro, "itemAutoSynchro", "确定要自动上报吗？", 2);
+            Assert.StartsWith("<销售订单>上报成功，修改单据状态失败！", Ui.Answer().Trim());
         }
     }
 }

@@ -214,10 +214,10 @@ namespace Ufida
                     DataRow[] rows = gridView.GridViewDataTable.Select("Checked=1");
                     StringBuilder xml = new StringBuilder();
                     xml.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-                    // Attribute values are inserted unescaped, so a quote or ampersand in config
-                    // or tab text yields malformed XML; filename and the file on disk both come
-                    // from the tab text.
-                    xml.AppendLine(string.Format("<ufinterface account=\"{0}\" billtype=\"{1}\" filename=\"{2}\" isexchange=\"Y\" proc=\"add\" receiver=\"{3}\" replace=\"Y\" roottag=\"{4}\" sender=\"{5}\">", account, billType, string.Format("{0}.xml", page.Text), receiver, rootTag, sender));
+                    // Attribute values are escaped; filename and the file on disk both come from
+                    // the tab text.
+                    xml.AppendLine(string.Format("<ufinterface account=\"{0}\" billtype=\"{1}\" filename=\"{2}\" isexchange=\"Y\" proc=\"add\" receiver=\"{3}\" replace=\"Y\" roottag=\"{4}\" sender=\"{5}\">", System.Security.SecurityElement.Escape(account), System.Security.SecurityElement.Escape(billType),
+                        System.Security.SecurityElement.Escape(string.Format("{0}.xml", page.Text)), System.Security.SecurityElement.Escape(receiver), System.Security.SecurityElement.Escape(rootTag), System.Security.SecurityElement.Escape(sender)));
                     foreach (DataRow row in rows)
                     {
                         SetDataRowToXml(gridView, ref xml, row, idField, fiels, rootTag, bodyDataGuid, bodyRelation, bodyIgnoreFields);
@@ -277,7 +277,7 @@ namespace Ufida
             // Output shape per record: <root
             // id="x"><root_head>fields</root_head><root_body><entry>…</entry></root_body></root>;
             // the body block is omitted when there are no detail rows.
-            xml.AppendLine(string.Format("  <{0} id=\"{1}\">", rootTag, dr[idField]));
+            xml.AppendLine(string.Format("  <{0} id=\"{1}\">", rootTag, System.Security.SecurityElement.Escape(Convert.ToString(dr[idField]))));
             string value = null;
             xml.AppendLine(string.Format("        <{0}_head>", rootTag));
             foreach (string field in fiels)
@@ -370,6 +370,7 @@ namespace Ufida
             string[] ss = bodyRelation.Split('=');
             object headerValue = headerRow[ss[1]];
             string fieldName = model.getFieldNameWithTableName(ss[0]);
+            model.Dispose();
             // Single quotes are doubled so header values such as O'Brien stay inside the filter
             // literal.
             string filter = string.Format("{0}='{1}'", fieldName, Convert.ToString(headerValue).Replace("'", "''"));

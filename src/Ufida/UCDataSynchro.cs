@@ -355,6 +355,10 @@ namespace Ufida
                         }
                     }
                 }
+                else
+                {
+                    SystemInfo.ShowMessageInfo(string.Format("存储过程<{0}>执行失败。{1}", procCmd, errorMessage));
+                }
             }
         }
 
@@ -470,6 +474,10 @@ namespace Ufida
                         {
                             // 上报成功，修改业务单据状态
                             result = UpdateCFMTableBizData(updateProc, xmlFile, out errorMessage);
+                            if (!result)
+                            {
+                                messageSB.AppendLine(string.Format("<{0}>上报成功，修改单据状态失败！{1}", System.IO.Path.GetFileNameWithoutExtension(xmlFile), errorMessage));
+                            }
 
                             // 删除上报成功的 XML 文件
                             if (deleteXml)
