@@ -79,6 +79,7 @@ namespace Tests
             ToolStripItem remove = Ui.Field<ToolStripItem>(f, "itemRemove");
             Ui.Post(() => remove.PerformClick());
             Assert.Equal("确定要删除这些快捷方式吗？", Ui.Answer(DialogResult.Yes));
+            Assert.Equal("删除成功！", Ui.Answer());
             Ui.Until(() => Shortcuts(f).Items.Count == 1);
             Assert.Equal("0", Scalar("select count(*) from SYS_DESKTOPMODULE"));
         }

@@ -83,6 +83,31 @@ namespace Tests
         }
 
         [Fact]
+        public void StaffListForSeveral_StartsWithThePresetStaff_KeepsTheChoiceInTheOtherView()
+        {
+            Db.Execute("insert into SYS_UserDept (NodeId, isUser, PNodeId) values (2, 1, 1), (4, 1, 2)");
+            ucStaffList staff = Ui.Run(() => new ucStaffList { _MultiSelect = true, _ST_ids = "2,4" });
+            System.Func<string> chosen = () => string.Join(",", Ui.Run(() => staff._SelectedUser.Select(u => u.ST_ID).OrderBy(id => id).ToArray()));
+            Ui.Run(() => staff.InitUserTree());
+            Assert.Equal("2,4", chosen());
+
+            TreeView list = Ui.Field<TreeView>(staff, "tvUserList");
+            Ui.Run(() => Ui.Field<CheckBox>(staff, "cbUseDeptModel").Checked = true);
+            Assert.True(Ui.Run(() => list.CheckBoxes));
+            Assert.Equal("2,4", chosen());
+            Ui.Run(() => All(list.Nodes).First(n => n.Text == "赵六").Checked = false);
+            Assert.Equal("2", chosen());
+        }
+
+        [Fact]
+        public void FailedFirstLoad_IsShown()
+        {
+            Db.Execute("drop table SYS_UserDept");
+            Ui.Open("UserDeptManageLib");
+            Assert.StartsWith("加载数据失败！", Ui.Answer());
+        }
+
+        [Fact]
         public void AddChildAndSibling_SavesAndShows_RefusesDuplicateCodeAndEmptyName()
         {
             Select("总部");

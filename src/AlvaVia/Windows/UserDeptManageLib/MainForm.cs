@@ -146,17 +146,13 @@ namespace AlvaVia.Windows.UserDeptManageLib
             row.SetAdded() ;
             obUserDeptAllData.Tables.Add(objUserDeptData);
 
-            // The home department is set on the server before the insert is saved, so it is set
-            // even when the insert fails.
-            SetUserDeptID(selectedNode,Convert.ToInt32(objUserInfo.ST_ID),objUserInfo.ST_Name,1,false);
-            // The pair is recorded before the save result is known and stays recorded after a
-            // failed save.
-            AddUserTreeNodeTable(Convert.ToInt32(objUserInfo.ST_ID),selectedNode);
-
             string reValue = string.Empty;
             bool isOk = ModelBuilder.SaveUserDeptData(obUserDeptAllData, ref reValue);
             if (isOk)
             {
+                // The home department is set and the pair recorded only once the insert is saved.
+                SetUserDeptID(selectedNode,Convert.ToInt32(objUserInfo.ST_ID),objUserInfo.ST_Name,1,false);
+                AddUserTreeNodeTable(Convert.ToInt32(objUserInfo.ST_ID),selectedNode);
                  
                 // On success the service returns the new RelationId in reValue; Convert.ToInt32
                 // throws if it is not numeric.
@@ -166,7 +162,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
 
                 TreeNode t = new TreeNode();
                 t.Text   = objUserInfo.ST_Name  ;
-                t.Tag = row;
+                t.Tag = _UserDeptAllData.Tables["SYS_UserDept"].Rows[_UserDeptAllData.Tables["SYS_UserDept"].Rows.Count - 1];
                 t.ImageKey = c_User;
                 t.SelectedImageKey = c_User;
                 selectedNode.Nodes.Add(t);
@@ -293,7 +289,8 @@ namespace AlvaVia.Windows.UserDeptManageLib
 
                         TreeNode t = new TreeNode();
                         t.Text = Convert.ToString(frmDeptDef._ReturnDataRow["Dept_NAME"]);
-                        t.Tag = row;
+                        // The node holds the cached row, so sort and delete act on the cache.
+                        t.Tag = this._UserDeptAllData.Tables["SYS_UserDept"].Rows[this._UserDeptAllData.Tables["SYS_UserDept"].Rows.Count - 1];
                         t.ImageKey = c_Org;
                         t.SelectedImageKey = c_Org;
                         if (Samed)
@@ -460,8 +457,9 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     }
 
 
-                    // The tree node is removed but the cached rows in _UserDeptAllData are kept
-                    // until the next refresh.
+                    // The deleted rows leave the cache with the tree node.
+                    objDeleteDeptDefRows.ForEach(r => r.Table.Rows.Remove(r));
+                    objDeleteUserDeptRows.ForEach(r => r.Table.Rows.Remove(r));
                     selectedNode.Remove();
                 }
             }
@@ -668,9 +666,12 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     }
                 }
                 objData.AcceptChanges();
-                // Nothing is assigned when the load returns null, so the completed handler then
-                // reads the previous data or a null field.
                 UserDeptAllData = objData;
+            }
+            else
+            {
+                // A failed load reaches the completed handler as its error.
+                throw new Exception(Message);
             }
         }
 
@@ -680,6 +681,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
             // the old children beforehand.
             labLoadInfo.SendToBack();
             labLoadInfo.Visible = false;
+            if (e.Error != null)
+            {
+                SystemInfo.ShowMessageInfo("加载数据失败！" + e.Error.Message);
+                return;
+            }
             EnableSort = _UserDeptAllData.Tables["SYS_UserDept"].Columns.Contains("SortNum");
                 CreateUserNodeTreeNode(tvUserNode.Nodes[0], -1);
         }
@@ -797,6 +803,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 DataRow dataRowNewNode = newNode.Tag as DataRow;
                
                 DataRow dataRowDestinationNode = destinationNode.Tag as DataRow;
+                object oldPNodeID = dataRowNewNode["PNodeID"];
                 // A drop onto the node's current parent is ignored, unless that parent is the
                 // root.
                 if (destinationNode.Parent == null || newNode.Parent != destinationNode)
@@ -826,8 +833,8 @@ namespace AlvaVia.Windows.UserDeptManageLib
                             }
 
 
-                            // The cached row is changed before the save and keeps the new parent
-                            // even when the save fails.
+                            // The cached row is changed before the save; a failed save puts the old
+                            // parent back.
                             dataRowNewNode["PNodeID"] = dataRowDestinationNode["RelationId"];
                         }
                         else
@@ -842,15 +849,6 @@ namespace AlvaVia.Windows.UserDeptManageLib
                         }
 
 
-                        // The old department link for a moved user is removed before the save, so
-                        // a failed save leaves it unrecorded.
-                        if (Convert.ToInt32(dataRowNewNode["IsUser"]) == 1 && newNode.Parent != null)
-                        {
-                            DeleteRowFromUserTreeNode(Convert.ToInt32(dataRowNewNode["NodeID"]), newNode.Parent);
-                        }
-
-                         
-
                         DataSet objDataSet = new DataSet ();
                         DataTable objUserDeptData = _UserDeptStruck.Clone();
                         objUserDeptData.ImportRow(dataRowNewNode);
@@ -863,7 +861,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
                         bool isOk = ModelBuilder.SaveUserDeptData(objDataSet, ref reValue);
                         if (isOk)
                         {
-                            
+                            // The old department link of a moved user goes once the move is saved.
+                            if (Convert.ToInt32(dataRowNewNode["IsUser"]) == 1 && newNode.Parent != null)
+                            {
+                                DeleteRowFromUserTreeNode(Convert.ToInt32(dataRowNewNode["NodeID"]), newNode.Parent);
+                            }
 
                             newNode.Remove();
                             destinationNode.Nodes.Add(newNode);
@@ -883,6 +885,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                             }
                             return;
                         }
+                        dataRowNewNode["PNodeID"] = oldPNodeID;
                         SystemInfo.ShowMessageInfo("移动失败！" + reValue);
                     }
                 }

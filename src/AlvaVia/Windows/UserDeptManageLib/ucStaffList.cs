@@ -45,7 +45,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
         public bool _MultiSelect = false;
         /// <summary>
         /// Holds UserInfo objects taken from node tags, so Contains and Remove match by reference;
-        /// a rebuilt tree gives new objects that will not match earlier entries.
+        /// InitUserTree carries the choice over to the new objects of a rebuilt tree.
         /// </summary>
         public List<UserInfo> _SelectedUser = new List<UserInfo>();
 
@@ -190,13 +190,12 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     tnUser.ImageKey = c_User;
                     tnUser.SelectedImageKey = c_User;
                     tnUser.Tag = userInfo;
+                    tn.Nodes.Add(tnUser);
                     if (_MultiSelect)
                     {
-                        // Setting Checked here happens before the node joins the tree, so
-                        // AfterCheck is not raised and _SelectedUser is not filled from _ST_ids.
+                        // Checked once in the tree, so AfterCheck fills _SelectedUser from _ST_ids.
                         tnUser.Checked = CheckIsExist(userInfo.ST_ID);
                     }
-                        tn.Nodes.Add(tnUser);
                 }
             }
             // Letters whose users were all filtered out by StaffType are removed here, in a second
@@ -258,6 +257,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     }
                 }
                 tvUserList.Nodes[0].Nodes.Clear();
+                tvUserList.CheckBoxes = _MultiSelect;
                 CreateUserNodeTreeNode(dsUserDept, tvUserList.Nodes[0], -1);
             }
         }
@@ -286,6 +286,10 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     tn.Text = dr["NodeText"].ToString();
                     tn.Tag = userInfo;
                     CurrNode.Nodes.Add(tn);
+                    if (_MultiSelect)
+                    {
+                        tn.Checked = CheckIsExist(userInfo.ST_ID);
+                    }
                 }
                 DeptInfo deptinfo;
                 strSort = dsUserDept.Tables["SYS_UserDept"].Columns.Contains("SortNum") ? "SortNum,NodeID" : "NodeID";
@@ -298,7 +302,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 {
                     deptinfo = new DeptInfo();
                     deptinfo.DeptID = dr["NodeID"].ToString();
-                    deptinfo.DeptID = dr["NodeText"].ToString();
+                    deptinfo.Dept_Name = dr["NodeText"].ToString();
                     deptinfo.RelationId = dr["RelationId"].ToString();
                     tn = new TreeNode();
                     tn.ImageKey = c_Org;
@@ -342,6 +346,13 @@ namespace AlvaVia.Windows.UserDeptManageLib
         /// </summary>
         public void InitUserTree()
         {
+            if (_MultiSelect && tvUserList.Nodes[0].Nodes.Count > 0)
+            {
+                // A rebuilt tree gives new UserInfo objects: the chosen users are carried over by
+                // id and checked again.
+                _ST_ids = string.Join(",", _SelectedUser.ConvertAll(u => u.ST_ID).ToArray());
+                _SelectedUser.Clear();
+            }
             if (cbUseDeptModel.Checked)
             {
                 InitUserTreeByDeptModel();
