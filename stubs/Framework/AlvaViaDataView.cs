@@ -88,10 +88,9 @@ namespace AlvaVia.DataView
         /// <summary>Saves the changed rows; a failure is thrown, as the callers catch it.</summary>
         public bool UpdateViewData(DataSet data)
         {
-            string err = null;
-            if (!BatchUpdate(data, ref err))
+            using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
             {
-                throw new Exception(err);
+                model.Save(data.Tables[0]);
             }
             return true;
         }
@@ -122,11 +121,7 @@ namespace AlvaVia.DataView
         {
             try
             {
-                using (EcaDataViewModel model = new EcaDataViewModel(DataViewGuid))
-                {
-                    model.Save(data.Tables[0]);
-                }
-                return true;
+                return UpdateViewData(data);
             }
             catch (Exception ex)
             {

@@ -155,8 +155,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
         public void InitDesktop(string webDesktopUrl)
         {
             webDesktopUrl = string.Format(webDesktopUrl, CurrentUserInfo.UserID);
-            string scheme = webDesktopUrl.ToLower();
-            if (scheme.StartsWith("http://") || scheme.StartsWith("https://"))
+            if (webDesktopUrl.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || webDesktopUrl.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 _DesktopBrowser = new WebBrowser();
                 // Script on the hosted page can call into DesktopScriptCore through

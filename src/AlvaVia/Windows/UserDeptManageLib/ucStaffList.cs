@@ -131,7 +131,6 @@ namespace AlvaVia.Windows.UserDeptManageLib
         {
             // The root node comes from the designer and must exist; only its children are rebuilt.
             tvUserList.Nodes[0].Nodes.Clear();
-            tvUserList.CheckBoxes = _MultiSelect;
             string ST_Initial = string.Empty;
             TreeNode tnInitial = null;
             TreeNode tnUser = null;
@@ -257,7 +256,6 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     }
                 }
                 tvUserList.Nodes[0].Nodes.Clear();
-                tvUserList.CheckBoxes = _MultiSelect;
                 CreateUserNodeTreeNode(dsUserDept, tvUserList.Nodes[0], -1);
             }
         }
@@ -353,6 +351,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 _ST_ids = string.Join(",", _SelectedUser.ConvertAll(u => u.ST_ID).ToArray());
                 _SelectedUser.Clear();
             }
+            tvUserList.CheckBoxes = _MultiSelect;
             if (cbUseDeptModel.Checked)
             {
                 InitUserTreeByDeptModel();
