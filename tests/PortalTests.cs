@@ -91,7 +91,7 @@ namespace Tests
         {
             Ui.Click(widgets, "itemSetOrderNo");
             Form dlg = Ui.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "排序设置" && f.Visible));
-            TreeView list = Ui.Field<TreeView>(dlg, "tvWidges");
+            TreeView list = Ui.Field<TreeView>(dlg, "tvWidgets");
             Ui.Run(() => { list.SelectedNode = list.Nodes[2]; Ui.Field<Button>(dlg, "btnUp").PerformClick(); });
             Ui.Run(() => { list.SelectedNode = list.Nodes[0]; Ui.Field<Button>(dlg, "btnDown").PerformClick(); });
             Ui.Run(() => { list.SelectedNode = list.Nodes[2]; Ui.Field<Button>(dlg, "btnDown").PerformClick(); });

@@ -15,7 +15,7 @@ namespace AlvaVia.PortalManageLib
     internal class FrmSetWidgetOrderNo : RenteviaForm
     {
         private System.ComponentModel.IContainer components = null;
-        private TreeView tvWidges;
+        private TreeView tvWidgets;
         private Panel panel1;
         private Button btnCancel;
         private Button btnOk;
@@ -35,7 +35,7 @@ namespace AlvaVia.PortalManageLib
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmSetWidgetOrderNo));
-            this.tvWidges = new TreeView();
+            this.tvWidgets = new TreeView();
             this.panel1 = new Panel();
             this.btnCancel = new Button();
             this.btnOk = new Button();
@@ -55,7 +55,7 @@ namespace AlvaVia.PortalManageLib
             // 
             this.Domain.Controls.Add(this.btnDown);
             this.Domain.Controls.Add(this.btnUp);
-            this.Domain.Controls.Add(this.tvWidges);
+            this.Domain.Controls.Add(this.tvWidgets);
             this.Domain.Controls.Add(this.panel1);
             this.Domain.Size = new Size(256, 288);
             // 
@@ -64,16 +64,16 @@ namespace AlvaVia.PortalManageLib
             this.labelText.Size = new Size(218, 24);
             this.labelText.Text = "排序设置";
             // 
-            // tvWidges
+            // tvWidgets
             // 
-            this.tvWidges.Dock = DockStyle.Left;
-            this.tvWidges.Font = new Font("宋体", 10.5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
-            this.tvWidges.Location = new Point(0, 0);
-            this.tvWidges.Name = "tvWidges";
-            this.tvWidges.ShowRootLines = false;
-            this.tvWidges.Size = new Size(213, 237);
-            this.tvWidges.TabIndex = 0;
-            this.tvWidges.AfterSelect += new TreeViewEventHandler(this.tvWidges_AfterSelect);
+            this.tvWidgets.Dock = DockStyle.Left;
+            this.tvWidgets.Font = new Font("宋体", 10.5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
+            this.tvWidgets.Location = new Point(0, 0);
+            this.tvWidgets.Name = "tvWidgets";
+            this.tvWidgets.ShowRootLines = false;
+            this.tvWidgets.Size = new Size(213, 237);
+            this.tvWidgets.TabIndex = 0;
+            this.tvWidgets.AfterSelect += new TreeViewEventHandler(this.tvWidgets_AfterSelect);
             // 
             // panel1
             // 
@@ -154,7 +154,7 @@ namespace AlvaVia.PortalManageLib
         internal void SetWidgets(DataTable dtWidgets)
         {
             // Clear first so a repeated call replaces the list instead of appending to it.
-            tvWidges.Nodes.Clear();
+            tvWidgets.Nodes.Clear();
             TreeNode node;
             // One top-level node per row, in row order; rows need "Name" and "ID" columns, and the
             // ID is kept as a string in Tag.
@@ -162,7 +162,7 @@ namespace AlvaVia.PortalManageLib
             {
                 node = new TreeNode(row["Name"].ToString());
                 node.Tag = row["ID"].ToString();
-                tvWidges.Nodes.Add(node);
+                tvWidgets.Nodes.Add(node);
             }
 
         }
@@ -171,8 +171,8 @@ namespace AlvaVia.PortalManageLib
         #region 私有方法
         private void btnUp_Click(object sender, EventArgs e)
         {
-            if (tvWidges == null) return;
-            TreeNode curNode = tvWidges.SelectedNode;
+            if (tvWidgets == null) return;
+            TreeNode curNode = tvWidgets.SelectedNode;
             if (curNode == null)
             {
                 SystemInfo.ShowMessageInfo("请选择要移动的节点！");
@@ -181,19 +181,19 @@ namespace AlvaVia.PortalManageLib
             TreeNode parentNode = curNode.Parent;
             int idx = curNode.Index;
             if (idx < 1) return; // 已经是第一个
-            TreeNodeCollection nodes = (parentNode == null) ? tvWidges.Nodes : parentNode.Nodes;
+            TreeNodeCollection nodes = (parentNode == null) ? tvWidgets.Nodes : parentNode.Nodes;
             // Remove then insert one slot earlier: a node at index 2 goes back in at 1, ahead of
             // its old neighbour.
             nodes.Remove(curNode);
             nodes.Insert(idx - 1, curNode);
             // Reselect so the moved node stays highlighted and can be moved again.
-            tvWidges.SelectedNode = curNode;
+            tvWidgets.SelectedNode = curNode;
         }
 
         private void btnDown_Click(object sender, EventArgs e)
         {
-            if (tvWidges == null) return;
-            TreeNode curNode = tvWidges.SelectedNode;
+            if (tvWidgets == null) return;
+            TreeNode curNode = tvWidgets.SelectedNode;
             if (curNode == null)
             {
                 SystemInfo.ShowMessageInfo("请选择要移动的节点！");
@@ -201,11 +201,11 @@ namespace AlvaVia.PortalManageLib
             }
             TreeNode parentNode = curNode.Parent;
             int idx = curNode.Index;
-            TreeNodeCollection nodes = (parentNode == null) ? tvWidges.Nodes : parentNode.Nodes;
+            TreeNodeCollection nodes = (parentNode == null) ? tvWidgets.Nodes : parentNode.Nodes;
             if (idx >= nodes.Count - 1) return; // 已经是最后一个
             nodes.Remove(curNode);
             nodes.Insert(idx + 1, curNode);
-            tvWidges.SelectedNode = curNode;
+            tvWidgets.SelectedNode = curNode;
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace AlvaVia.PortalManageLib
             tb.Columns.Add("WID");
             tb.Columns.Add("OrderNo");
             DataRow nr;
-            foreach (TreeNode node in tvWidges.Nodes)
+            foreach (TreeNode node in tvWidgets.Nodes)
             {
                 nr = tb.NewRow();
                 nr["WID"] = node.Tag;
@@ -233,9 +233,7 @@ namespace AlvaVia.PortalManageLib
         private void btnOk_Click(object sender, EventArgs e)
         {
             string msg = null;
-            DataTable tb = GetOrderNoTable();
-            bool bl = RenteviaPortal.SetRenteviaPortalWidgetOrderNo(MainForm.RenteviaPortalDataSourceGuid, tb, out msg);
-            if (bl)
+            if (RenteviaPortal.SetRenteviaPortalWidgetOrderNo(MainForm.RenteviaPortalDataSourceGuid, GetOrderNoTable(), out msg))
             {
                 SystemInfo.ShowMessageInfo("设置成功！");
             }
@@ -258,14 +256,14 @@ namespace AlvaVia.PortalManageLib
         /// 选择节点后设置颜色
         /// </summary>
         TreeNode _selectedNode = null;
-        private void tvWidges_AfterSelect(object sender, TreeViewEventArgs e)
+        private void tvWidgets_AfterSelect(object sender, TreeViewEventArgs e)
         {
             if (_selectedNode != null)
             {
                 // Reset the previous node to the tree's colour so only one node is blue.
-                _selectedNode.ForeColor = tvWidges.ForeColor;
+                _selectedNode.ForeColor = tvWidgets.ForeColor;
             }
-            _selectedNode = tvWidges.SelectedNode;
+            _selectedNode = tvWidgets.SelectedNode;
             _selectedNode.ForeColor = Color.Blue;
         }
         #endregion

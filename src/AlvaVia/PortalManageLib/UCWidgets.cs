@@ -217,9 +217,9 @@ namespace AlvaVia.PortalManageLib {
             this.InitializeComponent();
             // Delete stays disabled unless the client setting is exactly "1"; a missing or empty
             // value counts as "0".
-            string sa = RenteviaConfig.GetClientValue("RenteviaPortalEnableDeleteWidget");
-            sa = string.IsNullOrEmpty(sa) ? "0" : sa;
-            this.btnDelete.Enabled = sa == "1";
+            string enableDelete = RenteviaConfig.GetClientValue("RenteviaPortalEnableDeleteWidget");
+            enableDelete = string.IsNullOrEmpty(enableDelete) ? "0" : enableDelete;
+            this.btnDelete.Enabled = enableDelete == "1";
         }
 
         internal void ReflashData() {
@@ -240,8 +240,8 @@ namespace AlvaVia.PortalManageLib {
                 // Data-table column names are lowercased in step with the grid's FieldNames above,
                 // so the binding matches whatever casing the source returns. Columns not yet bound
                 // to a field keep lowercasing harmlessly on each reload.
-                foreach (DataColumn column2 in this._WidgetData.Tables[0].Columns) {
-                    column2.ColumnName = column2.ColumnName.ToLower();
+                foreach (DataColumn dataColumn in this._WidgetData.Tables[0].Columns) {
+                    dataColumn.ColumnName = dataColumn.ColumnName.ToLower();
                 }
                 this.gridControlWidget.DataSource = this._WidgetData.Tables[0].DefaultView;
                 this.gridControlWidget.RefreshDataSource();
@@ -274,8 +274,7 @@ namespace AlvaVia.PortalManageLib {
                     widgetIDs = widgetIDs + "," + dataRow["ID"].ToString();
                     deleteRows.Add(dataRow);
                 }
-                bool flag = RenteviaPortal.DeleteRenteviaPortalWidget(MainForm.RenteviaPortalDataSourceGuid, widgetIDs, ref errMessage);
-                if (!flag) {
+                if (!RenteviaPortal.DeleteRenteviaPortalWidget(MainForm.RenteviaPortalDataSourceGuid, widgetIDs, ref errMessage)) {
                     SystemInfo.ShowMessageInfo("删除栏目失败！" + errMessage);
                 } else {
                     // Rows are removed only after the server delete succeeds, so on failure the
@@ -288,15 +287,13 @@ namespace AlvaVia.PortalManageLib {
         }
 
         private void itemModify_Click(object sender, EventArgs e) {
-            DataRow dataRow = null;
             int focusedRowHandle = this.gridViewWidget.FocusedRowHandle;
             // A negative handle means no data row is focused (for example a group or new-item
             // row), so there is nothing to edit.
             if (focusedRowHandle >= 0) {
-                dataRow = this.gridViewWidget.GetDataRow(focusedRowHandle);
                 using (FrmWidgetEdit edit = new FrmWidgetEdit()) {
                     edit.IsAdd = false;
-                    edit.EditDataRow = dataRow;
+                    edit.EditDataRow = this.gridViewWidget.GetDataRow(focusedRowHandle);
                     // The dialog edits the bound row in place, so the grid is not reloaded after
                     // it closes.
                     edit.ShowDialog();
@@ -320,9 +317,9 @@ namespace AlvaVia.PortalManageLib {
             if (this._WidgetData == null) {
                 return;
             }
-            using (FrmSetWidgetOrderNo no = new FrmSetWidgetOrderNo()) {
-                no.SetWidgets(this._WidgetData.Tables[0]);
-                if (no.ShowDialog() == DialogResult.OK) {
+            using (FrmSetWidgetOrderNo frmOrder = new FrmSetWidgetOrderNo()) {
+                frmOrder.SetWidgets(this._WidgetData.Tables[0]);
+                if (frmOrder.ShowDialog() == DialogResult.OK) {
                     this.ReflashData();
                 }
             }
@@ -344,8 +341,7 @@ namespace AlvaVia.PortalManageLib {
                     DataRow dataRow = this.gridViewWidget.GetDataRow(row);
                     widgetIDs.Add(Convert.ToInt32(dataRow["ID"]));
                 }
-                bool flag = RenteviaPortal.ResetRenteviaPortalWidgetInstanceState(MainForm.RenteviaPortalDataSourceGuid, widgetIDs, ref msg);
-                if (flag) {
+                if (RenteviaPortal.ResetRenteviaPortalWidgetInstanceState(MainForm.RenteviaPortalDataSourceGuid, widgetIDs, ref msg)) {
                     SystemInfo.ShowMessageInfo("重置状态成功！");
                 } else {
                     SystemInfo.ShowMessageInfo("重置状态失败！" + msg);

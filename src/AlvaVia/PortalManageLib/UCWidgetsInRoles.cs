@@ -276,8 +276,7 @@ namespace AlvaVia.PortalManageLib
                 int wID = Convert.ToInt32(tvWidgetsInRenteviaRoles.SelectedNode.Tag);
                 // A widget node's parent is always its role node, whose Tag holds the RoleID.
                 int roleID = Convert.ToInt32(tvWidgetsInRenteviaRoles.SelectedNode.Parent.Tag);
-                bool result = RenteviaPortal.DeleteRenteviaPortalWidgetsPermission(wID, roleID, ref errMsg);
-                if (!result)
+                if (!RenteviaPortal.DeleteRenteviaPortalWidgetsPermission(wID, roleID, ref errMsg))
                 {
                     SystemInfo.ShowMessageInfo("删除失败！" + errMsg);
                     return;
@@ -295,8 +294,7 @@ namespace AlvaVia.PortalManageLib
                 // Only the role is sent, so the server removes the role's template regardless of
                 // which template node was chosen.
                 int roleID = Convert.ToInt32(tvWidgetsInRenteviaRoles.SelectedNode.Parent.Tag);
-                bool result = RenteviaPortal.DeleteWidgetRoleTemplate(roleID, ref errMsg);
-                if (!result)
+                if (!RenteviaPortal.DeleteWidgetRoleTemplate(roleID, ref errMsg))
                 {
                     SystemInfo.ShowMessageInfo("删除失败！" + errMsg);
                     return;
@@ -420,8 +418,7 @@ namespace AlvaVia.PortalManageLib
                 DestinationNode.Expand();
 
                 // May be called with an empty list when every dropped widget was already granted.
-                bool r = RenteviaPortal.SaveRenteviaPortalWidgetsPermission(selWidgets, Convert.ToInt32(DestinationNode.Tag), ref errMsg);
-                if (!r)
+                if (!RenteviaPortal.SaveRenteviaPortalWidgetsPermission(selWidgets, Convert.ToInt32(DestinationNode.Tag), ref errMsg))
                 {
                     newNodes.ForEach(n => n.Remove());
                     SystemInfo.ShowMessageInfo("保存失败！" + errMsg);
