@@ -39,7 +39,7 @@ namespace AlvaVia.Windows.BizCmsExec
             try
             {
                 // Missing remote folders are created before Put writes the file.
-                CreateFir(serverpath);
+                CreateDir(serverpath);
                 ftp.Put(localpath, serverpath, FtpTransferType.Binary);
             }
             catch (Exception al)
@@ -54,28 +54,28 @@ namespace AlvaVia.Windows.BizCmsExec
         /// 递归创建遇到的文件夹不存在
         /// </summary>
         /// <param name="path"></param>
-        public void CreateFir(string path)
+        public void CreateDir(string path)
         {
-            string[] path2 = path.Split('/');
+            string[] folders = path.Split('/');
             string temppath = string.Empty;
             // Index 0 is the empty text before the leading "/", and the last item is the file
             // name, so both are skipped.
-            for (int i = 1; i < path2.Length - 1; i++)
+            for (int i = 1; i < folders.Length - 1; i++)
             {
                 temppath += "/";
                 if (!string.IsNullOrEmpty(temppath))
                 {
                     try
                     {
-                        ftp.Dir(temppath + path2[i].ToString());
+                        ftp.Dir(temppath + folders[i]);
                     }
                     catch (Exception)
                     {
                         // Any error from Dir counts as a missing folder.
-                        ftp.Mkdir(temppath + path2[i].ToString());
+                        ftp.Mkdir(temppath + folders[i]);
 
                     }
-                    temppath += path2[i].ToString();
+                    temppath += folders[i];
                 }
 
             }

@@ -188,15 +188,15 @@ namespace AlvaVia.Windows.BizCmsExec
 
         int columnid;
         int contentid;
-        DataRow dr;
-        DataRow dr1;
+        DataRow contentRow;
+        DataRow channelRow;
 
-        /// <param name="drr">数据表记录</param>
-        /// <param name="drr1">栏目表记录</param>
-        public void ReleaseData(DataRow drr, DataRow drr1, bool bIndex, bool bList, bool bContent)
+        /// <param name="content">数据表记录</param>
+        /// <param name="channel">栏目表记录</param>
+        public void ReleaseData(DataRow content, DataRow channel, bool bIndex, bool bList, bool bContent)
         {
-            dr = drr;
-            dr1 = drr1;
+            contentRow = content;
+            channelRow = channel;
 
             string httpBaseurl = string.Format("http://{0}", httpServer);
             string httpMainNavURL = string.Format("{0}/templates/MainNav.shtml", httpBaseurl);
@@ -207,22 +207,22 @@ namespace AlvaVia.Windows.BizCmsExec
 
             if (bContent)
             {
-                string httpContentURL = string.Format("{0}{1}", httpBaseurl, dr1[tcontenttemplate].ToString());
+                string httpContentURL = string.Format("{0}{1}", httpBaseurl, channelRow[tcontenttemplate].ToString());
                 WebBrowser webBrowser1 = new WebBrowser();
                 webBrowser1.ScriptErrorsSuppressed = false;
                 webBrowser1.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser1_DocumentCompleted);
                 webBrowser1.Navigate(httpContentURL);
 
-                contentid = Convert.ToInt32(dr["id"].ToString());
-                this.title = dr["title"].ToString();
+                contentid = Convert.ToInt32(contentRow["id"].ToString());
+                this.title = contentRow["title"].ToString();
             }
-            columnid = Convert.ToInt32(dr1[tFieldToNode].ToString());
+            columnid = Convert.ToInt32(channelRow[tFieldToNode].ToString());
 
             if (bList)
             {
                 WebBrowser webBrowser2 = new WebBrowser();
                 webBrowser2.ScriptErrorsSuppressed = false;
-                string httpListURL = string.Format("{0}{1}", httpBaseurl, dr1[tindextemplate].ToString());
+                string httpListURL = string.Format("{0}{1}", httpBaseurl, channelRow[tindextemplate].ToString());
                 webBrowser2.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser2_DocumentCompleted);
                 webBrowser2.Navigate(httpListURL);
             }
@@ -481,7 +481,7 @@ namespace AlvaVia.Windows.BizCmsExec
         {
             int count = (sender as WebBrowser).Document.GetElementsByTagName("ecaCms").Count;
             AlvaViaDataView ecadv = new AlvaViaDataView(cdataviewguid);
-            ecadv.Filter = string.Format("{0}={1} and status=1", ccontentForeignKey, dr1[tFieldToNode].ToString());
+            ecadv.Filter = string.Format("{0}={1} and status=1", ccontentForeignKey, channelRow[tFieldToNode].ToString());
             int vcount = ecadv.GetViewRecordCount(null);
 
             HtmlDocument doct = (sender as WebBrowser).Document;
@@ -503,7 +503,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
                     //第一步查出节点ID
                     AlvaViaDataView ecatmpdv = new AlvaViaDataView(tdataviewguid);
-                    ecatmpdv.Filter = string.Format("{0}={1}", tFieldToNode, dr1[tFieldToPNode].ToString());
+                    ecatmpdv.Filter = string.Format("{0}={1}", tFieldToNode, channelRow[tFieldToPNode].ToString());
                     ecatmpdv.OpenDataView();
                     if (ecatmpdv == null || ecatmpdv.Tables.Count != 1
                         || ecatmpdv.Tables[0].Rows.Count < 1)
@@ -564,7 +564,7 @@ namespace AlvaVia.Windows.BizCmsExec
                         string elementid = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("parentelement");
                         string fieldname = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("FieldName");
                         string dsguid = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("datasourceguid");
-                        string filter = string.Format(doct.GetElementsByTagName("ecaCms")[j].GetAttribute("filter"), dr1[tFieldToNode].ToString());
+                        string filter = string.Format(doct.GetElementsByTagName("ecaCms")[j].GetAttribute("filter"), channelRow[tFieldToNode].ToString());
                         string temp = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("tempString");
 
                         DataSet ds = AlvaViaDataView.GetAnyDataSet(dsguid, filter);
@@ -596,15 +596,15 @@ namespace AlvaVia.Windows.BizCmsExec
                 }
 
                 string html = doct.Body.InnerHtml;
-                string fileinfo = this.dr1[tFieldToNodeUrl].ToString();
-                string fileinfoorg = this.dr1[tFieldToNodeUrl].ToString();
-                string fileinfonopath = this.dr1[tFieldToNodeUrl].ToString();
+                string fileinfo = this.channelRow[tFieldToNodeUrl].ToString();
+                string fileinfoorg = this.channelRow[tFieldToNodeUrl].ToString();
+                string fileinfonopath = this.channelRow[tFieldToNodeUrl].ToString();
 
                 string filename = fileinfoorg.Substring(fileinfonopath.LastIndexOfAny(new char[] {
                     '/' }) + 1);
                 int fileinfopointpos = filename.LastIndexOfAny(new Char[] {
                     '.' });
-                int fileinfopointpos1 = this.dr1[tFieldToNodeUrl].ToString().LastIndexOfAny(new Char[] {
+                int fileinfopointpos1 = this.channelRow[tFieldToNodeUrl].ToString().LastIndexOfAny(new Char[] {
                     '.' });
                 using (frmProcessPrompt myfrm = new frmProcessPrompt())
                 {
@@ -784,7 +784,7 @@ namespace AlvaVia.Windows.BizCmsExec
                 HtmlDocument doct = (sender as WebBrowser).Document;
 
                 #region 去除右键功能
-                if (dr1[hiddenCopy].ToString() == "1")
+                if (channelRow[hiddenCopy].ToString() == "1")
                 {
                     doct.Body.SetAttribute("oncopy", "return false;");
                     doct.Body.SetAttribute("onselectstart", "return false;");
@@ -808,7 +808,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
                         //第一步查出节点父节点
                         AlvaViaDataView ecatmpdv = new AlvaViaDataView(tdataviewguid);
-                        ecatmpdv.Filter = string.Format("{0}={1}", tFieldToNode, dr1[tFieldToPNode].ToString());
+                        ecatmpdv.Filter = string.Format("{0}={1}", tFieldToNode, channelRow[tFieldToPNode].ToString());
                         ecatmpdv.OpenDataView();
                        
                         if (ecatmpdv == null || ecatmpdv.Tables.Count <= 0
@@ -874,7 +874,7 @@ namespace AlvaVia.Windows.BizCmsExec
                     {
                         string elementid = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("parentelement");
                         string textField = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("TextField");
-                        doct.GetElementById(elementid).InnerHtml = dr[textField].ToString();
+                        doct.GetElementById(elementid).InnerHtml = contentRow[textField].ToString();
                     }
                     else if (doct.GetElementsByTagName("ecaCms")[j].GetAttribute("type").ToString().ToUpper()
                         == "FIELDVALUE")
@@ -882,7 +882,7 @@ namespace AlvaVia.Windows.BizCmsExec
                         string elementid = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("parentelement");
                         string fieldname = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("FieldName");
                         string dsguid = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("datasourceguid");
-                        string filter = string.Format(doct.GetElementsByTagName("ecaCms")[j].GetAttribute("filter"),dr1[tFieldToNode].ToString());
+                        string filter = string.Format(doct.GetElementsByTagName("ecaCms")[j].GetAttribute("filter"),channelRow[tFieldToNode].ToString());
                         string temp = doct.GetElementsByTagName("ecaCms")[j].GetAttribute("tempString");
                     
                         DataSet ds = AlvaViaDataView.GetAnyDataSet(dsguid, filter);

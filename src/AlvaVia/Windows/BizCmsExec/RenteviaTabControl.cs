@@ -287,7 +287,7 @@ namespace AlvaVia.Windows.BizCmsExec
 
         }
 
-        public XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl GetFucosEditor()
+        public XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl GetFocusEditor()
         {
             return (this.tabControl1.SelectedTab.Controls[0] as XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl);
         }
@@ -336,32 +336,32 @@ namespace AlvaVia.Windows.BizCmsExec
 
         public string SavePageSource(string filename,string ID)
         {
-            string str = string.Empty;
+            string firstFileName = string.Empty;
             AlvaViaService service = new AlvaViaService();
             DateTime dateTime = service.GetSystemDate();
             for (int i = 0; i < this.tabControl1.TabPages.Count; i++)
             {
-                string str2 = filename;
+                string pageFileName = filename;
                 // Year and month come from the server's date rather than the local clock, so every
                 // page in one save shares the same folder pattern.
-                str2 = str2.Replace("{@year}", dateTime.Year.ToString());
-                str2 = str2.Replace("{@month}", dateTime.Month.ToString());
+                pageFileName = pageFileName.Replace("{@year}", dateTime.Year.ToString());
+                pageFileName = pageFileName.Replace("{@month}", dateTime.Month.ToString());
                 DataRow tag = this.tabControl1.TabPages[i].Tag as DataRow;
                 if (i == 0)
                 {
                     // The first page gets the plain ID and its file name is returned; later pages
                     // add a 1-based suffix, e.g. ID "42" gives "42", "42_2", "42_3" for three
                     // pages.
-                    str2 = str2.Replace("{@UID}", ID);
-                    str = str2;
+                    pageFileName = pageFileName.Replace("{@UID}", ID);
+                    firstFileName = pageFileName;
                 }
                 else
                 {
-                    str2 = str2.Replace("{@UID}", ID + "_" + (i + 1).ToString());
+                    pageFileName = pageFileName.Replace("{@UID}", ID + "_" + (i + 1).ToString());
                 }
-                if (!tag[this.UrlField].ToString().Equals(str2))
+                if (!tag[this.UrlField].ToString().Equals(pageFileName))
                 {
-                    tag[this.UrlField] = str2;
+                    tag[this.UrlField] = pageFileName;
                 }
                 // Copying back only on a real difference keeps unchanged rows out of GetChanges,
                 // so untouched pages are not sent to the server.
@@ -387,7 +387,7 @@ namespace AlvaVia.Windows.BizCmsExec
                     return null;
                 }
             }
-            return str;
+            return firstFileName;
         }
 
         public void SetTabPageHtmlBodyHtml(int index, string Content)
@@ -495,43 +495,43 @@ namespace AlvaVia.Windows.BizCmsExec
             // exist.
             this.DelTempDic(System.Windows.Forms.Application.StartupPath + @"\" + @"\Config\temp");
             string fileName = string.Empty;
-            string text2 = System.Windows.Forms.Application.StartupPath + @"\Config\temp";
+            string tempPath = System.Windows.Forms.Application.StartupPath + @"\Config\temp";
             if (this.openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 fileName = this.openFileDialog1.FileName;
             }
             if (!string.IsNullOrEmpty(fileName))
             {
-                string str3 = Path.GetExtension(fileName);
+                string extension = Path.GetExtension(fileName);
                 // Extension matching is case-insensitive; any other extension is ignored silently.
-                if (str3.ToUpper() == ".DOC")
+                if (extension.ToUpper() == ".DOC")
                 {
                     if (System.Windows.Forms.MessageBox.Show("是否对Word进行分页？", "系统选项", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                     {
-                        this.WordExplore(fileName, text2);
+                        this.WordExplore(fileName, tempPath);
                     }
                     else
                     {
-                        this.WordExploreByNoPaging(fileName, text2);
+                        this.WordExploreByNoPaging(fileName, tempPath);
                     }
                 }
                 else
                 {
-                    if (str3.ToUpper() == ".XLS")
+                    if (extension.ToUpper() == ".XLS")
                     {
-                        this.ExcelExplore(fileName, text2);
+                        this.ExcelExplore(fileName, tempPath);
                     }
                     else
                     {
-                        if (str3.ToUpper() == ".PPT")
+                        if (extension.ToUpper() == ".PPT")
                         {
-                            this.PptExplore(fileName, text2);
+                            this.PptExplore(fileName, tempPath);
                         }
                         else
                         {
-                            if (str3.ToUpper() == ".PDF")
+                            if (extension.ToUpper() == ".PDF")
                             {
-                                this.PdfExplore(fileName, text2);
+                                this.PdfExplore(fileName, tempPath);
                             }
                         }
                     }
@@ -634,20 +634,20 @@ namespace AlvaVia.Windows.BizCmsExec
             writer.SetPdfVersion(iTextSharp.text.pdf.PdfWriter.PdfVersion14);
             document.Open();
             iTextSharp.text.pdf.PdfContentByte directContent = writer.DirectContent;
-            int num2 = 0;
-            while (num2 < numberOfPages)
+            int pageNumber = 0;
+            while (pageNumber < numberOfPages)
             {
-                num2++;
-                document.SetPageSize(reader.GetPageSizeWithRotation(num2));
+                pageNumber++;
+                document.SetPageSize(reader.GetPageSizeWithRotation(pageNumber));
                 document.NewPage();
-                iTextSharp.text.pdf.PdfImportedPage imp = writer.GetImportedPage(reader, num2);
+                iTextSharp.text.pdf.PdfImportedPage imp = writer.GetImportedPage(reader, pageNumber);
                 // Pages rotated by 90 or 270 degrees are drawn with a rotation matrix shifted up
                 // by the page height so they land inside the page.
-                switch (reader.GetPageRotation(num2))
+                switch (reader.GetPageRotation(pageNumber))
                 {
                     case 90:
                     case 270:
-                        directContent.AddTemplate(imp, 0f, -1f, 1f, 0f, 0f, reader.GetPageSizeWithRotation(num2).Height);
+                        directContent.AddTemplate(imp, 0f, -1f, 1f, 0f, 0f, reader.GetPageSizeWithRotation(pageNumber).Height);
                         break;
                     default:
                         directContent.AddTemplate(imp, 1f, 0f, 0f, 1f, 0f, 0f);

@@ -176,20 +176,20 @@ namespace AlvaVia.Windows.BizCmsExec
             // expected in the same Config\model folder.
             ModelUtil.InitialModel(FilePath, modelguid, ref ErrMessage);
 
-            DataSet ds1 = new DataSet();
+            DataSet dsModel = new DataSet();
 
-            ds1.ReadXml(Application.StartupPath + @"\Config\model\" + modelguid + ".xml");
+            dsModel.ReadXml(Application.StartupPath + @"\Config\model\" + modelguid + ".xml");
 
             // Only row 0 of each config table is used, so a single CMS model drives one tree, one
             // content view and one purview view.
-            DataSourceGuid = ds1.Tables["CmsTreeDEF"].Rows[0]["dataviewguid"].ToString();
-            ContentViewGuid = ds1.Tables["CmsContent"].Rows[0]["dataviewguid"].ToString();
+            DataSourceGuid = dsModel.Tables["CmsTreeDEF"].Rows[0]["dataviewguid"].ToString();
+            ContentViewGuid = dsModel.Tables["CmsContent"].Rows[0]["dataviewguid"].ToString();
 
-            ContentId = ds1.Tables["CmsContent"].Rows[0]["contentForeignKey"].ToString();
+            ContentId = dsModel.Tables["CmsContent"].Rows[0]["contentForeignKey"].ToString();
 
-            PermisionDataViewGuid = ds1.Tables["CMSPurview"].Rows[0]["dataviewguid"].ToString();
-            PermisionUserField = ds1.Tables["CMSPurview"].Rows[0]["PurviewUser"].ToString();
-            PermisionChannelField = ds1.Tables["CMSPurview"].Rows[0]["PurviewForeignKey"].ToString();
+            PermisionDataViewGuid = dsModel.Tables["CMSPurview"].Rows[0]["dataviewguid"].ToString();
+            PermisionUserField = dsModel.Tables["CMSPurview"].Rows[0]["PurviewUser"].ToString();
+            PermisionChannelField = dsModel.Tables["CMSPurview"].Rows[0]["PurviewForeignKey"].ToString();
 
             // Columns are rebuilt between BeginInit and EndInit, and the data source is bound
             // before EndInit, so the tree lays out once.
@@ -197,23 +197,23 @@ namespace AlvaVia.Windows.BizCmsExec
             treeList1.Columns.Clear();
             // Key and parent field names come from the model. RootValue is -1 (set in the
             // designer), so nodes whose parent is -1 are the top level.
-            treeList1.KeyFieldName = ds1.Tables["CmsTreeDEF"].Rows[0]["FieldToNode"].ToString();
-            treeList1.ParentFieldName = ds1.Tables["CmsTreeDEF"].Rows[0]["FieldToPNode"].ToString();
+            treeList1.KeyFieldName = dsModel.Tables["CmsTreeDEF"].Rows[0]["FieldToNode"].ToString();
+            treeList1.ParentFieldName = dsModel.Tables["CmsTreeDEF"].Rows[0]["FieldToPNode"].ToString();
 
-            FieldUrl = ds1.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeUrl"].ToString();
-            FieldTitle = ds1.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeName"].ToString();
+            FieldUrl = dsModel.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeUrl"].ToString();
+            FieldTitle = dsModel.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeName"].ToString();
 
-            TreeListGroup = ds1.Tables["CmsTreeDEF"].Rows[0]["splitField"].ToString();
+            TreeListGroup = dsModel.Tables["CmsTreeDEF"].Rows[0]["splitField"].ToString();
 
-            treeListStatus = ds1.Tables["CmsTreeDEF"].Rows[0]["statusField"].ToString();
+            treeListStatus = dsModel.Tables["CmsTreeDEF"].Rows[0]["statusField"].ToString();
 
-            string nodenamefield = ds1.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeName"].ToString();
+            string nodenamefield = dsModel.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeName"].ToString();
             treeList1.Columns.AddField(nodenamefield);
             treeList1.Columns[nodenamefield].Caption = TreelistCaption;
             treeList1.Columns[nodenamefield].Name = "name";
             treeList1.Columns[nodenamefield].VisibleIndex = 0;
 
-            string nodeurlfield = ds1.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeUrl"].ToString();
+            string nodeurlfield = dsModel.Tables["CmsTreeDEF"].Rows[0]["FieldToNodeUrl"].ToString();
             // The url, group and status fields are added as hidden columns. That lets handlers
             // read them through GetValue; treeList1_FocusedNodeChanged reads the status column.
             treeList1.Columns.AddField(nodeurlfield);
@@ -448,8 +448,8 @@ namespace AlvaVia.Windows.BizCmsExec
             , Type valueFieldType, string valueFieldName, string valueFieldValue, string returnFieldName)
         {
             string filterTpl = "{0}='{1}'";
-            string filterTpl2 = "{0}={1}";
-            string filterValue = (valueFieldType == typeof(int) ? filterTpl2 : filterTpl);
+            string filterTplInt = "{0}={1}";
+            string filterValue = (valueFieldType == typeof(int) ? filterTplInt : filterTpl);
             dtDictionary.DefaultView.RowFilter = string.Format(filterValue, valueFieldName, valueFieldValue);
             if (dtDictionary.Columns.Contains(returnFieldName) && dtDictionary.DefaultView.Count > 0)
             {
