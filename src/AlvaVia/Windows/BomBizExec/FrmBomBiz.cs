@@ -1153,60 +1153,58 @@ namespace AlvaVia.Windows.BomBizExec
                     dropDownItems.Insert(dropDownItems.Count, new System.Windows.Forms.ToolStripSeparator());
                 }
 
-                ToolStripMenuItem item3 = null;
-
-                item3 = new ToolStripMenuItem("修改", null, this.itemModify_Click);
-                item3.Name = "修改";
-                item3.Tag = null;
-                dropDownItems.Add(item3);
+                ToolStripMenuItem menuItem = new ToolStripMenuItem("修改", null, this.itemModify_Click);
+                menuItem.Name = "修改";
+                menuItem.Tag = null;
+                dropDownItems.Add(menuItem);
                 if (dropDownItems.Count > 0)
                 {
                     dropDownItems.Insert(dropDownItems.Count, new System.Windows.Forms.ToolStripSeparator());
                 }
-                item3.Enabled = this._EcaAllowModifyPermission;
+                menuItem.Enabled = this._EcaAllowModifyPermission;
                 if (this.ucECAViewTreelist.DevTreeList.Selection.Count > 0 && this.ucECAViewTreelist.DevTreeList.Selection[0].ParentNode == null && this._BomNotAllowModifyTop)
                 {
-                    item3.Enabled = false;
+                    menuItem.Enabled = false;
                 }
 
-                item3 = new ToolStripMenuItem("删除", null, this.itemDelete_Click);
-                item3.Name = "删除";
-                item3.Tag = null;
-                dropDownItems.Add(item3);
+                menuItem = new ToolStripMenuItem("删除", null, this.itemDelete_Click);
+                menuItem.Name = "删除";
+                menuItem.Tag = null;
+                dropDownItems.Add(menuItem);
                 if (dropDownItems.Count > 0)
                 {
                     dropDownItems.Insert(dropDownItems.Count, new System.Windows.Forms.ToolStripSeparator());
                 }
-                item3.Enabled = this._EcaAllowDeletePermission;
+                menuItem.Enabled = this._EcaAllowDeletePermission;
                 if (this.ucECAViewTreelist.DevTreeList.Selection.Count > 0 && this.ucECAViewTreelist.DevTreeList.Selection[0].ParentNode == null && this._BomNotAllowDeleteTop)
                 {
-                    item3.Enabled = false;
+                    menuItem.Enabled = false;
                 }
 
-                item3 = new ToolStripMenuItem("查看", null, this.itemView_Click);
-                item3.Name = "查看";
-                item3.Tag = null;
-                dropDownItems.Add(item3);
-                item3.Enabled = this._EcaAllowViewPermission;
+                menuItem = new ToolStripMenuItem("查看", null, this.itemView_Click);
+                menuItem.Name = "查看";
+                menuItem.Tag = null;
+                dropDownItems.Add(menuItem);
+                menuItem.Enabled = this._EcaAllowViewPermission;
 
                 if (dropDownItems.Count > 0)
                 {
                     dropDownItems.Insert(dropDownItems.Count, new System.Windows.Forms.ToolStripSeparator());
                 }
-                item3 = new ToolStripMenuItem("查找", null, this.Find_Click);
-                item3.Name = "查找";
-                item3.Tag = null;
-                dropDownItems.Add(item3);
+                menuItem = new ToolStripMenuItem("查找", null, this.Find_Click);
+                menuItem.Name = "查找";
+                menuItem.Tag = null;
+                dropDownItems.Add(menuItem);
 
             }
             #region 插件处理工具栏
 
-            BizExtendBase be = BizExtendBase.GetBizExtend(this.ucECAViewTreelist.ViewGuid);
-            if (be != null)
+            BizExtendBase extend = BizExtendBase.GetBizExtend(this.ucECAViewTreelist.ViewGuid);
+            if (extend != null)
             {
                 // The business extension gets the finished menu last so it can add or change items
                 // after the standard ones are built.
-                be.BomAfterCreateMenu(dropDownItems);
+                extend.BomAfterCreateMenu(dropDownItems);
             }
             #endregion
         }
@@ -1243,7 +1241,7 @@ namespace AlvaVia.Windows.BomBizExec
             {
                 if (iFindType == 0)
                 {
-                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn).ToString() == sFindCondition)
+                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn) == sFindCondition)
                     {
                         ucECAViewTreelist.DevTreeList.SetFocusedNode(ucECAViewTreelist.DevTreeList.FindNodeByID(i));
                         iCurFindedNode = i;
@@ -1252,7 +1250,7 @@ namespace AlvaVia.Windows.BomBizExec
                 }
                 else if (iFindType == 1)
                 {
-                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn).ToString().Contains(sFindCondition))
+                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn).Contains(sFindCondition))
                     {
                         ucECAViewTreelist.DevTreeList.SetFocusedNode(ucECAViewTreelist.DevTreeList.FindNodeByID(i));
                         iCurFindedNode = i;
@@ -1279,7 +1277,7 @@ namespace AlvaVia.Windows.BomBizExec
             {
                 if (iFindType == 0)
                 {
-                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn).ToString() == sFindCondition)
+                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn) == sFindCondition)
                     {
                         ucECAViewTreelist.DevTreeList.SetFocusedNode(ucECAViewTreelist.DevTreeList.FindNodeByID(i));
                         iCurFindedNode = i;
@@ -1288,7 +1286,7 @@ namespace AlvaVia.Windows.BomBizExec
                 }
                 else if (iFindType == 1)
                 {
-                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn).ToString().Contains(sFindCondition))
+                    if (ucECAViewTreelist.DevTreeList.FindNodeByID(i).GetDisplayText(dFindedColumn).Contains(sFindCondition))
                     {
                         ucECAViewTreelist.DevTreeList.SetFocusedNode(ucECAViewTreelist.DevTreeList.FindNodeByID(i));
                         iCurFindedNode = i;
