@@ -99,20 +99,20 @@ namespace AlvaVia.Windows.RenteviaDesktop
             gv.GridControl = gc;
             gc.MainView = gv;
 
-            DevExpress.XtraGrid.Columns.GridColumn col = gv.Columns.AddField("DATAFROM");
-            col.Caption = "来源";
-            col.Visible = true;
+            DevExpress.XtraGrid.Columns.GridColumn colDataFrom = gv.Columns.AddField("DATAFROM");
+            colDataFrom.Caption = "来源";
+            colDataFrom.Visible = true;
 
-            DevExpress.XtraGrid.Columns.GridColumn col2 = gv.Columns.AddField("NAME");
-            col2.Caption = gc2Text;
-            col2.SummaryItem.DisplayFormat = "计数={0}";
-            col2.SummaryItem.FieldName = "NAME";
-            col2.SummaryItem.SummaryType = DevExpress.Data.SummaryItemType.Count;
-            col2.Visible = true;
+            DevExpress.XtraGrid.Columns.GridColumn colName = gv.Columns.AddField("NAME");
+            colName.Caption = gc2Text;
+            colName.SummaryItem.DisplayFormat = "计数={0}";
+            colName.SummaryItem.FieldName = "NAME";
+            colName.SummaryItem.SummaryType = DevExpress.Data.SummaryItemType.Count;
+            colName.Visible = true;
 
-            DevExpress.XtraGrid.Columns.GridColumn col3 = gv.Columns.AddField("ADDTIME");
-            col3.Caption = "添加时间";
-            col3.Visible = true;
+            DevExpress.XtraGrid.Columns.GridColumn colAddTime = gv.Columns.AddField("ADDTIME");
+            colAddTime.Caption = "添加时间";
+            colAddTime.Visible = true;
 
             gc.ContextMenuStrip = new ContextMenuStrip();
             openMenu = new ToolStripMenuItem("打  开", null, OpenMyData);
@@ -290,8 +290,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
 
             // The project tab has no generic open item. It is taken out here, and per-project
             // actions are built each time the menu opens instead.
-            ToolStrip ts = menu.Owner;
-            ts.Items.Remove(menu);
+            menu.Owner.Items.Remove(menu);
 
             _ProjectGridControl.ContextMenuStrip.Opening += PrjContextMenuStrip_Opening;
         }
@@ -309,17 +308,17 @@ namespace AlvaVia.Windows.RenteviaDesktop
             // Items built on a previous opening are recognised by their FuncInfo tag and removed
             // first, so actions never pile up across openings. The fixed rename and delete items
             // have a GridView tag and stay.
-            List<ToolStripItem> prjItemsL = new List<ToolStripItem>();
+            List<ToolStripItem> prjItems = new List<ToolStripItem>();
             foreach (ToolStripItem item in _ProjectGridControl.ContextMenuStrip.Items)
             {
                 FuncInfo fun = item.Tag as FuncInfo;
                 if (fun != null)
                 {
-                    prjItemsL.Add(item);
+                    prjItems.Add(item);
                 }
             }
 
-            foreach (var item in prjItemsL)
+            foreach (var item in prjItems)
             {
                 _ProjectGridControl.ContextMenuStrip.Items.Remove(item);
             }
@@ -365,17 +364,15 @@ namespace AlvaVia.Windows.RenteviaDesktop
         private void PrjToolBtn_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
-            FuncInfo info1 = menuItem.Tag as FuncInfo;
+            FuncInfo info = menuItem.Tag as FuncInfo;
             // Works on a copy, so the template FuncInfo kept in the menu item is not changed by
             // each click.
-            FuncInfo newInfo = info1.Copy();
-            int rowHandle = _ProjectGridView.FocusedRowHandle;
-            DataRow dr = _ProjectGridView.GetDataRow(rowHandle);
+            FuncInfo newInfo = info.Copy();
 
             string prjGuid = menuItem.Name;
             
             // The window parameter becomes "page;projectGuid", e.g. "PrjHome;abc-123".
-            newInfo.WinParam = string.Format("{0};{1}", info1.PageName, prjGuid);
+            newInfo.WinParam = string.Format("{0};{1}", info.PageName, prjGuid);
             ucNavigation.s_Instance.AfterFunctionSelectedHander(sender, menuItem.Text, newInfo);
         }
 
