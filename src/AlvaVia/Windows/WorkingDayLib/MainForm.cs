@@ -31,7 +31,7 @@ namespace AlvaVia.Windows.WorkingDayLib
         private Splitter splitter1;
         private Panel panelMain;
         private Panel panelTop;
-        private Panel panelButtom;
+        private Panel panelBottom;
         private Splitter splitter2;
         private GroupBox groupBox1;
         private ToolStrip toolStrip1;
@@ -82,7 +82,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.splitter1 = new System.Windows.Forms.Splitter();
             this.panelMain = new System.Windows.Forms.Panel();
-            this.panelButtom = new System.Windows.Forms.Panel();
+            this.panelBottom = new System.Windows.Forms.Panel();
             this.gbUnWorkDate = new System.Windows.Forms.GroupBox();
             this.gridUnWorkDate = new DevExpress.XtraGrid.GridControl();
             this.gvUnWorkDate = new DevExpress.XtraGrid.Views.Grid.GridView();
@@ -120,7 +120,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             this.panelLeft.SuspendLayout();
             this.groupBox1.SuspendLayout();
             this.panelMain.SuspendLayout();
-            this.panelButtom.SuspendLayout();
+            this.panelBottom.SuspendLayout();
             this.gbUnWorkDate.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridUnWorkDate)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gvUnWorkDate)).BeginInit();
@@ -191,7 +191,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             // 
             // panelMain
             // 
-            this.panelMain.Controls.Add(this.panelButtom);
+            this.panelMain.Controls.Add(this.panelBottom);
             this.panelMain.Controls.Add(this.splitter2);
             this.panelMain.Controls.Add(this.panelTop);
             this.panelMain.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -200,15 +200,15 @@ namespace AlvaVia.Windows.WorkingDayLib
             this.panelMain.Size = new System.Drawing.Size(737, 563);
             this.panelMain.TabIndex = 5;
             // 
-            // panelButtom
+            // panelBottom
             // 
-            this.panelButtom.Controls.Add(this.gbUnWorkDate);
-            this.panelButtom.Controls.Add(this.toolStrip2);
-            this.panelButtom.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panelButtom.Location = new System.Drawing.Point(0, 334);
-            this.panelButtom.Name = "panelButtom";
-            this.panelButtom.Size = new System.Drawing.Size(737, 229);
-            this.panelButtom.TabIndex = 2;
+            this.panelBottom.Controls.Add(this.gbUnWorkDate);
+            this.panelBottom.Controls.Add(this.toolStrip2);
+            this.panelBottom.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panelBottom.Location = new System.Drawing.Point(0, 334);
+            this.panelBottom.Name = "panelBottom";
+            this.panelBottom.Size = new System.Drawing.Size(737, 229);
+            this.panelBottom.TabIndex = 2;
             // 
             // gbUnWorkDate
             // 
@@ -817,8 +817,8 @@ namespace AlvaVia.Windows.WorkingDayLib
             this.panelLeft.ResumeLayout(false);
             this.groupBox1.ResumeLayout(false);
             this.panelMain.ResumeLayout(false);
-            this.panelButtom.ResumeLayout(false);
-            this.panelButtom.PerformLayout();
+            this.panelBottom.ResumeLayout(false);
+            this.panelBottom.PerformLayout();
             this.gbUnWorkDate.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.gridUnWorkDate)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gvUnWorkDate)).EndInit();
@@ -914,7 +914,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 string errInfo = string.Empty;
-                List<DataRow> Users = new List<DataRow>();
+                List<DataRow> removedRows = new List<DataRow>();
                 string ids = string.Empty;
                 DateTime tempDate;
                 foreach (DataRow Dr in _DsWorkDate.Tables[0].Rows)
@@ -925,7 +925,7 @@ namespace AlvaVia.Windows.WorkingDayLib
                     // lookup, which would match every row of its own table.
                     if (CheckExistInUnWorkDatesWhenInit(tempDate, true))
                     {
-                        Users.Add(Dr);
+                        removedRows.Add(Dr);
                         if (ids.Trim() != string.Empty)
                             ids += ",";
                         // Rows without an id go in as -1, so the id list keeps one entry per
@@ -936,15 +936,14 @@ namespace AlvaVia.Windows.WorkingDayLib
                 }
                 // Deletion runs even when ids is empty, and the local rows are removed only after
                 // it succeeds, so a failed call leaves both the database and the grid unchanged.
-                bool Flag = ModelBuilder.DeleteAllWorkDate(ids, ref errInfo);
-                if (!Flag)
+                if (!ModelBuilder.DeleteAllWorkDate(ids, ref errInfo))
                 {
                     SystemInfo.ShowMessageInfo("初始化失败！原因：" + errInfo);
                     frm.Dispose();
                     return;
                 }
 
-                foreach (DataRow Dr in Users)
+                foreach (DataRow Dr in removedRows)
                 {
                     _DsWorkDate.Tables[0].Rows.Remove(Dr);
                 }
