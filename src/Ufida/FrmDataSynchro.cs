@@ -208,7 +208,7 @@ namespace Ufida
                 // A tab whose grid has no table produces no file and no entry in xmlFiles.
                 if (gridView.GridViewDataTable != null)
                 {
-                    string[] fiels = GetXmlFields(gridView.GridViewDataTable, ignoreFields);
+                    string[] fields = GetXmlFields(gridView.GridViewDataTable, ignoreFields);
                     // Rows are filtered again on Checked=1, so rows unchecked in this dialog are
                     // left out of the file.
                     DataRow[] rows = gridView.GridViewDataTable.Select("Checked=1");
@@ -220,7 +220,7 @@ namespace Ufida
                         System.Security.SecurityElement.Escape(string.Format("{0}.xml", page.Text)), System.Security.SecurityElement.Escape(receiver), System.Security.SecurityElement.Escape(rootTag), System.Security.SecurityElement.Escape(sender)));
                     foreach (DataRow row in rows)
                     {
-                        SetDataRowToXml(gridView, ref xml, row, idField, fiels, rootTag, bodyDataGuid, bodyRelation, bodyIgnoreFields);
+                        SetDataRowToXml(gridView, ref xml, row, idField, fields, rootTag, bodyDataGuid, bodyRelation, bodyIgnoreFields);
                     }
                     xml.AppendLine("</ufinterface>");
 
@@ -228,9 +228,9 @@ namespace Ufida
                     xmlFiles.Add(xmlFile);
                     // StreamWriter defaults to UTF-8, matching the encoding declared in the header
                     // line.
-                    using (StreamWriter wirter = new StreamWriter(xmlFile))
+                    using (StreamWriter writer = new StreamWriter(xmlFile))
                     {
-                        wirter.Write(xml);
+                        writer.Write(xml);
                     }
                 }
             }
@@ -272,7 +272,7 @@ namespace Ufida
         /// 设置Xml行
         /// </summary>
         /// <param name="xml"></param>
-        void SetDataRowToXml(ucECAViewGrid ecaCAViewGrid, ref StringBuilder xml, DataRow dr, string idField, string[] fiels, string rootTag, string bodyDataGuid, string bodyRelation, string bodyIgnoreFields)
+        void SetDataRowToXml(ucECAViewGrid ecaViewGrid, ref StringBuilder xml, DataRow dr, string idField, string[] fields, string rootTag, string bodyDataGuid, string bodyRelation, string bodyIgnoreFields)
         {
             // Output shape per record: <root
             // id="x"><root_head>fields</root_head><root_body><entry>…</entry></root_body></root>;
@@ -280,7 +280,7 @@ namespace Ufida
             xml.AppendLine(string.Format("  <{0} id=\"{1}\">", rootTag, System.Security.SecurityElement.Escape(Convert.ToString(dr[idField]))));
             string value = null;
             xml.AppendLine(string.Format("        <{0}_head>", rootTag));
-            foreach (string field in fiels)
+            foreach (string field in fields)
             {
                 value = null;
                 // Lowercased names from GetXmlFields still resolve because DataColumnCollection
@@ -292,7 +292,7 @@ namespace Ufida
                     if (dr[field] != System.DBNull.Value)
                     {
                         DateTime dt = DateTime.Parse(dr[field].ToString());
-                        string format = GetDateTimeDisplayFormat(ecaCAViewGrid.ViewDataGuid, field);
+                        string format = GetDateTimeDisplayFormat(ecaViewGrid.ViewDataGuid, field);
                         if (!string.IsNullOrEmpty(format))
                         {
                             value = dt.ToString(format);
@@ -367,9 +367,9 @@ namespace Ufida
             EcaDataViewModel model = new EcaDataViewModel(bodyDataGuid);
             // BodyRelation is "bodyField=headerField", e.g. "billid=id" filters body rows where
             // billid equals the header row's id; a string without '=' throws here.
-            string[] ss = bodyRelation.Split('=');
-            object headerValue = headerRow[ss[1]];
-            string fieldName = model.getFieldNameWithTableName(ss[0]);
+            string[] relationFields = bodyRelation.Split('=');
+            object headerValue = headerRow[relationFields[1]];
+            string fieldName = model.getFieldNameWithTableName(relationFields[0]);
             model.Dispose();
             // Single quotes are doubled so header values such as O'Brien stay inside the filter
             // literal.
@@ -392,19 +392,16 @@ namespace Ufida
         {
             // Returns all column names lowercased except those listed in ignoreFields, keeping
             // column order.
-            string[] fiels = null;
             var ignoreList = GetIgnoreFieldList(ignoreFields);
-            List<string> fiellist = new List<string>();
+            List<string> fieldList = new List<string>();
             foreach (DataColumn dc in gridViewDataTable.Columns)
             {
                 if (!ignoreList.Contains(dc.ColumnName.ToLower()))
                 {
-                    fiellist.Add(dc.ColumnName.ToLower());
+                    fieldList.Add(dc.ColumnName.ToLower());
                 }
             }
-            fiels = new string[fiellist.Count];
-            fiellist.CopyTo(fiels);
-            return fiels;
+            return fieldList.ToArray();
         }
         /// <summary>
         /// Splits a comma list into lowercase names, skipping empty entries such as from "a,,b" or
@@ -417,12 +414,11 @@ namespace Ufida
             {
                 return ignoreList;
             }
-            string[] ss = ignoreFields.Split(',');
-            foreach (string  s in ss)
+            foreach (string s in ignoreFields.Split(','))
             {
                 if (!string.IsNullOrEmpty(s))
                 {
-                    ignoreList .Add (s.ToLower());
+                    ignoreList.Add(s.ToLower());
                 }
             }
             return ignoreList;

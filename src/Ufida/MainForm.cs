@@ -175,8 +175,7 @@ namespace Ufida
                 // a DataGuid.
                 if (uc is UCViewData && _MenuDataGuid.ContainsKey(e.Node))
                 {
-                    UCViewData winw = uc as UCViewData;
-                    winw.InitECAViewGrid(mEle);
+                    ((UCViewData)uc).InitECAViewGrid(mEle);
                 }
             }
         }
