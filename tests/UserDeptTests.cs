@@ -228,19 +228,19 @@ namespace Tests
         public void FindExpandCollapse()
         {
             Ui.Click(form, "itemSelectNode");
-            frmSelecTreeNode dlg = Ui.Dialog<frmSelecTreeNode>();
+            frmSelectTreeNode dlg = Ui.Dialog<frmSelectTreeNode>();
             Ui.Run(() => { Ui.Field<TextBox>(dlg, "txtNodeText").Text = "部"; Ui.Field<Button>(dlg, "btnOK").PerformClick(); });
             Ui.WaitFor(() => tree.SelectedNode == Node("财务部") ? tree : null);
             Assert.Equal(Color.Blue, Ui.Run(() => Node("总部").ForeColor));
 
             Ui.Click(form, "itemSelectNode");
-            dlg = Ui.Dialog<frmSelecTreeNode>();
+            dlg = Ui.Dialog<frmSelectTreeNode>();
             Ui.Run(() => { Ui.Field<TextBox>(dlg, "txtNodeText").Text = "无此"; Ui.Field<Button>(dlg, "btnOK").PerformClick(); });
             Assert.Equal("没有您所要查找的节点！", Ui.Answer());
 
             Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemCloseNode").PerformClick());
             Assert.False(Ui.Run(() => Node("总部").IsExpanded));
-            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemExpendAll").PerformClick());
+            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemExpandAll").PerformClick());
             Assert.True(Ui.Run(() => Node("总部").IsExpanded));
         }
 
@@ -258,7 +258,7 @@ namespace Tests
             Assert.Equal(new[] { "财务部", "人事部", "销售部" }, order());
 
             Select("销售部");
-            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemMovePer").PerformClick());
+            Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemMovePrev").PerformClick());
             Assert.Equal(new[] { "财务部", "销售部", "人事部" }, order());
             Select("财务部");
             Ui.Run(() => Ui.Field<ToolStripItem>(form, "itemMoveNext").PerformClick());

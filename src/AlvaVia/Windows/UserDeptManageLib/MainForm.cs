@@ -16,8 +16,8 @@ namespace AlvaVia.Windows.UserDeptManageLib
         private const string c_Org = "Org";
         private const string c_User = "User";
 
-        private DataTable _DeptDefStruck;
-        private DataTable _UserDeptStruck;
+        private DataTable _DeptDefStruct;
+        private DataTable _UserDeptStruct;
         private DataSet _UserDeptAllData;
         private DataTable _UserTreeNode;
 
@@ -33,7 +33,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
         private System.Windows.Forms.ToolStripButton itemModifyNode;
         private System.Windows.Forms.ToolStripButton itemDeleteNode;
         private System.Windows.Forms.ToolStripButton itemClose;
-        private System.Windows.Forms.ToolStripButton itemExpendAll;
+        private System.Windows.Forms.ToolStripButton itemExpandAll;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton itemCloseNode;
@@ -50,7 +50,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
         private System.Windows.Forms.ToolStripButton itemSelectNode;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
         private System.Windows.Forms.ImageList imageList1;
-        private System.Windows.Forms.ToolStripButton itemMovePer;
+        private System.Windows.Forms.ToolStripButton itemMovePrev;
         private System.Windows.Forms.ToolStripButton itemMoveNext;
         private System.Windows.Forms.ToolStripButton itemSaveSort;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
@@ -63,8 +63,8 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 // Clone copies schema only, so these two tables act as empty templates for
                 // building save payloads. The loaded set must contain both tables or this setter
                 // throws.
-                _DeptDefStruck = _UserDeptAllData.Tables["SYS_DEPTDEF"].Clone();
-                _UserDeptStruck = _UserDeptAllData.Tables["SYS_UserDept"].Clone();
+                _DeptDefStruct = _UserDeptAllData.Tables["SYS_DEPTDEF"].Clone();
+                _UserDeptStruct = _UserDeptAllData.Tables["SYS_UserDept"].Clone();
             }
         }
 
@@ -72,7 +72,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
         {
             set
             {
-                itemMovePer.Enabled = value;
+                itemMovePrev.Enabled = value;
                 itemMoveNext.Enabled = value;
                 itemSaveSort.Enabled = value;
             }
@@ -131,7 +131,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 SystemInfo.ShowMessageInfo(string.Format("{0} 已经存在！",objUserInfo.ST_Name));
                 return ;
             } 
-            DataTable objUserDeptData = _UserDeptStruck.Clone () ;
+            DataTable objUserDeptData = _UserDeptStruct.Clone () ;
             objUserDeptData.TableName = "SYS_UserDept";
             DataRow row = objUserDeptData.NewRow ();
             row["NodeId"] = Convert.ToInt32(objUserInfo.ST_ID);
@@ -224,11 +224,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
 
                 frmDeptDef frmDeptDef = new frmDeptDef();
                 frmDeptDef._IsEdit = false;
-                frmDeptDef._DeptDefTable = this._DeptDefStruck;
+                frmDeptDef._DeptDefTable = this._DeptDefStruct;
                 if (frmDeptDef.ShowDialog() == DialogResult.OK)
                 {
                     DataSet objDeptDefAllData = new DataSet();
-                    DataTable objUserDeptData = _UserDeptStruck.Clone();
+                    DataTable objUserDeptData = _UserDeptStruct.Clone();
                     objUserDeptData.TableName = "SYS_UserDept";
                     DataRow row = objUserDeptData.NewRow();
                     // Codes are checked only after the dialog closes; a clash discards the input
@@ -337,7 +337,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 }
                 frmDeptDef frmDeptDef = new frmDeptDef();
                 frmDeptDef._IsEdit = true;
-                frmDeptDef._DeptDefTable = this._DeptDefStruck;
+                frmDeptDef._DeptDefTable = this._DeptDefStruct;
                 DataRow sourceRow = selectedNode.Tag as DataRow;
                 if (Convert.ToInt32(sourceRow["isUser"]) == 1)
                 {
@@ -356,7 +356,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
                         return;
                     }
                     DataSet obDeptDefAll = new DataSet();
-                    DataTable objDeptTable = this._DeptDefStruck.Clone();
+                    DataTable objDeptTable = this._DeptDefStruct.Clone();
                     // The edited row is copied into a fresh table, accepted and then marked
                     // Modified, so the service receives an update and not an insert.
                     objDeptTable.ImportRow(frmDeptDef._ReturnDataRow);
@@ -408,8 +408,8 @@ namespace AlvaVia.Windows.UserDeptManageLib
                     // Collects the selected node and every descendant: user rows, department link
                     // rows and their department definitions.
                     GetDeletedRows(objDeleteDeptDefRows, objDeleteUserDeptRows, selectedNode);
-                    DataTable objDeptDefDeletedTable = this._DeptDefStruck.Clone();
-                    DataTable objUserDeptDeletedTable = this._UserDeptStruck.Clone();
+                    DataTable objDeptDefDeletedTable = this._DeptDefStruct.Clone();
+                    DataTable objUserDeptDeletedTable = this._UserDeptStruct.Clone();
                     foreach (DataRow dataRow in objDeleteDeptDefRows)
                     {
                         objDeptDefDeletedTable.ImportRow(dataRow);
@@ -469,7 +469,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
             }
         }
 
-        private void itemExpendAll_Click(object sender, EventArgs e)
+        private void itemExpandAll_Click(object sender, EventArgs e)
         {
             tvUserNode.ExpandAll();
         }
@@ -528,15 +528,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
                 }
 
 
-                int PRealtionIdIn = -1;
-                DataRow dr1 = null;
                 foreach (TreeNode tn1 in CurrNode.Nodes)
                 {
                     if (tn1.ImageKey == c_Org)
                     {
-                        dr1 = tn1.Tag as DataRow;
-                        PRealtionIdIn = Convert.ToInt32(dr1["RelationId"]);
-                        CreateUserNodeTreeNode(tn1, PRealtionIdIn);
+                        CreateUserNodeTreeNode(tn1, Convert.ToInt32((tn1.Tag as DataRow)["RelationId"]));
                     }
                 }
 
@@ -850,7 +846,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
 
 
                         DataSet objDataSet = new DataSet ();
-                        DataTable objUserDeptData = _UserDeptStruck.Clone();
+                        DataTable objUserDeptData = _UserDeptStruct.Clone();
                         objUserDeptData.ImportRow(dataRowNewNode);
                         objUserDeptData.AcceptChanges();
                         // One Modified row is sent, so the server updates only the parent link of
@@ -914,7 +910,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
 
         private void itemSelectNode_Click(object sender, EventArgs e)
         {
-            frmSelecTreeNode selectTreeNode = new frmSelecTreeNode();
+            frmSelectTreeNode selectTreeNode = new frmSelectTreeNode();
             if (selectTreeNode.ShowDialog() == DialogResult.OK)
             {
                 bool Selected = SelectTreeNode(selectTreeNode.NodeText);
@@ -1143,7 +1139,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
         }
 
         #region 排序和保存排序
-        private void itemMovePer_Click(object sender, EventArgs e)
+        private void itemMovePrev_Click(object sender, EventArgs e)
         {
             TreeNode tn = tvUserNode.SelectedNode;
             if (tn == null)
@@ -1289,11 +1285,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.itemSelectNode = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
-            this.itemExpendAll = new System.Windows.Forms.ToolStripButton();
+            this.itemExpandAll = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.itemCloseNode = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator6 = new System.Windows.Forms.ToolStripSeparator();
-            this.itemMovePer = new System.Windows.Forms.ToolStripButton();
+            this.itemMovePrev = new System.Windows.Forms.ToolStripButton();
             this.itemMoveNext = new System.Windows.Forms.ToolStripButton();
             this.itemSaveSort = new System.Windows.Forms.ToolStripButton();
             this.splitter1 = new System.Windows.Forms.Splitter();
@@ -1368,11 +1364,11 @@ namespace AlvaVia.Windows.UserDeptManageLib
             this.toolStripSeparator2,
             this.itemSelectNode,
             this.toolStripSeparator5,
-            this.itemExpendAll,
+            this.itemExpandAll,
             this.toolStripSeparator3,
             this.itemCloseNode,
             this.toolStripSeparator6,
-            this.itemMovePer,
+            this.itemMovePrev,
             this.itemMoveNext,
             this.itemSaveSort});
             this.toolStrip1.Location = new System.Drawing.Point(0, 0);
@@ -1461,14 +1457,14 @@ namespace AlvaVia.Windows.UserDeptManageLib
             this.toolStripSeparator5.Name = "toolStripSeparator5";
             this.toolStripSeparator5.Size = new System.Drawing.Size(6, 25);
             // 
-            // itemExpendAll
+            // itemExpandAll
             // 
-            this.itemExpendAll.Image = ((System.Drawing.Image)(resources.GetObject("itemExpendAll.Image")));
-            this.itemExpendAll.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.itemExpendAll.Name = "itemExpendAll";
-            this.itemExpendAll.Size = new System.Drawing.Size(73, 22);
-            this.itemExpendAll.Text = "展开节点";
-            this.itemExpendAll.Click += new System.EventHandler(this.itemExpendAll_Click);
+            this.itemExpandAll.Image = ((System.Drawing.Image)(resources.GetObject("itemExpandAll.Image")));
+            this.itemExpandAll.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.itemExpandAll.Name = "itemExpandAll";
+            this.itemExpandAll.Size = new System.Drawing.Size(73, 22);
+            this.itemExpandAll.Text = "展开节点";
+            this.itemExpandAll.Click += new System.EventHandler(this.itemExpandAll_Click);
             // 
             // toolStripSeparator3
             // 
@@ -1489,15 +1485,15 @@ namespace AlvaVia.Windows.UserDeptManageLib
             this.toolStripSeparator6.Name = "toolStripSeparator6";
             this.toolStripSeparator6.Size = new System.Drawing.Size(6, 25);
             // 
-            // itemMovePer
+            // itemMovePrev
             // 
-            this.itemMovePer.Enabled = false;
-            this.itemMovePer.Image = ((System.Drawing.Image)(resources.GetObject("itemMovePer.Image")));
-            this.itemMovePer.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.itemMovePer.Name = "itemMovePer";
-            this.itemMovePer.Size = new System.Drawing.Size(49, 22);
-            this.itemMovePer.Text = "上移";
-            this.itemMovePer.Click += new System.EventHandler(this.itemMovePer_Click);
+            this.itemMovePrev.Enabled = false;
+            this.itemMovePrev.Image = ((System.Drawing.Image)(resources.GetObject("itemMovePrev.Image")));
+            this.itemMovePrev.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.itemMovePrev.Name = "itemMovePrev";
+            this.itemMovePrev.Size = new System.Drawing.Size(49, 22);
+            this.itemMovePrev.Text = "上移";
+            this.itemMovePrev.Click += new System.EventHandler(this.itemMovePrev_Click);
             // 
             // itemMoveNext
             // 

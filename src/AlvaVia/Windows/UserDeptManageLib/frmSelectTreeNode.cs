@@ -6,7 +6,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
     /// <summary>
     /// 查找节点：输入要查找的节点文字。
     /// </summary>
-    public class frmSelecTreeNode : EcaForm
+    public class frmSelectTreeNode : EcaForm
     {
         private System.ComponentModel.IContainer components = null;
         private Label label1;
@@ -78,14 +78,14 @@ namespace AlvaVia.Windows.UserDeptManageLib
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "取消";
             // 
-            // frmSelecTreeNode
+            // frmSelectTreeNode
             // 
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(310, 115);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "frmSelecTreeNode";
+            this.Name = "frmSelectTreeNode";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "查找节点";
@@ -95,7 +95,7 @@ namespace AlvaVia.Windows.UserDeptManageLib
         }
         #endregion
 
-        public frmSelecTreeNode()
+        public frmSelectTreeNode()
         {
             InitializeComponent();
         }
