@@ -36,7 +36,7 @@ namespace BizPivotExec
             this.Domain.Controls.Add(this.ucPublicPivotList1);
             this.Name = "frmPovitExec";
             this.Text = "多维分析";
-            this.Shown += new System.EventHandler(this.frmMain_Shown);
+            this.Shown += new System.EventHandler(this.frmPovitExec_Shown);
             this.ResumeLayout(false);
         }
 

@@ -25,7 +25,7 @@ namespace BizPivotExec
         /// The pivot list is set up on Shown rather than in the constructor, so loading happens
         /// after the form is displayed; BizModel is set before InitECAViewGrid.
         /// </summary>
-        private void frmMain_Shown(object sender, EventArgs e)
+        private void frmPovitExec_Shown(object sender, EventArgs e)
         {
             this.ucPublicPivotList1.BizModel = _bizModel;
             this.ucPublicPivotList1.InitECAViewGrid(_BizType, sParam);

@@ -42,12 +42,12 @@ namespace Epdm
                     // it must precede loading epdm.exe.
                     AppDomain.CurrentDomain.AppendPrivatePath(epdmDir);
 
-                    Assembly epdmExeAssemly = Assembly.LoadFile(Path.Combine(epdmDir, "epdm.exe"));
+                    Assembly epdmExeAssembly = Assembly.LoadFile(Path.Combine(epdmDir, "epdm.exe"));
                     string outBridgeTypeName = "Epdm.OutBridge";
-                    s_OutBridgeType = epdmExeAssemly.GetType(outBridgeTypeName);
+                    s_OutBridgeType = epdmExeAssembly.GetType(outBridgeTypeName);
                     // CreateInstance returns null if the type is absent, and the later GetMethod
                     // call then throws into the catch below.
-                    s_OutBridge = epdmExeAssemly.CreateInstance(outBridgeTypeName);
+                    s_OutBridge = epdmExeAssembly.CreateInstance(outBridgeTypeName);
                 }
                 #endregion
 
