@@ -402,8 +402,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
                         {
                             ds.ReadXml(reader);
                         }
-                        DataRow drArgument = ds.Tables[0].Rows[0];
-                        return drArgument;
+                        return ds.Tables[0].Rows[0];
                     }
                 }
             }
