@@ -253,7 +253,7 @@ namespace Ufida
             // ID is passed.
             if (getValue == "1")
             {
-                checkedValue = GetCheckedDataKeyValuse();
+                checkedValue = GetCheckedDataKeyValues();
             }
             if (!string.IsNullOrEmpty(procCmd))
             {
@@ -289,7 +289,7 @@ namespace Ufida
         /// rows. Example: two tabs, the first with keys 3 and 7 checked and the second with none,
         /// give "|3,7|". No tabs give "".
         /// </summary>
-        private string GetCheckedDataKeyValuse()
+        private string GetCheckedDataKeyValues()
         {
             StringBuilder resultSB = new StringBuilder();
             UCViewData ucViewData;
