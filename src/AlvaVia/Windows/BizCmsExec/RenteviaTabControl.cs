@@ -89,7 +89,7 @@ namespace AlvaVia.Windows.BizCmsExec
             pageSource.Tables[0].ImportRow(row);
            TabPage page = new TabPage();
             // The caption uses the count before the new tab is added, e.g. 2 existing tabs gives
-            // page 3; ReNamepages then renumbers every tab anyway.
+            // page 3; RenamePages then renumbers every tab anyway.
             page.Text = string.Format("第{0}页", (tabControl1.TabPages.Count + 1).ToString());
             // The Tag must be the last row of pageSource, which is the one ImportRow just
             // appended; this pairing is what SavePageSource and page deletion rely on.
@@ -99,7 +99,7 @@ namespace AlvaVia.Windows.BizCmsExec
             control.BaseUrl = this.baseUrl;
             control.Dock = DockStyle.Fill;
             page.Controls.Add(control);
-            this.ReNamepages();
+            this.RenamePages();
             return control;
         }
 
@@ -325,7 +325,7 @@ namespace AlvaVia.Windows.BizCmsExec
             return (this.tabControl1.TabPages[index].Controls[0] as XXXX.Windows.Forms.HtmlEditor.HtmlEditorControl).InnerText;
         }
 
-        private void ReNamepages()
+        private void RenamePages()
         {
             for (int i = 0; i < this.tabControl1.TabPages.Count; i++)
             {
@@ -485,7 +485,7 @@ namespace AlvaVia.Windows.BizCmsExec
             }
             (selectedTab.Tag as DataRow).Delete();
             this.tabControl1.TabPages.Remove(selectedTab);
-            this.ReNamepages();
+            this.RenamePages();
         }
 
         private void btnExport_Click(object sender, EventArgs e)
