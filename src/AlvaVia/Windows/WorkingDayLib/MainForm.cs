@@ -1112,18 +1112,17 @@ namespace AlvaVia.Windows.WorkingDayLib
                 SystemInfo.ShowMessageInfo("请选择要删除的工作日！");
                 return;
             }
-            List<DataRow> Users = new List<DataRow>();
+            List<DataRow> deleteRows = new List<DataRow>();
             for (int i = 0; i < selectRows.Length; i++)
             {
                 // GetSelectedRows can return negative handles for group rows, and both grids are
                 // grouped by year and month, so these are dropped before data rows are read.
                 if (selectRows[i] > -1)
                 {
-                    DataRow Dr = gvWorkDate.GetDataRow(selectRows[i]);
-                    Users.Add(Dr);
+                    deleteRows.Add(gvWorkDate.GetDataRow(selectRows[i]));
                 }
             }
-            if (Users.Count == 0)
+            if (deleteRows.Count == 0)
             {   
                 SystemInfo.ShowMessageInfo("请选择要删除的工作日！");
                 return;
@@ -1131,7 +1130,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             if (SystemInfo.ShowQuestionBox("确定要删除选中的工作日吗？", false) == DialogResult.Yes)
             {
                 string ids = string.Empty;
-                foreach (DataRow Dr in Users)
+                foreach (DataRow Dr in deleteRows)
                 {
                     if (ids != string.Empty)
                         ids += ",";
@@ -1159,16 +1158,15 @@ namespace AlvaVia.Windows.WorkingDayLib
                 SystemInfo.ShowMessageInfo("请选择要删除的放假日！");
                 return;
             }
-            List<DataRow> Users = new List<DataRow>();
+            List<DataRow> deleteRows = new List<DataRow>();
             for (int i = 0; i < selectRows.Length; i++)
             {
                 if (selectRows[i] > -1)
                 {
-                    DataRow Dr = gvUnWorkDate.GetDataRow(selectRows[i]);
-                    Users.Add(Dr);
+                    deleteRows.Add(gvUnWorkDate.GetDataRow(selectRows[i]));
                 }
             }
-            if (Users.Count == 0)
+            if (deleteRows.Count == 0)
             {
                 SystemInfo.ShowMessageInfo("请选择要删除的放假日！");
                 return;
@@ -1176,7 +1174,7 @@ namespace AlvaVia.Windows.WorkingDayLib
             if (SystemInfo.ShowQuestionBox("确定要删除选中的放假日吗？", false) == DialogResult.Yes)
             {
                 string ids = string.Empty;
-                foreach (DataRow Dr in Users)
+                foreach (DataRow Dr in deleteRows)
                 {
                     if (ids != string.Empty)
                         ids += ",";
