@@ -50,13 +50,13 @@ namespace AlvaVia.Windows.BizCmsExec
         string treeListStatus = string.Empty;
 
         //权限用字段视图GUID
-        string PermisionDataViewGuid = string.Empty;
+        string PermissionDataViewGuid = string.Empty;
 
         //权限用字段用户列
-        string PermisionUserField = string.Empty;
+        string PermissionUserField = string.Empty;
 
         //权限用字段频道列
-        string PermisionChannelField = string.Empty;
+        string PermissionChannelField = string.Empty;
 
         //字典缓存表格
         Dictionary<string, AlvaViaDataView> _DictionaryCache = new Dictionary<string, AlvaViaDataView>();
@@ -187,9 +187,9 @@ namespace AlvaVia.Windows.BizCmsExec
 
             ContentId = dsModel.Tables["CmsContent"].Rows[0]["contentForeignKey"].ToString();
 
-            PermisionDataViewGuid = dsModel.Tables["CMSPurview"].Rows[0]["dataviewguid"].ToString();
-            PermisionUserField = dsModel.Tables["CMSPurview"].Rows[0]["PurviewUser"].ToString();
-            PermisionChannelField = dsModel.Tables["CMSPurview"].Rows[0]["PurviewForeignKey"].ToString();
+            PermissionDataViewGuid = dsModel.Tables["CMSPurview"].Rows[0]["dataviewguid"].ToString();
+            PermissionUserField = dsModel.Tables["CMSPurview"].Rows[0]["PurviewUser"].ToString();
+            PermissionChannelField = dsModel.Tables["CMSPurview"].Rows[0]["PurviewForeignKey"].ToString();
 
             // Columns are rebuilt between BeginInit and EndInit, and the data source is bound
             // before EndInit, so the tree lays out once.
@@ -275,8 +275,8 @@ namespace AlvaVia.Windows.BizCmsExec
                 // example, with key ID and rows 3 and 7, this gives "ID in (3,7)".
                 strFilter = string.Format("{0} in (", treeList1.KeyFieldName);
 
-                AlvaViaDataView evPurview = new AlvaViaDataView(PermisionDataViewGuid);
-                evPurview.Filter = string.Format("{0}=@OperUserID", PermisionUserField);
+                AlvaViaDataView evPurview = new AlvaViaDataView(PermissionDataViewGuid);
+                evPurview.Filter = string.Format("{0}=@OperUserID", PermissionUserField);
                 evPurview.OpenDataView();
 
                 // With no purview rows the method returns before any DataSource is set, so the
@@ -289,7 +289,7 @@ namespace AlvaVia.Windows.BizCmsExec
                 for (int i = 0; i < evPurview.Tables[0].Rows.Count; i++)
                 {
                     // Channel ids are pasted in unquoted, so this suits numeric keys.
-                    strFilter += evPurview.Tables[0].Rows[i][PermisionChannelField].ToString();
+                    strFilter += evPurview.Tables[0].Rows[i][PermissionChannelField].ToString();
                     if (i != evPurview.Tables[0].Rows.Count - 1)
                     {
                         strFilter += ",";
