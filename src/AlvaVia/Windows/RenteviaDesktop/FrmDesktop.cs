@@ -50,7 +50,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
         DataSet _DesktopData;
 
         ListViewGroup _CommonlyGroup;
-        ListViewGroup _MyModulGroup;
+        ListViewGroup _MyModuleGroup;
 
         WebBrowser _DesktopBrowser;
 
@@ -223,14 +223,14 @@ namespace AlvaVia.Windows.RenteviaDesktop
 
         private void InitDesktopModule()
         {
-            _MyModulGroup = new ListViewGroup("我的快捷方式");
-            lvDesktopFill.Groups.Add(_MyModulGroup);
+            _MyModuleGroup = new ListViewGroup("我的快捷方式");
+            lvDesktopFill.Groups.Add(_MyModuleGroup);
 
             using (DataSet data = DesktopService.GetDesktopModules(CurrentUserInfo.UserID))
             {
                 foreach (DataRow dr in data.Tables[0].Rows)
                 {
-                    ListViewItem item = new ListViewItem(_MyModulGroup);
+                    ListViewItem item = new ListViewItem(_MyModuleGroup);
                     item.Text = dr["navname"].ToString();
                     item.Tag = dr["biznav_guid"].ToString();
                     item.ImageKey = dr["imgid"].ToString();
