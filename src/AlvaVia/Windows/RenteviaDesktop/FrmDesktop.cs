@@ -78,7 +78,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
         /// context menu. The open item is handed back through openMenu so the caller can remove it,
         /// and double-click opening is wired only when doubleClick is true.
         /// </summary>
-        private void AddTabPageGridControl(bool doubleClick, string tabPageText, string gc2Text,
+        private void AddTabPageGridControl(bool doubleClick, string tabPageText, string nameCaption,
             ref DevExpress.XtraGrid.GridControl gc, ref DevExpress.XtraGrid.Views.Grid.GridView gv, ref ToolStripItem openMenu)
         {
             DevExpress.XtraTab.XtraTabPage page = new DevExpress.XtraTab.XtraTabPage();
@@ -104,7 +104,7 @@ namespace AlvaVia.Windows.RenteviaDesktop
             colDataFrom.Visible = true;
 
             DevExpress.XtraGrid.Columns.GridColumn colName = gv.Columns.AddField("NAME");
-            colName.Caption = gc2Text;
+            colName.Caption = nameCaption;
             colName.SummaryItem.DisplayFormat = "计数={0}";
             colName.SummaryItem.FieldName = "NAME";
             colName.SummaryItem.SummaryType = DevExpress.Data.SummaryItemType.Count;
